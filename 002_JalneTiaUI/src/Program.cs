@@ -37,7 +37,7 @@ namespace JalneTia.UI
             AddExplorerMenu();
             // The single-instance check and visual styles are applied only on Windows; other
             // platforms go straight to the login form.
-            if (GlobalSettings.Instance.OperatingSystem == OS.Windows)
+            if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows)
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
@@ -197,14 +197,14 @@ namespace JalneTia.UI
             switch (upper.ToString())
             {
                 case "W":
-                    return OS.Windows;
+                    return OS.MicrosoftWindows;
                 case "U":
                 case "L":
                     return OS.Linux;
                 case "M":
-                    return OS.Mac;
+                    return OS.Macintosh;
                 default:
-                    return OS.Unrecognized;
+                    return OS.Unknown;
             }
         }
     }

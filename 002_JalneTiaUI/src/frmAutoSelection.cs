@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using JalneTia.Configuration;
+using JalneTia.BackupScheduler;
 
 namespace JalneTia.UI
 {
@@ -311,8 +312,8 @@ namespace JalneTia.UI
             this.label2 = new System.Windows.Forms.Label();
             this.picLoadingData = new System.Windows.Forms.PictureBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.btnClose = new JalneTia.UI.GlassButton();
-            this.btnSave = new JalneTia.UI.GlassButton();
+            this.btnClose = new JalneTia.BackupScheduler.GlassButton();
+            this.btnSave = new JalneTia.BackupScheduler.GlassButton();
             this.panel2.SuspendLayout();
             this.pnlAutoSelection5.SuspendLayout();
             this.pnlAutoSelection4.SuspendLayout();

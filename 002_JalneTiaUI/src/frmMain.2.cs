@@ -12,8 +12,6 @@ using JalneTia.Controls.Tree.NodeControls;
 using JalneTia.Controls.SkinRenderer;
 using System.Drawing;
 using System.Collections;
-using ktv.AvgHeaderOfColumnList;
-using JalneTia.UI.Utility;
 using System.Windows;
 
 namespace JalneTia.UI
@@ -293,12 +291,12 @@ namespace JalneTia.UI
                                                       + ")" + " Logged in as " + GlobalSettings.Instance.UserSettings.UserName.ToString();
 
                 //Code for Admin Panel 
-                if (GlobalSettings.Instance.UserSettings.UserType == UserType.Admin)
+                if (GlobalSettings.Instance.UserSettings.UserType == UserType.Master)
                 {
                     // An admin can switch between child accounts; the admin's own name is added
                     // last and selected by default.
                     cboAccount.Items.AddRange(GlobalSettings.Instance.
-                                                                UserSettings.ChildUsers.ToArray(typeof(object)));
+                                                                UserSettings.ChildUsers.ToArray());
                     cboAccount.Items.Add(GlobalSettings.Instance.UserSettings.UserName);
                     cboAccount.Text = GlobalSettings.Instance.UserSettings.UserName;
                     cboAccount.Visible = true;
@@ -387,7 +385,6 @@ namespace JalneTia.UI
             {
                 lblSpaceUsed.Text = spaceUsed +
                                                      " " + "|" + " " + allocatedSpace + " " + allocationUnit;
-                lblSpaceUsed.ToolTipText = String.Empty;
             }
             ));
             return spaceUsed;

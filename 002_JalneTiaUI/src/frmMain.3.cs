@@ -163,7 +163,7 @@ namespace JalneTia.UI
             try
             {
                 //Check if Backup folder is present
-                if (!CommonFunction.CheckIfWorkspaceFolderExist())
+                if (!JalneTia.BusinessLayer.CommonFunction.CheckIfWorkspaceFolderExist())
                 {
                     return;
                 }
@@ -382,9 +382,9 @@ namespace JalneTia.UI
                 {
                     // Each entry's current size on disk is summed, so the total changes if files
                     // change after they were queued.
-                    size += Convert.ToDecimal(CommonFunction.GetFileSize(item.SubItems[0].Text.ToString()));
+                    size += Convert.ToDecimal(JalneTia.BusinessLayer.CommonFunction.GetFileSize(item.SubItems[0].Text.ToString()));
                 }
-                this.lblBackupSetSize.Text = "BackupSet Size:-" + CommonFunction.GetFileSizeInUnit(size);
+                this.lblBackupSetSize.Text = "BackupSet Size:-" + JalneTia.BusinessLayer.CommonFunction.GetFileSizeInUnit(size);
                 this.lblTotalBackupFiles.Text = "Total Files :- " + Convert.ToString(this.lvBackupListView.Items.Count);
 
             }
@@ -652,12 +652,12 @@ namespace JalneTia.UI
                     GlobalSettings.Instance.CurrentUserFolderPath + "FileCatalog.XML";
 
                 ActivityLog objActivityLog = new ActivityLog();
-                objActivityLog.OperationType = OperationType.Deletion.ToString();
+                objActivityLog.OperationType = OperationType.Delete.ToString();
                 objActivityLog.StartTime = Convert.ToString(DateTime.Now);
                 foreach (FileDetail obFileDetail in restoreFileList)
                 {
                     InnerDetails objInnerDetails = new InnerDetails();
-                    objInnerDetails.OperationType = OperationType.Deletion.ToString();
+                    objInnerDetails.OperationType = OperationType.Delete.ToString();
                     objInnerDetails.FileName = obFileDetail.Fullpath.ToString();
                     objInnerDetails.FileSize = obFileDetail.Size.ToString();
                     objInnerDetails.FileVersion = obFileDetail.Version.ToString();
@@ -927,7 +927,7 @@ namespace JalneTia.UI
                 string[] Arguments = (string[])e.Argument;
                 bool IsFillRestoreTreeView = Convert.ToBoolean(Arguments[0]);
                 bool IsBuildRestoreTreeWithoutSync = Convert.ToBoolean(Arguments[1]);
-                bool result = CommonFunction.SynchronizeServer(IsFillRestoreTreeView, true,
+                bool result = JalneTia.BusinessLayer.CommonFunction.SynchronizeServer(IsFillRestoreTreeView, true,
                     IsBuildRestoreTreeWithoutSync);
 
                 Application.DoEvents();
@@ -950,7 +950,7 @@ namespace JalneTia.UI
         /// </summary>
         private void refreshRestoreTree(bool IsFillRestoreTreeView, bool IsBuildRestoreTreeWithoutSync, string statusMessage)
         {
-            if (!CommonFunction.CheckIfWorkspaceFolderExist())
+            if (!JalneTia.BusinessLayer.CommonFunction.CheckIfWorkspaceFolderExist())
                 return;
 
             if (!IsReloadRestoreTree)

@@ -6,22 +6,14 @@ using System.Collections;
 using System.Security.Cryptography;
 using System.Collections.Generic;
 
-using JalneTia.Errors;
 using JalneTia.Utility;
-using JalneTia.Parser;
-using JalneTia.Dummy;
-using JalneTia.Zip;
-using JalneTia.Config;
 using JalneTia.Controls.Tree;
 using JalneTia.Controls.Tree.NodeControls;
 using JalneTia.Controls.ProgressBar;
 using JalneTia.BackupScheduler;
-using JalneTia.Controls.Tree.Handlers;
 using JalneTia.Configuration;
 using JalneTia.Configuration.PopupControl;
 using JalneTia.BusinessLayer;
-using JalneTia.SoapProxy;
-using JalneTia.CompareFiles;
 
 
 namespace JalneTia.UI
@@ -216,16 +208,6 @@ namespace JalneTia.UI
             this.SubscribeToEvents();
         }
 
-        /// <summary>
-        /// Contructor without any parameter
-        /// </summary>
-        public frmMain()        {
-            // Same order as the other constructor: controls first, then event subscription.
-            InitializeComponent();
-
-            //Subscribe for our event management stuff
-            this.SubscribeToEvents();
-        }
         #endregion  Constructor
 
         #region IDisposable Members
