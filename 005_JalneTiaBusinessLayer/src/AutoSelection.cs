@@ -128,7 +128,7 @@ namespace JalneTia.BusinessLayer
             String yahooMessanagerFolderPath = Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles) + Path.DirectorySeparatorChar + "Yahoo" + Path.DirectorySeparatorChar + "Messanger";
             // Only a folder on a Windows system that exists is scanned; otherwise nothing is added
             // for this source.
-            if (GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(yahooMessanagerFolderPath))
+            if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(yahooMessanagerFolderPath))
                 AddFiles(new DirectoryInfo(yahooMessanagerFolderPath), new List<FavouriteItem>(), "Yahoo Messanger", lstFavouriteItems);
 
         }
@@ -143,7 +143,7 @@ namespace JalneTia.BusinessLayer
             // This path is the same folder the Outlook scan uses, so with both options on, that
             // folder's .pst files appear twice, once with no extension filter.
             String MozillaFireFoxFolderPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + Path.DirectorySeparatorChar + "Microsoft" + Path.DirectorySeparatorChar + "Outlook";
-            if (GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(MozillaFireFoxFolderPath))
+            if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(MozillaFireFoxFolderPath))
                 AddFiles(new DirectoryInfo(MozillaFireFoxFolderPath), new List<FavouriteItem>(), "Mozilla Firefox", lstFavouriteItems);
         }
         //#-------------------------------------------#
@@ -158,7 +158,7 @@ namespace JalneTia.BusinessLayer
             
                 // Favorites is scanned here and again by AddMyFavouritesFiles, so with both
                 // options on every favourite is listed twice.
-                if ( GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(InternetExplorerFolderPath))
+                if ( GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(InternetExplorerFolderPath))
                    AddFiles(new DirectoryInfo(InternetExplorerFolderPath), new List<FavouriteItem>(), "Internet Explorer", lstFavouriteItems);
         }
         //#-------------------------------------------#
@@ -169,7 +169,7 @@ namespace JalneTia.BusinessLayer
         {
             TaskProgress("Preparing List of MSN Messanger Chat files...");
             String MSNMessengerFolderPath = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + Path.DirectorySeparatorChar + "My Received Files";
-                if (GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(MSNMessengerFolderPath))
+                if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(MSNMessengerFolderPath))
                     AddFiles(new DirectoryInfo(MSNMessengerFolderPath), new List<FavouriteItem>(), "MSN Messanger", lstFavouriteItems);
             
         }
@@ -183,7 +183,7 @@ namespace JalneTia.BusinessLayer
         {
             TaskProgress("Preparing List of Microsoft Outlook files...");
             String MicrosoftOutlookFolderPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + Path.DirectorySeparatorChar + "Microsoft" + Path.DirectorySeparatorChar + "Outlook";
-            if (GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(MicrosoftOutlookFolderPath))
+            if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(MicrosoftOutlookFolderPath))
             {
 
                 // Only .pst files are taken from the Outlook folder; the extension is compared
@@ -203,7 +203,7 @@ namespace JalneTia.BusinessLayer
         {
             TaskProgress("Preparing List of My Favourite files ...");
             String myFavouritesPath = Environment.GetFolderPath(System.Environment.SpecialFolder.Favorites);
-                if (GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(myFavouritesPath))
+                if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(myFavouritesPath))
                     AddFiles(new DirectoryInfo(myFavouritesPath), new List<FavouriteItem>(), "My Favourites", lstFavouriteItems);
         }
         //#-------------------------------------------#
@@ -221,7 +221,7 @@ namespace JalneTia.BusinessLayer
             if (autoSelectionSettings.IsMicrosoftOutlookAddressBookSelected)
                 lstFileExtension.Add(new FavouriteItem("MS Outlook Address Book", AutoSelectionSettings.FileExtension.wab.ToString()));
             if (autoSelectionSettings.IsIntuitTurboTaxSelected)
-                lstFileExtension.Add(new FavouriteItem("Intuit TurboTax", AutoSelectionSettings.FileExtension.tax2000.ToString()));
+                lstFileExtension.Add(new FavouriteItem("Intuit TurboTax", AutoSelectionSettings.FileExtension.tax.ToString()));
             if (autoSelectionSettings.IsMicrosoftMoneySelected)
                 lstFileExtension.Add(new FavouriteItem("MS Money", AutoSelectionSettings.FileExtension.mny.ToString()));
             if (autoSelectionSettings.IsMicrosoftAccessSelected)
@@ -258,7 +258,7 @@ namespace JalneTia.BusinessLayer
             // scanned.
             TaskProgress("Preparing List of Outlook Express Items...");
             String OutlookExpressFolderPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + Path.DirectorySeparatorChar + "Identities";
-            if (GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(OutlookExpressFolderPath))
+            if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(OutlookExpressFolderPath))
             {
 
                 List<FavouriteItem> lstFileExtension = new List<FavouriteItem>();
@@ -276,12 +276,12 @@ namespace JalneTia.BusinessLayer
         {
             TaskProgress("Preparing List of files on Desktop...");
             String DesktopFolderPath = Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
-                if (GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(DesktopFolderPath))
+                if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(DesktopFolderPath))
                     AddFiles(new DirectoryInfo(DesktopFolderPath), new List<FavouriteItem>(), "Windows Desktop", lstFavouriteItems);
 
                 // The two checks are separate, so each system gets its own label for the same
                 // folder.
-                if (GlobalSettings.Instance.OperatingSystem == OS.LINUX && Directory.Exists(DesktopFolderPath))
+                if (GlobalSettings.Instance.OperatingSystem == OS.Linux && Directory.Exists(DesktopFolderPath))
                     AddFiles(new DirectoryInfo(DesktopFolderPath), new List<FavouriteItem>(), "Linux Desktop", lstFavouriteItems);
             
         }
@@ -293,7 +293,7 @@ namespace JalneTia.BusinessLayer
         {
             TaskProgress("Preparing List of My Documents files...");
             String myDocumentsFolderPath = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-                if (GlobalSettings.Instance.OperatingSystem == OS.WINDOWS && Directory.Exists(myDocumentsFolderPath))
+                if (GlobalSettings.Instance.OperatingSystem == OS.MicrosoftWindows && Directory.Exists(myDocumentsFolderPath))
                     AddFiles(new DirectoryInfo(myDocumentsFolderPath), new List<FavouriteItem>(), "My Documents", lstFavouriteItems);
             
         }

@@ -63,7 +63,7 @@ namespace JalneTia.BusinessLayer
                 // Counts every file in the list, including the ones skipped later, so "n out of
                 // total" may never reach the total.
                 TotalFileCount= fileList.Count.ToString();
-                activityLog = CommonFunction.PreLogActivity(IsScheduledBackup ? OperationType.ScheduledBackup.ToString() : OperationType.Backup.ToString());
+                activityLog = CommonFunction.PreLogActivity(IsScheduledBackup ? OperationType.ScheduledBackup.ToString() : OperationType.InteractiveBackup.ToString());
                 int fileIndex = 1;
                 foreach (FileDetail fileDetail in fileList)
                 {
@@ -92,7 +92,7 @@ namespace JalneTia.BusinessLayer
                     }
 
                     InnerDetails innerDetails = new InnerDetails();
-                    innerDetails.OperationType = IsScheduledBackup ? OperationType.ScheduledBackup.ToString() : OperationType.Backup.ToString() ;
+                    innerDetails.OperationType = IsScheduledBackup ? OperationType.ScheduledBackup.ToString() : OperationType.InteractiveBackup.ToString() ;
                     innerDetails.FileName = fileDetail.Fullpath;
                     innerDetails.FileSize = fileDetail.Size;
                     innerDetails.FileVersion = fileDetail.Version;
@@ -284,7 +284,7 @@ namespace JalneTia.BusinessLayer
         /// </summary>
         /// <param name="fileToUpload">File to be uploaded.</param>
         /// <returns>True if File has been successfully uploaded.</returns>
-        public Boolean ResumeTransfer(String fileToUpload, long offset, String guid, Boolean IsScheduledBackup, string ScheduledBackupInfoFile, EncryptionType encryptionType)
+        public Boolean ResumeTransfer(String fileToUpload, long offset, String guid, Boolean IsScheduledBackup, string ScheduledBackupInfoFile, JalneTia.Configuration.EncryptionType encryptionType)
         {
             if (!CommonFunction.CheckIfWorkspaceFolderExist())
                 return false;

@@ -109,7 +109,7 @@ namespace JalneTia.BusinessLayer
                         bodyMatter = string.Empty;
                         break;
 
-                    case MailType.ScheduleBackupError:
+                    case MailType.ScheduleBackupFailure:
 
                         subjectMatter = "garrelix Notification: Scheduled Backup failed!";
                         bodyMatter = "Dear  " + GlobalSettings.Instance.UserSettings.UserName + "</b><br/> <br/> GarreLix are sorry to inform you that<br>Following Scheduled Backup  <font color=red>did not</font> complete successfully:<br><br>Scheduled Backup Name: <b>" + param[0] + "</b><br/>Scheduled Backup Type: <b>" + param[1] + "</b><br/>Scheduled Backup Start Time: <b>" + param[2] + "</b><br/>Scheduled Backup Next Occurrence Date: <b>" + param[3] + "</b><br/>Reason : <b>" + param[4] + "</b><br/><br/>We recommend you to login to your GarreLix app and set your backup, So you know your Data is safe today.<br/><br/>Regards,<br>GarreLix support <br/><i><font size=2>Please do not reply to this email. This mailbox is not monitored and you will not receive a response. For assistance, please log a support ticket<a href=\"http://support.garrelix.example/anonymous_requests/new\"> here </a> </font></i>";

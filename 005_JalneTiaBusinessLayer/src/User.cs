@@ -66,7 +66,7 @@ namespace JalneTia.BusinessLayer
 
                 webClient.UseDefaultCredentials = true;
 
-                string _uri = "https://garrelix.example/securepage.aspx?uid=" + JalneTia.Configuration.CommonFunction.EncryptAccountInfo(userName) + "&pwd=" + JalneTia.Configuration.CommonFunction.EncryptAccountInfo(password);
+                string _uri = (System.Configuration.ConfigurationManager.AppSettings["UserInformationUrl"] ?? "https://garrelix.example/securepage.aspx") + "?uid=" + JalneTia.Configuration.CommonFunction.EncryptAccountInfo(userName) + "&pwd=" + JalneTia.Configuration.CommonFunction.EncryptAccountInfo(password);
 
                 sr = new StreamReader(webClient.OpenRead(_uri));
                 Application.DoEvents();

@@ -108,7 +108,7 @@ namespace JalneTia.Configuration
     /// <summary>
     /// Maile Type for sending Mail through C#
     /// </summary>
-    public enum MailType : int { ScheduleBackupFailure = 0, GeneralNotification = 1, ContactAdministrator = 2, ScheduleBackupSuccess = 3 };
+    public enum MailType : int { ScheduleBackupFailure = 0, GeneralNotification = 1, ContactAdministrator = 2, ScheduleBackupSuccess = 3, Backup = 4, Restore = 5 };
 
     #endregion
 
