@@ -183,11 +183,11 @@ using JalneTia.Configuration;
                         {
                             // Any index outside 0..2 maps to Unverifiable, and the restore is
                             // abandoned instead of writing bytes whose form is unknown.
-                            case EncryptionType.Unverifiable:
+                            case EncryptionType.Unknown:
                                 return this.AbortDownload(ftd);
                             case EncryptionType.None:
                                 break;
-                            case EncryptionType.Normal:
+                            case EncryptionType.System:
                                 // Normal encryption uses the default key, passed as an empty
                                 // string to Cryptic.
                                 c = new Cryptic(string.Empty);
@@ -217,7 +217,7 @@ using JalneTia.Configuration;
 
                                 }
                                 break;
-                            case EncryptionType.CustomKey:
+                            case EncryptionType.Custom:
                                 // For custom-key files both the account flag and a stored key are
                                 // needed; the stored EncKey is itself encrypted and is decrypted
                                 // just before use.
@@ -423,11 +423,11 @@ using JalneTia.Configuration;
                 case 0:
                     return EncryptionType.None;
                 case 1:
-                    return EncryptionType.Normal;
+                    return EncryptionType.System;
                 case 2:
-                    return EncryptionType.CustomKey;
+                    return EncryptionType.Custom;
                 default:
-                    return EncryptionType.Unverifiable;
+                    return EncryptionType.Unknown;
 
             }
         }
@@ -597,11 +597,11 @@ using JalneTia.Configuration;
                     IsResumeEncoded = false;
                     IsResumeCustomKeyEncoded = false;
                     break;
-                case EncryptionType.Normal:
+                case EncryptionType.System:
                     IsResumeEncoded = true;
                     IsResumeCustomKeyEncoded = false;
                     break;
-                case EncryptionType.CustomKey:
+                case EncryptionType.Custom:
                     IsResumeEncoded = true;
                     IsResumeCustomKeyEncoded = true;
                     break;
