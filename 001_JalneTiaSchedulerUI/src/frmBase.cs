@@ -351,7 +351,7 @@ namespace JalneTia.SchedulerUI
             {
                 // The account id is encrypted before it goes into the query string. pg=upgrade
                 // sends the user to the upgrade page.
-                string launchUrl = GlobalSettings.Instance.PublicWebsiteURL + "UserLogin.aspx?invoke=" + CommonFunction.EncryptAccountInfo(GlobalSettings.DeSerialize().UserSettings.UserId) + "&pg=upgrade";
+                string launchUrl = GlobalSettings.Instance.PublicWebsiteURL + "UserLogin.aspx?invoke=" + JalneTia.Configuration.CommonFunction.EncryptAccountInfo(GlobalSettings.DeSerialize().UserSettings.UserId) + "&pg=upgrade";
                 Process.Start(launchUrl);
             }
             catch(Exception exc)           
