@@ -198,7 +198,7 @@ namespace JalneTia.UI
             {
                 lblOperationStatus.Invoke(new MethodInvoker(delegate()
                 {
-                    // Perform on the UI thread
+                    RestoreWebServiceProgress(guid, progressPercentage, message);
                 }));
             }
             catch (Exception ex)

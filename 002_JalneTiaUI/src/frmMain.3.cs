@@ -929,6 +929,7 @@ namespace JalneTia.UI
                 bool IsBuildRestoreTreeWithoutSync = Convert.ToBoolean(Arguments[1]);
                 bool result = JalneTia.BusinessLayer.CommonFunction.SynchronizeServer(IsFillRestoreTreeView, true,
                     IsBuildRestoreTreeWithoutSync);
+                e.Result = result && IsFillRestoreTreeView;
 
                 Application.DoEvents();
 
@@ -984,6 +985,8 @@ namespace JalneTia.UI
                         MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 else
                 {
+                    bw_LoadRestoreTree.RunWorkerCompleted -=
+                        new RunWorkerCompletedEventHandler(bw_LoadRestoreTree_RunWorkerCompleted);
                     bw_LoadRestoreTree.RunWorkerCompleted +=
                         new RunWorkerCompletedEventHandler(bw_LoadRestoreTree_RunWorkerCompleted);
                     bw_LoadRestoreTree.RunWorkerAsync(Arguments);
@@ -999,6 +1002,13 @@ namespace JalneTia.UI
         {
             try
             {
+                // A refresh that fills the tree view shows the RestoreTree.XML it has just built.
+                if (Convert.ToBoolean(e.Result))
+                    treeViewRestore.Model = new RestoreTreeModel(GlobalSettings.Instance.CurrentUserFolderPath + "RestoreTree.XML");
+                pnlLoadingData.Visible = false;
+                this.Cursor = Cursors.Default;
+                tsbRefresh.Enabled = true;
+
                 // IsLoadSearch opens the search window only after the tree has loaded. It is
                 // cleared afterwards so later loads do not reopen it.
                 if (IsLoadSearch)

@@ -531,6 +531,13 @@ namespace JalneTia.UI
                     return;
                 }
 
+                // An empty list with Favourite Items on backs up the favourite items.
+                if (lvBackupListView.Items.Count == 0)
+                {
+                    PopulateGridWithFavouriteItems();
+                    return;
+                }
+
                 DumpBackupListToDisk();
 
                 btnStartBackup.Enabled = false;

@@ -84,6 +84,15 @@ namespace JalneTia.UI
             this.size = new JalneTia.Controls.Tree.NodeControls.NodeTextBox();
             this.date = new JalneTia.Controls.Tree.NodeControls.NodeTextBox();
             this.type = new JalneTia.Controls.Tree.NodeControls.NodeTextBox();
+            this.tcName = new JalneTia.Controls.Tree.TreeColumn();
+            this.tcSize = new JalneTia.Controls.Tree.TreeColumn();
+            this.tcDate = new JalneTia.Controls.Tree.TreeColumn();
+            this.tcType = new JalneTia.Controls.Tree.TreeColumn();
+            this.tcRestoreName = new JalneTia.Controls.Tree.TreeColumn();
+            this.tcRestoreSize = new JalneTia.Controls.Tree.TreeColumn();
+            this.tcRestoreType = new JalneTia.Controls.Tree.TreeColumn();
+            this.tcRestoreDate = new JalneTia.Controls.Tree.TreeColumn();
+            this.tcRestoreVersion = new JalneTia.Controls.Tree.TreeColumn();
             this.tpRestore = new System.Windows.Forms.TabPage();
             this.treeViewRestore = new JalneTia.Controls.Tree.TreeViewAdv();
             this.restoreCheckBox = new JalneTia.Controls.Tree.NodeControls.NodeCheckBox();
@@ -470,7 +479,36 @@ namespace JalneTia.UI
             this.treeView.ContextMenuStrip = this.cmnuBackup;
             this.treeView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.treeView.Name = "treeView";
-            //TREE-BACKUP
+            this.tcName.Header = "Name";
+            this.tcName.Width = 330;
+            this.treeView.Columns.Add(this.tcName);
+            this.tcSize.Header = "Size";
+            this.tcSize.Width = 90;
+            this.treeView.Columns.Add(this.tcSize);
+            this.tcDate.Header = "Date Modified";
+            this.tcDate.Width = 150;
+            this.treeView.Columns.Add(this.tcDate);
+            this.tcType.Header = "Type";
+            this.tcType.Width = 90;
+            this.treeView.Columns.Add(this.tcType);
+            this.checkBox.DataPropertyName = "CheckState";
+            this.checkBox.ParentColumn = this.tcName;
+            this.treeView.NodeControls.Add(this.checkBox);
+            this.icon.ParentColumn = this.tcName;
+            this.treeView.NodeControls.Add(this.icon);
+            this.name.DataPropertyName = "Name";
+            this.name.ParentColumn = this.tcName;
+            this.treeView.NodeControls.Add(this.name);
+            this.size.DataPropertyName = "Size";
+            this.size.ParentColumn = this.tcSize;
+            this.treeView.NodeControls.Add(this.size);
+            this.date.DataPropertyName = "Date";
+            this.date.ParentColumn = this.tcDate;
+            this.treeView.NodeControls.Add(this.date);
+            this.type.DataPropertyName = "Type";
+            this.type.ParentColumn = this.tcType;
+            this.treeView.NodeControls.Add(this.type);
+            this.treeView.UseColumns = true;
             // 
             // cmnuBackup
             // 
@@ -496,7 +534,43 @@ namespace JalneTia.UI
             // 
             this.treeViewRestore.Dock = System.Windows.Forms.DockStyle.Fill;
             this.treeViewRestore.Name = "treeViewRestore";
-            //TREE-RESTORE
+            this.treeViewRestore.LoadOnDemand = false;
+            this.tcRestoreName.Header = "Name";
+            this.tcRestoreName.Width = 330;
+            this.treeViewRestore.Columns.Add(this.tcRestoreName);
+            this.tcRestoreSize.Header = "Size";
+            this.tcRestoreSize.Width = 90;
+            this.treeViewRestore.Columns.Add(this.tcRestoreSize);
+            this.tcRestoreType.Header = "Type";
+            this.tcRestoreType.Width = 70;
+            this.treeViewRestore.Columns.Add(this.tcRestoreType);
+            this.tcRestoreDate.Header = "Date Modified";
+            this.tcRestoreDate.Width = 150;
+            this.treeViewRestore.Columns.Add(this.tcRestoreDate);
+            this.tcRestoreVersion.Header = "Version";
+            this.tcRestoreVersion.Width = 60;
+            this.treeViewRestore.Columns.Add(this.tcRestoreVersion);
+            this.restoreCheckBox.DataPropertyName = "CheckState";
+            this.restoreCheckBox.ParentColumn = this.tcRestoreName;
+            this.treeViewRestore.NodeControls.Add(this.restoreCheckBox);
+            this.restoreIcon.ParentColumn = this.tcRestoreName;
+            this.treeViewRestore.NodeControls.Add(this.restoreIcon);
+            this.restoreName.DataPropertyName = "Name";
+            this.restoreName.ParentColumn = this.tcRestoreName;
+            this.treeViewRestore.NodeControls.Add(this.restoreName);
+            this.restoreSize.DataPropertyName = "Size";
+            this.restoreSize.ParentColumn = this.tcRestoreSize;
+            this.treeViewRestore.NodeControls.Add(this.restoreSize);
+            this.restoreType.DataPropertyName = "Type";
+            this.restoreType.ParentColumn = this.tcRestoreType;
+            this.treeViewRestore.NodeControls.Add(this.restoreType);
+            this.restoreDate.DataPropertyName = "Date";
+            this.restoreDate.ParentColumn = this.tcRestoreDate;
+            this.treeViewRestore.NodeControls.Add(this.restoreDate);
+            this.restoreVersion.DataPropertyName = "Version";
+            this.restoreVersion.ParentColumn = this.tcRestoreVersion;
+            this.treeViewRestore.NodeControls.Add(this.restoreVersion);
+            this.treeViewRestore.UseColumns = true;
             // 
             // panel7
             // 
@@ -625,5 +699,15 @@ namespace JalneTia.UI
         }
 
         #endregion
+
+        private JalneTia.Controls.Tree.TreeColumn tcName;
+        private JalneTia.Controls.Tree.TreeColumn tcSize;
+        private JalneTia.Controls.Tree.TreeColumn tcDate;
+        private JalneTia.Controls.Tree.TreeColumn tcType;
+        private JalneTia.Controls.Tree.TreeColumn tcRestoreName;
+        private JalneTia.Controls.Tree.TreeColumn tcRestoreSize;
+        private JalneTia.Controls.Tree.TreeColumn tcRestoreType;
+        private JalneTia.Controls.Tree.TreeColumn tcRestoreDate;
+        private JalneTia.Controls.Tree.TreeColumn tcRestoreVersion;
     }
 }
