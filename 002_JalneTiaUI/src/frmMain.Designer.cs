@@ -330,7 +330,9 @@ namespace JalneTia.UI
             this.tabBackupRestore.Controls.Add(this.tpBackup);
             this.tabBackupRestore.Controls.Add(this.tpRestore);
             this.tabBackupRestore.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tabBackupRestore.Location = new System.Drawing.Point(0, 113);
             this.tabBackupRestore.Name = "tabBackupRestore";
+            this.tabBackupRestore.Size = new System.Drawing.Size(860, 457);
             this.tabBackupRestore.SelectedIndex = 0;
             this.tabBackupRestore.Selected += new System.Windows.Forms.TabControlEventHandler(this.tabBackupRestore_Selected);
             // 
@@ -342,6 +344,7 @@ namespace JalneTia.UI
             this.tpBackup.Controls.Add(this.panel3);
             this.tpBackup.Controls.Add(this.panel2);
             this.tpBackup.Name = "tpBackup";
+            this.tpBackup.Size = new System.Drawing.Size(852, 431);
             this.tpBackup.Text = "Backup";
             this.lblDragDropMessage.AutoSize = true;
             this.lblDragDropMessage.BackColor = System.Drawing.SystemColors.Window;
@@ -528,6 +531,7 @@ namespace JalneTia.UI
             this.tpRestore.Controls.Add(this.treeViewRestore);
             this.tpRestore.Controls.Add(this.panel7);
             this.tpRestore.Name = "tpRestore";
+            this.tpRestore.Size = new System.Drawing.Size(852, 431);
             this.tpRestore.Text = "Restore";
             // 
             // treeViewRestore
