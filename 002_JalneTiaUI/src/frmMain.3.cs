@@ -452,8 +452,8 @@ namespace JalneTia.UI
                 this.Dispose();
                 GC.Collect();
                 Application.DoEvents();
+                // Under Mono a DoEvents after Exit takes the quit message and the program stays.
                 Application.Exit();
-                Application.DoEvents();
             }
             catch (Exception ex)
             { ErrorLogger.Write(ex); }
