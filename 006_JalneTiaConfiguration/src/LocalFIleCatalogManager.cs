@@ -964,7 +964,7 @@ namespace JalneTia.Configuration
         /// <returns> 2 if encrypted with a custom key 
         ///              1 if encrypted without a custom key 
         ///         0 if the file is un-encrypted </returns>
-        internal int GetEncryptionType(string catalogFile, string fileName, string fileVersion)
+        public int GetEncryptionType(string catalogFile, string fileName, string fileVersion)
         {
             if (File.Exists(catalogFile))
             {
