@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using JalneTia.Configuration;
 using JalneTia.FileTransferLibrary;
 using Xunit;
@@ -67,6 +69,68 @@ namespace JalneTia.Tests
             Assert.True(Operations().DownloadFile(original, string.Empty, restoreFolder, false));
 
             Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "report.dat")));
+        }
+    
+        [Fact]
+        public void CancelledUploadIsReportedAndResumesFromItsOffset()
+        {
+            PreferenceSettings preferences = GlobalSettings.Instance.PreferenceSettings;
+            preferences.IsEnableFileCompressionAndEncryption = true;
+            preferences.IsAutoDataPacketSize = false;
+            preferences.DataPacketSizeInKB = "4096";
+            string original = NewFile("big.dat", 60000);
+            FileOperations upload = new FileOperations();
+            upload.WSProgress += delegate(string item, int percent, string message)
+            {
+                if (percent > 0 && percent < 100)
+                    GlobalSettings.Instance.IsBackupCancelled = true;
+            };
+
+            Assert.False(upload.UploadFile(original, false, string.Empty));
+
+            GlobalSettings.Instance.IsBackupCancelled = false;
+            FileDetail incomplete = Operations().IsResumeTransfer(false);
+            Assert.Equal("NO", incomplete.Type);
+            Assert.Equal(original, incomplete.Fullpath);
+            long received = Convert.ToInt64(incomplete.Size);
+            Assert.InRange(received, 1, 59999);
+            // The resumed copy is zipped and encrypted again, later than the first one.
+            Thread.Sleep(2100);
+
+            Assert.True(Operations().UploadFile(original, received, Path.GetFileNameWithoutExtension(incomplete.CodeName),
+                false, string.Empty, CommonFunction.getEncryptionType(incomplete)));
+
+            Assert.Equal("YES", Operations().IsResumeTransfer(false).Type);
+            string restoreFolder = Path.Combine(folder, "restored");
+            Directory.CreateDirectory(restoreFolder);
+            Assert.True(Operations().DownloadFile(original, string.Empty, restoreFolder, false));
+            Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "big.dat")));
+        }
+
+        [Fact]
+        public void VersionsAreListedDeletedAndInTheDownloadedCatalog()
+        {
+            string original = NewFile("notes.txt", 3000);
+            Assert.True(Operations().UploadFile(original, false, string.Empty));
+            File.WriteAllText(original, "second version");
+            Assert.True(Operations().UploadFile(original, false, string.Empty));
+
+            List<FileDetail> history = Operations().GetFileVersionHistory(original);
+            Assert.Equal(new[] { "1", "2" }, history.ConvertAll(f => f.Version).ToArray());
+            Assert.Equal("3014", Operations().GetUsedSpace());
+
+            Assert.True(Operations().DeleteFileVersionFromFileCatalog(original, "1"));
+            Assert.Equal(new[] { "2" }, Operations().GetFileVersionHistory(original).ConvertAll(f => f.Version).ToArray());
+            string restoreFolder = Path.Combine(folder, "restored");
+            Directory.CreateDirectory(restoreFolder);
+            Assert.False(Operations().DownloadFile(original, "1", restoreFolder, false));
+            Assert.True(Operations().DownloadFile(original, string.Empty, restoreFolder, false));
+            Assert.Equal("second version", File.ReadAllText(Path.Combine(restoreFolder, "notes.txt")));
+
+            string userFolder = GlobalSettings.Instance.CurrentUserFolderPath;
+            Assert.True(Operations().DownloadFile(Path.Combine(userFolder, "RestoreTree.XML"), string.Empty, userFolder, true));
+            List<FileDetail> catalog = new LocalFileCatalogManager().GetFileVersionHistory(Path.Combine(userFolder, "FileCatalog.XML"), original);
+            Assert.Equal("2", Assert.Single(catalog).Version);
         }
     }
 }

@@ -49,6 +49,9 @@ namespace JalneTia.Configuration
             byte[] buffer = new byte[BufferSize];
 
             ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(Path.GetFileName(SrcFile));
+            // The file's own time, not the time of zipping: a resumed upload zips the file again and
+            // must get the same bytes.
+            entry.DateTime = File.GetLastWriteTime(SrcFile);
 
             ZipStream.PutNextEntry(entry);
 
