@@ -132,5 +132,18 @@ namespace JalneTia.Tests
             List<FileDetail> catalog = new LocalFileCatalogManager().GetFileVersionHistory(Path.Combine(userFolder, "FileCatalog.XML"), original);
             Assert.Equal("2", Assert.Single(catalog).Version);
         }
+    
+        [Fact]
+        public void SignInPageAnswersTheAccountAndRefusesAWrongPassword()
+        {
+            JalneTia.BusinessLayer.User user = new JalneTia.BusinessLayer.User();
+
+            System.Collections.ArrayList row = user.GetUserInformation(server.UserName, server.Password);
+            Assert.Equal(15, row.Count);
+            Assert.Equal(server.UserName, row[1]);
+            Assert.Equal(server.Password, row[12]);
+
+            Assert.Null(user.GetUserInformation(server.UserName, server.Password + "x"));
+        }
     }
 }
