@@ -25,7 +25,9 @@ namespace JalneTia.Controls.Tree
         private readonly List<TreeNodeAdv> _rows = new List<TreeNodeAdv>();
         private readonly VScrollBar _vScrollBar = new VScrollBar();
         private readonly ToolTip _toolTip = new ToolTip();
+        private readonly Timer _toolTipTimer = new Timer();
         private string _toolTipText;
+        private Point _toolTipPoint;
         private bool _loadOnDemand = true;
         private bool _useColumns;
         private int _rowHeight = 18;
@@ -42,10 +44,15 @@ namespace JalneTia.Controls.Tree
             BackColor = SystemColors.Window;
             _nodeControls = new NodeControlCollection(this);
             _root = CreateRoot();
-            _vScrollBar.Dock = DockStyle.Right;
             _vScrollBar.Visible = false;
             _vScrollBar.ValueChanged += delegate { Invalidate(); };
             Controls.Add(_vScrollBar);
+            _toolTipTimer.Interval = 500;
+            _toolTipTimer.Tick += delegate
+            {
+                _toolTipTimer.Stop();
+                _toolTip.Show(_toolTipText, this, _toolTipPoint.X, _toolTipPoint.Y + 20, 5000);
+            };
         }
 
         #region Properties
@@ -233,6 +240,7 @@ namespace JalneTia.Controls.Tree
             AddRows(_root);
             int visible = VisibleRowCount;
             _vScrollBar.Visible = _rows.Count > visible;
+            _vScrollBar.SetBounds(ClientSize.Width - _vScrollBar.Width, TopOffset, _vScrollBar.Width, Math.Max(0, ClientSize.Height - TopOffset));
             _vScrollBar.Maximum = Math.Max(0, _rows.Count - 1);
             _vScrollBar.LargeChange = visible;
             _vScrollBar.SmallChange = 1;
@@ -487,9 +495,27 @@ namespace JalneTia.Controls.Tree
             if (text != _toolTipText)
             {
                 _toolTipText = text;
-                _toolTip.SetToolTip(this, text);
+                _toolTipPoint = e.Location;
+                HideToolTip();
+                if (!string.IsNullOrEmpty(text))
+                {
+                    _toolTipTimer.Start();
+                }
             }
             base.OnMouseMove(e);
+        }
+
+        private void HideToolTip()
+        {
+            _toolTipTimer.Stop();
+            _toolTip.Hide(this);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            _toolTipText = null;
+            HideToolTip();
+            base.OnMouseLeave(e);
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)
@@ -578,6 +604,7 @@ namespace JalneTia.Controls.Tree
         {
             if (disposing)
             {
+                _toolTipTimer.Dispose();
                 _toolTip.Dispose();
             }
             base.Dispose(disposing);
