@@ -417,9 +417,9 @@ namespace JalneTia.Controls.Tree
                         TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                     x += column.Width;
                 }
-                if (x < ContentWidth)
+                if (x < ClientSize.Width)
                 {
-                    g.FillRectangle(SystemBrushes.Control, new Rectangle(x, 0, ContentWidth - x, HeaderHeight));
+                    g.FillRectangle(SystemBrushes.Control, new Rectangle(x, 0, ClientSize.Width - x, HeaderHeight));
                 }
             }
             base.OnPaint(e);
