@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Windows.Forms;
 
 namespace JalneTia.Controls.ProgressBar
 {
@@ -25,77 +26,42 @@ namespace JalneTia.Controls.ProgressBar
     }
 
     /// <summary>
-    /// Fills the background with one colour.
+    /// Fills the background white.
     /// </summary>
     public class PlainBackgroundPainter : Component, IBackgroundPainter
     {
-        private Color _color = Color.White;
-
-        public Color Color
-        {
-            get { return _color; }
-            set { _color = value; }
-        }
-
         public void PaintBackground(Rectangle box, Graphics g)
         {
-            using (Brush brush = new SolidBrush(_color))
-            {
-                g.FillRectangle(brush, box);
-            }
+            g.FillRectangle(Brushes.White, box);
         }
     }
 
     /// <summary>
-    /// Fills the background with a vertical gradient from LightColor to DarkColor.
+    /// Fills the background with a vertical white to grey gradient.
     /// </summary>
     public class GradientBackgroundPainter : Component, IBackgroundPainter
     {
-        private Color _lightColor = Color.White;
-        private Color _darkColor = Color.Gainsboro;
-
-        public Color LightColor
-        {
-            get { return _lightColor; }
-            set { _lightColor = value; }
-        }
-
-        public Color DarkColor
-        {
-            get { return _darkColor; }
-            set { _darkColor = value; }
-        }
-
         public void PaintBackground(Rectangle box, Graphics g)
         {
-            if (box.Width <= 0 || box.Height <= 0)
+            if (box.Width > 0 && box.Height > 0)
             {
-                return;
-            }
-            using (Brush brush = new LinearGradientBrush(box, _lightColor, _darkColor, LinearGradientMode.Vertical))
-            {
-                g.FillRectangle(brush, box);
+                using (Brush brush = new LinearGradientBrush(box, Color.White, Color.Gainsboro, LinearGradientMode.Vertical))
+                {
+                    g.FillRectangle(brush, box);
+                }
             }
         }
     }
 
     /// <summary>
-    /// Draws the bar as blocks with a lighter top half.
+    /// Draws the bar as blue blocks with a lighter top half.
     /// </summary>
     public class JavaProgressPainter : Component, IProgressPainter
     {
-        private Color _color = Color.FromArgb(99, 130, 191);
-
-        public Color Color
-        {
-            get { return _color; }
-            set { _color = value; }
-        }
-
         public void PaintProgress(Rectangle box, Graphics g)
         {
-            using (Brush dark = new SolidBrush(_color))
-            using (Brush light = new SolidBrush(ControlPaintLight(_color)))
+            using (Brush dark = new SolidBrush(Color.FromArgb(99, 130, 191)))
+            using (Brush light = new SolidBrush(Color.FromArgb(177, 192, 223)))
             {
                 for (int x = box.X; x < box.Right; x += 8)
                 {
@@ -105,30 +71,17 @@ namespace JalneTia.Controls.ProgressBar
                 }
             }
         }
-
-        internal static Color ControlPaintLight(Color color)
-        {
-            return Color.FromArgb((color.R + 255) / 2, (color.G + 255) / 2, (color.B + 255) / 2);
-        }
     }
 
     /// <summary>
-    /// Draws the bar with diagonal stripes of Color over a lighter ground.
+    /// Draws the bar with green diagonal stripes.
     /// </summary>
     public class BarberPoleProgressPainter : Component, IProgressPainter
     {
-        private Color _color = Color.FromArgb(80, 160, 80);
-
-        public Color Color
-        {
-            get { return _color; }
-            set { _color = value; }
-        }
-
         public void PaintProgress(Rectangle box, Graphics g)
         {
-            using (Brush ground = new SolidBrush(JavaProgressPainter.ControlPaintLight(_color)))
-            using (Pen stripe = new Pen(_color, 4))
+            using (Brush ground = new SolidBrush(Color.FromArgb(167, 207, 167)))
+            using (Pen stripe = new Pen(Color.FromArgb(80, 160, 80), 4))
             {
                 g.FillRectangle(ground, box);
                 Region clip = g.Clip;
@@ -147,18 +100,9 @@ namespace JalneTia.Controls.ProgressBar
     /// </summary>
     public class FlatGlossPainter : Component, IGlossPainter
     {
-        private int _alpha = 90;
-
-        [DefaultValue(90)]
-        public int Alpha
-        {
-            get { return _alpha; }
-            set { _alpha = value; }
-        }
-
         public void PaintGloss(Rectangle box, Graphics g)
         {
-            using (Brush brush = new SolidBrush(Color.FromArgb(_alpha, Color.White)))
+            using (Brush brush = new SolidBrush(Color.FromArgb(90, Color.White)))
             {
                 g.FillRectangle(brush, new Rectangle(box.X, box.Y, box.Width, box.Height / 2));
             }
@@ -166,43 +110,24 @@ namespace JalneTia.Controls.ProgressBar
     }
 
     /// <summary>
-    /// A one-pixel border of Color.
+    /// A one-pixel grey border.
     /// </summary>
     public class PlainBorderPainter : Component, IBorderPainter
     {
-        private Color _color = Color.Gray;
-
-        public Color Color
-        {
-            get { return _color; }
-            set { _color = value; }
-        }
-
         public void PaintBorder(Rectangle box, Graphics g)
         {
-            using (Pen pen = new Pen(_color))
-            {
-                g.DrawRectangle(pen, box);
-            }
+            g.DrawRectangle(Pens.Gray, box);
         }
     }
 
     /// <summary>
-    /// A border of Border3DStyle.
+    /// A sunken 3D border.
     /// </summary>
     public class StyledBorderPainter : Component, IBorderPainter
     {
-        private System.Windows.Forms.Border3DStyle _style = System.Windows.Forms.Border3DStyle.SunkenOuter;
-
-        public System.Windows.Forms.Border3DStyle Border3D
-        {
-            get { return _style; }
-            set { _style = value; }
-        }
-
         public void PaintBorder(Rectangle box, Graphics g)
         {
-            System.Windows.Forms.ControlPaint.DrawBorder3D(g, new Rectangle(box.X, box.Y, box.Width + 1, box.Height + 1), _style);
+            ControlPaint.DrawBorder3D(g, new Rectangle(box.X, box.Y, box.Width + 1, box.Height + 1), Border3DStyle.SunkenOuter);
         }
     }
 }

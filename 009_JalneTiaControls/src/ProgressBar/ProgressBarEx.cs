@@ -12,7 +12,6 @@ namespace JalneTia.Controls.ProgressBar
     public class ProgressBarEx : Control
     {
         private int _value;
-        private int _minimum;
         private int _maximum = 100;
 
         public ProgressBarEx()
@@ -25,21 +24,14 @@ namespace JalneTia.Controls.ProgressBar
         public int Value
         {
             get { return _value; }
-            set { _value = Math.Max(_minimum, Math.Min(_maximum, value)); Invalidate(); }
-        }
-
-        [DefaultValue(0)]
-        public int Minimum
-        {
-            get { return _minimum; }
-            set { _minimum = value; Value = _value; }
+            set { _value = Math.Max(0, Math.Min(_maximum, value)); Invalidate(); }
         }
 
         [DefaultValue(100)]
         public int Maximum
         {
             get { return _maximum; }
-            set { _maximum = Math.Max(_minimum, value); Value = _value; }
+            set { _maximum = Math.Max(0, value); Value = _value; }
         }
 
         public IBackgroundPainter BackgroundPainter { get; set; }
@@ -68,8 +60,7 @@ namespace JalneTia.Controls.ProgressBar
             {
                 g.FillRectangle(SystemBrushes.Control, box);
             }
-            int range = _maximum - _minimum;
-            int filled = (range <= 0) ? 0 : (int)((long)(box.Width - 2) * (_value - _minimum) / range);
+            int filled = (_maximum <= 0) ? 0 : (int)((long)(box.Width - 2) * _value / _maximum);
             Rectangle bar = new Rectangle(box.X + 1, box.Y + 1, filled, box.Height - 1);
             if (bar.Width > 0)
             {

@@ -30,12 +30,10 @@ namespace JalneTia.Controls.Tree
         private Point _toolTipPoint;
         private bool _loadOnDemand = true;
         private bool _useColumns;
-        private int _rowHeight = 18;
-        private int _indent = 19;
+        private const int _rowHeight = 18;
+        private const int _indent = 19;
 
         public event EventHandler<TreeViewAdvEventArgs> Expanded;
-        public event EventHandler<TreeViewAdvEventArgs> Collapsed;
-        public event EventHandler SelectionChanged;
 
         public TreeViewAdv()
         {
@@ -109,10 +107,6 @@ namespace JalneTia.Controls.Tree
                     _selectedNode = value;
                     EnsureVisible(value);
                     Invalidate();
-                    if (SelectionChanged != null)
-                    {
-                        SelectionChanged(this, EventArgs.Empty);
-                    }
                 }
             }
         }
@@ -146,20 +140,6 @@ namespace JalneTia.Controls.Tree
         {
             get { return _useColumns; }
             set { _useColumns = value; UpdateRows(); }
-        }
-
-        [DefaultValue(18)]
-        public int RowHeight
-        {
-            get { return _rowHeight; }
-            set { _rowHeight = Math.Max(1, value); UpdateRows(); }
-        }
-
-        [DefaultValue(19)]
-        public int Indent
-        {
-            get { return _indent; }
-            set { _indent = value; Invalidate(); }
         }
 
         private int TopOffset
@@ -215,10 +195,9 @@ namespace JalneTia.Controls.Tree
                 SelectedNode = node;
             }
             UpdateRows();
-            EventHandler<TreeViewAdvEventArgs> handler = value ? Expanded : Collapsed;
-            if (handler != null)
+            if (value && Expanded != null)
             {
-                handler(this, new TreeViewAdvEventArgs(node));
+                Expanded(this, new TreeViewAdvEventArgs(node));
             }
         }
 
@@ -273,7 +252,7 @@ namespace JalneTia.Controls.Tree
             _vScrollBar.Value = Math.Max(0, Math.Min(MaxScroll, firstRow));
         }
 
-        public void EnsureVisible(TreeNodeAdv node)
+        private void EnsureVisible(TreeNodeAdv node)
         {
             int index = _rows.IndexOf(node);
             if (index < 0)

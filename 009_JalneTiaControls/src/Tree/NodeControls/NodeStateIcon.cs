@@ -3,18 +3,11 @@ using System.Drawing;
 namespace JalneTia.Controls.Tree.NodeControls
 {
     /// <summary>
-    /// A file icon for a leaf, an open or closed folder icon for other nodes. LeafImage, OpenedImage and
-    /// ClosedImage replace the drawn icons when set.
+    /// A file icon for a leaf, an open or closed folder icon for other nodes.
     /// </summary>
     public class NodeStateIcon : NodeControl
     {
         private const int IconSize = 16;
-
-        public Image LeafImage { get; set; }
-
-        public Image OpenedImage { get; set; }
-
-        public Image ClosedImage { get; set; }
 
         internal override int GetPreferredWidth(TreeNodeAdv node)
         {
@@ -24,12 +17,7 @@ namespace JalneTia.Controls.Tree.NodeControls
         internal override void Draw(TreeNodeAdv node, Graphics g, Rectangle bounds, bool selected)
         {
             Rectangle r = new Rectangle(bounds.X + 2, bounds.Y + (bounds.Height - IconSize) / 2, IconSize, IconSize);
-            Image image = node.IsLeaf ? LeafImage : (node.IsExpanded ? OpenedImage : ClosedImage);
-            if (image != null)
-            {
-                g.DrawImage(image, r);
-            }
-            else if (node.IsLeaf)
+            if (node.IsLeaf)
             {
                 Point[] page = { new Point(r.X + 3, r.Y + 1), new Point(r.X + 10, r.Y + 1), new Point(r.X + 13, r.Y + 4),
                                  new Point(r.X + 13, r.Bottom - 1), new Point(r.X + 3, r.Bottom - 1) };

@@ -24,9 +24,6 @@ namespace JalneTia.Controls.Tree.NodeControls
         [DefaultValue(false)]
         public bool EditEnabled { get; set; }
 
-        [DefaultValue(HorizontalAlignment.Left)]
-        public HorizontalAlignment TextAlign { get; set; }
-
         public string GetText(TreeNodeAdv node)
         {
             object value = GetValue(node);
@@ -41,9 +38,7 @@ namespace JalneTia.Controls.Tree.NodeControls
 
         internal override void Draw(TreeNodeAdv node, Graphics g, Rectangle bounds, bool selected)
         {
-            TextFormatFlags flags = TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix |
-                (TextAlign == HorizontalAlignment.Right ? TextFormatFlags.Right :
-                 TextAlign == HorizontalAlignment.Center ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left);
+            TextFormatFlags flags = TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix;
             Color color = selected ? SystemColors.HighlightText : Parent.ForeColor;
             TextRenderer.DrawText(g, GetText(node), Parent.Font, bounds, color, flags);
         }
