@@ -43,7 +43,12 @@ namespace JalneTia.Controls.Tree
             _nodeControls = new NodeControlCollection(this);
             _root = CreateRoot();
             _vScrollBar.Visible = false;
-            _vScrollBar.ValueChanged += delegate { Invalidate(); };
+            _vScrollBar.ValueChanged += delegate
+            {
+                _toolTipText = null;
+                HideToolTip();
+                Invalidate();
+            };
             Controls.Add(_vScrollBar);
             _toolTipTimer.Interval = 500;
             _toolTipTimer.Tick += delegate
