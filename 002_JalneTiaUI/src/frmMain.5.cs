@@ -227,7 +227,7 @@ namespace JalneTia.UI
             try
             {
                 wc.UseDefaultCredentials = true;
-                readerref = new StreamReader(wc.OpenRead("http://vendor.example/download/dnversion.xml"));
+                readerref = new StreamReader(wc.OpenRead(System.Configuration.ConfigurationManager.AppSettings["LatestVersionUrl"] ?? "http://vendor.example/download/dnversion.xml"));
 
                 Application.DoEvents();
 

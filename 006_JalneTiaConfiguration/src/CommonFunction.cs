@@ -159,13 +159,13 @@ namespace JalneTia.Configuration
         /// <param name="bodyMatter">Body of the mail to be send to the recipients</param>
         public static bool SendMail(string fromAddress, string displayName, string toAddress, string subjectMatter, string bodyMatter, string fileAttachment)
         {
-            var client = new SmtpClient("mail.fabrikam.example");
+            var client = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["SmtpHost"] ?? "mail.fabrikam.example");
             var mailMessage = new MailMessage();
             var zipFilePath = string.Empty;
             try
             {
                 var from = new MailAddress(fromAddress, displayName);
-                client.Port = 25;
+                client.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"] ?? "25");
 
                 mailMessage.From = from;
                 mailMessage.To.Add(toAddress);
