@@ -20,7 +20,7 @@ namespace JalneTia.UI
         private Label label1;
         private Label label2;
         private Panel panel3;
-        private TabControl tabPreference;
+        public TabControl tabPreference;
         private TabPage tabGeneral;
         private TabPage tabBackup;
         private TabPage tabAdvanced;

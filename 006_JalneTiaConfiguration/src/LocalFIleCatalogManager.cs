@@ -708,8 +708,7 @@ namespace JalneTia.Configuration
         }
 
         /// <summary>
-        /// Filters on the encoded name attribute, compared after lowercasing ASCII letters on both
-        /// sides. An empty fileType accepts every type. It returns null if the catalog is missing
+        /// Filters on the decoded name, compared after lowercasing both sides. An empty fileType accepts every type. It returns null if the catalog is missing
         /// and an empty list on error. CodeName is not filled here, and LastModified is filled only
         /// when fileType is empty.
         /// </summary>
@@ -724,17 +723,17 @@ namespace JalneTia.Configuration
                     return searchFileList;
                 }
                 xmlDocument.Load(CatalogFile);
-                searchCriteria = EncodeFile(searchCriteria);
-                // The search term is placed inside double quotes, not passed through
-                // ToXPathLiteral.
-                string xPathExpression = @"FileServer/File[contains(translate(@name, 'ABCDEFGHIJKLMNOPQRSTUVWXYZ', 'abcdefghijklmnopqrstuvwxyz'),"
-                                                    + @"""" + searchCriteria.ToLower() + @""")]";
+                // The names are stored Base64-encoded, so they are decoded before the search term
+                // is looked for in them.
+                string xPathExpression = @"FileServer/File";
 
                 searchFileList = new List<FileDetail>();
 
                 XmlNodeList fileNodes = xmlDocument.SelectNodes(xPathExpression);
                 foreach (XmlNode fileNode in fileNodes)
                 {
+                    if (!DecodeFile(fileNode.Attributes["name"].InnerText).ToLower().Contains(searchCriteria.ToLower()))
+                        continue;
                     if (fileType == string.Empty)
                     {
                         FileDetail fileDetail = new FileDetail();

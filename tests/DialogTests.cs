@@ -1,0 +1,342 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using JalneTia.BusinessLayer;
+using JalneTia.Configuration;
+using JalneTia.ServiceLayer;
+using JalneTia.UI;
+using Xunit;
+
+namespace JalneTia.Tests
+{
+    /// <summary>
+    /// The backup client's dialogs (002), signed in to the stand-in and driven through their
+    /// buttons. Message boxes and the key window they open are answered by an Answerer.
+    /// </summary>
+    public class DialogTests : IDisposable
+    {
+        private readonly StandInServer server = new StandInServer();
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "dlg-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+        private readonly string restoreFolder;
+        private readonly Answerer answerer = new Answerer();
+
+        public DialogTests()
+        {
+            restoreFolder = Path.Combine(folder, "restored");
+            Directory.CreateDirectory(restoreFolder);
+            // Signed in as frmLogin does it.
+            GlobalSettings.Instance = null;
+            GlobalSettings.Instance.ApplicationPath = folder;
+            User user = new User();
+            user.SaveUserInformation(user.Authenticate(server.UserName, server.Password));
+            user.SaveLoginPreferences(false, false, false, server.UserName, BusinessLayer.CommonFunction.PublicWebsiteURL());
+            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = Path.Combine(folder, "workspace") + Path.DirectorySeparatorChar;
+            GlobalSettings.Instance.PreferenceSettings.DefaultRestoreDirectory = restoreFolder;
+            GlobalSettings.Instance.PreferenceSettings.IsOverwriteExistingFileInRestore = true;
+        }
+
+        public void Dispose()
+        {
+            answerer.Dispose();
+            server.Dispose();
+            GlobalSettings.Instance = null;
+            Directory.Delete(folder, true);
+        }
+
+        private string BackUp(string name, string text)
+        {
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, text);
+            BackupOperation backup = new BackupOperation();
+            backup.WSProgress += delegate { };
+            Assert.True(backup.BackupFile(path, false, string.Empty));
+            // The catalog is fetched again, as a refresh of the restore tree does.
+            GlobalSettings.Instance.IsServerSync = false;
+            BusinessLayer.CommonFunction.SynchronizeServer(false, false, false);
+            return path;
+        }
+
+        private static T Open<T>(T form) where T : Form
+        {
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static bool IsOnAccount(string path)
+        {
+            GlobalSettings.Instance.IsServerSync = false;
+            BusinessLayer.CommonFunction.SynchronizeServer(false, false, false);
+            return new FileHistory().LoadFileVersionHistory(path).Count > 0;
+        }
+
+        [Fact]
+        public void FindRestoresAndDeletesAFileByPartOfItsName()
+        {
+            string path = BackUp("quarterly-report.txt", "figures");
+            BackUp("notes.txt", "other");
+            int restores = 0;
+            frmSearch search = Open(new frmSearch());
+            search.RestoreOperationStarted += delegate { restores++; return true; };
+
+            search.btnSearch.PerformClick();
+            Assert.Equal("Nothing to search", answerer.Captions.Last());
+
+            search.txtSearch.Text = "REPORT";
+            search.btnSearch.PerformClick();
+            Assert.Equal(new[] { path }, search.lvSearchResult.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+
+            search.lvSearchResult.Items[0].Checked = true;
+            search.btnRestore.PerformClick();
+            Assert.Equal(1, restores);
+            Assert.Equal("figures", File.ReadAllText(Path.Combine(restoreFolder, "quarterly-report.txt")));
+
+            search.btnDelete.PerformClick();
+            Assert.Equal(DialogResult.OK, search.DialogResult);
+            Assert.False(IsOnAccount(path));
+            Assert.True(IsOnAccount(Path.Combine(folder, "notes.txt")));
+        }
+
+        [Fact]
+        public void VersionHistoryRestoresAnOlderVersionAndDeletesOne()
+        {
+            BackUp("plan.txt", "first");
+            string path = BackUp("plan.txt", "second");
+            frmVersionHistory history = new frmVersionHistory();
+            history.Tag = path;
+            Open(history);
+            Assert.Equal(new[] { "1", "2" }, history.lvFiles.Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text).OrderBy(v => v));
+
+            ListViewItem first = history.lvFiles.Items.Cast<ListViewItem>().First(i => i.SubItems[2].Text == "1");
+            first.Selected = true;
+            history.btnRestore.PerformClick();
+            Assert.Equal("first", File.ReadAllText(Path.Combine(restoreFolder, "plan.txt")));
+
+            history.btnDelete.PerformClick();
+            Assert.Equal(DialogResult.OK, history.DialogResult);
+            Assert.Equal(new[] { "2" }, new FileHistory().LoadFileVersionHistory(path).Select(f => f.Version));
+        }
+
+        [Fact]
+        public void SynchronizeRemovesTheCheckedFilesGoneFromThisComputer()
+        {
+            string gone = BackUp("gone.txt", "old");
+            string kept = BackUp("kept.txt", "new");
+            File.Delete(gone);
+            GlobalSettings.Instance.FileList = new FileHistory().LoadFileVersionHistory(gone);
+            frmVersionHistory sync = new frmVersionHistory();
+            sync.Tag = "Sync";
+            Open(sync);
+
+            sync.lvFiles.Items[0].Checked = true;
+            sync.btnSynchronize.PerformClick();
+
+            Assert.Equal(DialogResult.OK, sync.DialogResult);
+            Assert.False(IsOnAccount(gone));
+            Assert.True(IsOnAccount(kept));
+        }
+
+        [Fact]
+        public void BackupLimitWindowSearchesThenContinues()
+        {
+            int resumed = 0;
+            frmMessageWindow window = Open(new frmMessageWindow());
+            window.BackupResumedAfterSearchAndDelete += delegate { resumed++; return true; };
+            window.Message("The next file in Backup Queue is larger than the available disk space.");
+            answerer.Close["frmSearch"] = DialogResult.Cancel;
+
+            window.btnSearchAndDelete.PerformClick();
+            Assert.Contains("frmSearch", answerer.Closed);
+            window.btnContinue.PerformClick();
+
+            Assert.Equal(1, resumed);
+            Assert.Equal(DialogResult.OK, window.DialogResult);
+        }
+
+        [Fact]
+        public void PreferencesAreSavedAndTheRestoreFolderIsUsed()
+        {
+            string path = BackUp("letter.txt", "dear");
+            string otherFolder = Path.Combine(folder, "elsewhere");
+            Directory.CreateDirectory(otherFolder);
+            frmPreference preference = Open(new frmPreference());
+            preference.txtDefaultRestoreDirectory.Text = otherFolder;
+            preference.chkCompressionAndEncryption.Checked = true;
+            preference.clbExcludedFolders.Items.Add(Path.Combine(folder, "cache"), true);
+            preference.btnSave.PerformClick();
+            Assert.Equal(DialogResult.OK, preference.DialogResult);
+
+            PreferenceSettings saved = PreferenceSettings.DeSerialize();
+            Assert.True(saved.IsEnableFileCompressionAndEncryption);
+            NameValue excluded = saved.FullPathBasedExcludedFolderList.Single();
+            Assert.Equal(Path.Combine(folder, "cache"), excluded.Name);
+            Assert.Equal("True", excluded.Value);
+            Assert.True(new Restore().RestoreFile(path, "1", false));
+            Assert.Equal("dear", File.ReadAllText(Path.Combine(otherFolder, "letter.txt")));
+        }
+
+        [Fact]
+        public void CustomKeyIsStoredAndMarkedOnTheAccount()
+        {
+            answerer.Key = "s3cret";
+            frmPreference preference = Open(new frmPreference());
+            preference.tabPreference.SelectedIndex = 1;
+            preference.btnCustomKey.PerformClick();
+
+            Assert.Equal("Custom key set", answerer.Captions.Last());
+            Assert.False(preference.btnCustomKey.Enabled);
+            Assert.Equal("s3cret", Configuration.CommonFunction.DecryptAccountInfo(PreferenceSettings.DeSerialize().EncKey));
+            ArrayList info = new User().Authenticate(server.UserName, server.Password);
+            Assert.Equal("True", info[11].ToString());
+        }
+
+        [Fact]
+        public void ActivityLogListsActivitiesAndTheirFiles()
+        {
+            ActivityLog log = new ActivityLog();
+            log.OperationType = OperationType.Restore.ToString();
+            log.StartTime = log.EndTime = DateTime.Now.ToString();
+            log.InnerDetails.Add(new InnerDetails { FileName = "/home/a.txt", FileSize = "3", FileVersion = "1", FileLastModified = "x", FileDestinationDirectory = "/tmp", OperationType = "Restore" });
+            log.Save();
+            frmActivityLog window = Open(new frmActivityLog());
+
+            Assert.Equal("Restore", window.lvActivities.Items[0].Text);
+            window.lvActivities.Items[0].Selected = true;
+            Assert.Equal("/home/a.txt", window.lvFiles.Items[0].Text);
+        }
+
+        [Fact]
+        public void CleanSlateDeleteNeedsTheAccountPassword()
+        {
+            string path = BackUp("all.txt", "gone soon");
+            frmVerifyAccount verify = Open(new frmVerifyAccount());
+
+            verify.txtPassword.Text = "wrong";
+            verify.btnVerify.PerformClick();
+            Assert.Equal("Wrong password", answerer.Captions.Last());
+            Assert.True(IsOnAccount(path));
+
+            verify.txtPassword.Text = server.Password;
+            verify.btnVerify.PerformClick();
+            Assert.Equal(DialogResult.OK, verify.DialogResult);
+            Assert.False(IsOnAccount(path));
+        }
+
+        [Fact]
+        public void ContactSupportMailReachesTheSmtpServer()
+        {
+            File.WriteAllText(Path.Combine(folder, "Applog.txt"), "log line");
+            int port = Convert.ToInt32(ConfigurationManager.AppSettings["SmtpPort"]);
+            ProcessStartInfo start = new ProcessStartInfo("python3", "-u -m smtpd -n -c DebuggingServer 127.0.0.1:" + port);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
+            using (Process smtp = Process.Start(start))
+            {
+                try
+                {
+                    WaitForPort(port);
+                    frmSupport support = Open(new frmSupport());
+                    support.txtName.Text = "Ann Smith";
+                    support.txtEmail.Text = "ann@example.com";
+                    support.txtMessage.Text = "The backup stops.";
+                    support.btnSend.PerformClick();
+                    Assert.Equal("Message sent", answerer.Captions.Last());
+                }
+                finally
+                {
+                    smtp.Kill();
+                    smtp.WaitForExit(5000);
+                }
+                string received = smtp.StandardOutput.ReadToEnd();
+                Assert.Contains("Subject: GarreLix Support Request from Ann Smith", received);
+                Assert.Contains("The backup stops.", received);
+            }
+        }
+
+        [Fact]
+        public void BandwidthTestTimesADownload()
+        {
+            BackUp("data.bin", new string('x', 50000));
+            frmSpeedTester tester = Open(new frmSpeedTester());
+            tester.btnTest.PerformClick();
+            Assert.Contains("KB/s", tester.Controls.Find("label2", true)[0].Text);
+        }
+
+        private static void WaitForPort(int port)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(15); ; Thread.Sleep(100))
+            {
+                try
+                {
+                    using (TcpClient client = new TcpClient("127.0.0.1", port))
+                        return;
+                }
+                catch (SocketException)
+                {
+                    if (DateTime.Now > until) throw;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Answers, from a timer on the UI thread, the modal windows the dialogs open: message boxes
+        /// (with Reply, their captions kept), the custom key window (with Key) and the forms named
+        /// in Close.
+        /// </summary>
+        private sealed class Answerer : IDisposable
+        {
+            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            public readonly List<string> Captions = new List<string>();
+            public readonly List<string> Closed = new List<string>();
+            public readonly Dictionary<string, DialogResult> Close = new Dictionary<string, DialogResult>();
+            public DialogResult Reply = DialogResult.Yes;
+            public string Key;
+
+            public Answerer()
+            {
+                timer.Interval = 50;
+                timer.Tick += delegate { Answer(); };
+                timer.Start();
+            }
+
+            private void Answer()
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Modal) continue;
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        Captions.Add(form.Text);
+                        form.DialogResult = Reply;
+                    }
+                    else if (form is frmEncryption)
+                    {
+                        form.Controls.Find("txtKey", true)[0].Text = Key;
+                        ((Button)form.Controls.Find("btnOK", true)[0]).PerformClick();
+                    }
+                    else if (Close.ContainsKey(form.Name))
+                    {
+                        Closed.Add(form.Name);
+                        form.DialogResult = Close[form.Name];
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                timer.Dispose();
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    form.Dispose();
+            }
+        }
+    }
+}
