@@ -25,15 +25,15 @@ namespace JalneTia.Controls.Tree
         private readonly List<TreeNodeAdv> _rows = new List<TreeNodeAdv>();
         private readonly VScrollBar _vScrollBar = new VScrollBar();
         private readonly ToolTip _toolTip = new ToolTip();
+        private readonly Timer _toolTipTimer = new Timer();
         private string _toolTipText;
+        private Point _toolTipPoint;
         private bool _loadOnDemand = true;
         private bool _useColumns;
-        private int _rowHeight = 18;
-        private int _indent = 19;
+        private const int _rowHeight = 18;
+        private const int _indent = 19;
 
         public event EventHandler<TreeViewAdvEventArgs> Expanded;
-        public event EventHandler<TreeViewAdvEventArgs> Collapsed;
-        public event EventHandler SelectionChanged;
 
         public TreeViewAdv()
         {
@@ -42,10 +42,20 @@ namespace JalneTia.Controls.Tree
             BackColor = SystemColors.Window;
             _nodeControls = new NodeControlCollection(this);
             _root = CreateRoot();
-            _vScrollBar.Dock = DockStyle.Right;
             _vScrollBar.Visible = false;
-            _vScrollBar.ValueChanged += delegate { Invalidate(); };
+            _vScrollBar.ValueChanged += delegate
+            {
+                _toolTipText = null;
+                HideToolTip();
+                Invalidate();
+            };
             Controls.Add(_vScrollBar);
+            _toolTipTimer.Interval = 500;
+            _toolTipTimer.Tick += delegate
+            {
+                _toolTipTimer.Stop();
+                _toolTip.Show(_toolTipText, this, _toolTipPoint.X, _toolTipPoint.Y + 20, 5000);
+            };
         }
 
         #region Properties
@@ -102,10 +112,6 @@ namespace JalneTia.Controls.Tree
                     _selectedNode = value;
                     EnsureVisible(value);
                     Invalidate();
-                    if (SelectionChanged != null)
-                    {
-                        SelectionChanged(this, EventArgs.Empty);
-                    }
                 }
             }
         }
@@ -139,20 +145,6 @@ namespace JalneTia.Controls.Tree
         {
             get { return _useColumns; }
             set { _useColumns = value; UpdateRows(); }
-        }
-
-        [DefaultValue(18)]
-        public int RowHeight
-        {
-            get { return _rowHeight; }
-            set { _rowHeight = Math.Max(1, value); UpdateRows(); }
-        }
-
-        [DefaultValue(19)]
-        public int Indent
-        {
-            get { return _indent; }
-            set { _indent = value; Invalidate(); }
         }
 
         private int TopOffset
@@ -208,10 +200,9 @@ namespace JalneTia.Controls.Tree
                 SelectedNode = node;
             }
             UpdateRows();
-            EventHandler<TreeViewAdvEventArgs> handler = value ? Expanded : Collapsed;
-            if (handler != null)
+            if (value && Expanded != null)
             {
-                handler(this, new TreeViewAdvEventArgs(node));
+                Expanded(this, new TreeViewAdvEventArgs(node));
             }
         }
 
@@ -233,6 +224,7 @@ namespace JalneTia.Controls.Tree
             AddRows(_root);
             int visible = VisibleRowCount;
             _vScrollBar.Visible = _rows.Count > visible;
+            _vScrollBar.SetBounds(ClientSize.Width - _vScrollBar.Width, TopOffset, _vScrollBar.Width, Math.Max(0, ClientSize.Height - TopOffset));
             _vScrollBar.Maximum = Math.Max(0, _rows.Count - 1);
             _vScrollBar.LargeChange = visible;
             _vScrollBar.SmallChange = 1;
@@ -265,7 +257,7 @@ namespace JalneTia.Controls.Tree
             _vScrollBar.Value = Math.Max(0, Math.Min(MaxScroll, firstRow));
         }
 
-        public void EnsureVisible(TreeNodeAdv node)
+        private void EnsureVisible(TreeNodeAdv node)
         {
             int index = _rows.IndexOf(node);
             if (index < 0)
@@ -409,9 +401,9 @@ namespace JalneTia.Controls.Tree
                         TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                     x += column.Width;
                 }
-                if (x < ContentWidth)
+                if (x < ClientSize.Width)
                 {
-                    g.FillRectangle(SystemBrushes.Control, new Rectangle(x, 0, ContentWidth - x, HeaderHeight));
+                    g.FillRectangle(SystemBrushes.Control, new Rectangle(x, 0, ClientSize.Width - x, HeaderHeight));
                 }
             }
             base.OnPaint(e);
@@ -487,9 +479,27 @@ namespace JalneTia.Controls.Tree
             if (text != _toolTipText)
             {
                 _toolTipText = text;
-                _toolTip.SetToolTip(this, text);
+                _toolTipPoint = e.Location;
+                HideToolTip();
+                if (!string.IsNullOrEmpty(text))
+                {
+                    _toolTipTimer.Start();
+                }
             }
             base.OnMouseMove(e);
+        }
+
+        private void HideToolTip()
+        {
+            _toolTipTimer.Stop();
+            _toolTip.Hide(this);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            _toolTipText = null;
+            HideToolTip();
+            base.OnMouseLeave(e);
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)
@@ -578,6 +588,7 @@ namespace JalneTia.Controls.Tree
         {
             if (disposing)
             {
+                _toolTipTimer.Dispose();
                 _toolTip.Dispose();
             }
             base.Dispose(disposing);
