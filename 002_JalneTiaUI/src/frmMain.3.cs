@@ -176,6 +176,9 @@ namespace JalneTia.UI
                 pbOperationProgress.Value = 0;
                 picBackupProgress.Visible = true;
                 this.picBackupProgress.Visible = true;
+                // The pause and cancel buttons show while the backup runs; its end hides them.
+                btnPause.Visible = true;
+                btnCancel.Visible = true;
                 lblOperationTransferred.Text = "Loading...";
 
                 lblOperationTitle.Text = "Please wait while initializing transfer service...";
