@@ -50,7 +50,8 @@ namespace JalneTia.Tests
             preferences.WorkSpaceFolder = Path.Combine(folder, "workspace") + Path.DirectorySeparatorChar;
             preferences.DefaultRestoreDirectory = restoreFolder;
             preferences.IsBackupModifiedFilesOnly = false;
-            preferences.DataPacketSizeInKB = "1024";
+            preferences.DataPacketSizeInKB = "4096";
+            preferences.IsAutoDataPacketSize = false;
             PreferenceSettings.Serialize(preferences, Path.Combine(Path.Combine(folder, server.UserName), "prefset.config"));
 
             answerer.Interval = 50;
@@ -238,6 +239,42 @@ namespace JalneTia.Tests
             Assert.False(IsOnAccount(Path.Combine(docs, "sub", "c.txt")));
             Assert.Contains(progress, p => !string.IsNullOrEmpty(p));
             Assert.False(spaceUsed.Text.StartsWith("0 "));
+        }
+
+        private string DropBigFile(frmMain main, string name)
+        {
+            string path = Path.Combine(docs, name);
+            File.WriteAllBytes(path, new byte[2 * 1024 * 1024]);
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main.ListViewControl, new object[] {
+                new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+            return path;
+        }
+
+        [Fact]
+        public void PauseHoldsTheBackupUntilResumedAndCancelStopsIt()
+        {
+            frmMain main = SignIn(ShowLogin(), server.Password);
+            Button pause = Get<Button>(main, "btnPause");
+            string first = DropBigFile(main, "first.bin");
+            Click(main, "btnStartBackup");
+            Assert.True(pause.Visible && Get<Button>(main, "btnCancel").Visible);
+            pause.PerformClick();
+            Assert.Equal("Resume", pause.Text);
+            Until(() => GlobalSettings.Instance.IsBackupPaused);
+            for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
+            Assert.Single(main.ListViewControl.Items);
+            pause.PerformClick();
+            Until(() => main.ListViewControl.Items.Count == 0 && !pause.Visible);
+            Assert.True(IsOnAccount(first));
+
+            string second = DropBigFile(main, "second.bin");
+            Click(main, "btnStartBackup");
+            pause.PerformClick();
+            Click(main, "btnCancel");
+            Until(() => !pause.Visible);
+            Assert.Empty(main.ListViewControl.Items);
+            Assert.False(IsOnAccount(second));
         }
 
         [Fact]
