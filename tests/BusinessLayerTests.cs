@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -194,18 +193,18 @@ namespace JalneTia.Tests
         }
 
         [Fact]
-        public void AuthenticateReturnsAccountForGoodPasswordAndNothingForWrongOne()
+        public void SignInSavesTheAccountInTheUsersFolder()
         {
             this.SignIn();
             string name = GlobalSettings.Instance.UserSettings.UserName;
-            User user = new User();
 
-            ArrayList info = user.Authenticate(name, "secret");
-            Assert.Equal(name, info[1]);
             Assert.Equal(Path.Combine(this.root, "app", name) + Path.DirectorySeparatorChar, GlobalSettings.Instance.CurrentUserFolderPath);
-            Assert.True(File.Exists(GlobalSettings.Instance.CurrentUserFolderPath + "user.config"));
-
-            Assert.Null(user.Authenticate(name, "wrong"));
+            UserSettings saved = UserSettings.DeSerialize();
+            Assert.Equal(name, saved.UserName);
+            Assert.Equal("2", saved.AllocatedSpace);
+            Assert.Equal("GB", saved.AllocatedUnit);
+            Assert.False(saved.HasCustomKey);
+            Assert.Equal("secret", JalneTia.Configuration.CommonFunction.DecryptAccountInfo(saved.UserPassword));
         }
 
         [Fact]
