@@ -84,8 +84,7 @@ namespace JalneTia.UI
             bw_AsyncWorker.RunWorkerCompleted +=
                 new RunWorkerCompletedEventHandler(bw_AsyncWorker_RunWorkerCompleted);
 
-            // No RunWorkerCompleted handler is attached to the restore-tree worker, so its result
-            // is never read here.
+            // The restore-tree worker's RunWorkerCompleted handler is attached by refreshRestoreTree.
             bw_LoadRestoreTree.WorkerReportsProgress = true;
             bw_LoadRestoreTree.WorkerSupportsCancellation = true;
             bw_LoadRestoreTree.DoWork += new DoWorkEventHandler(
