@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using JalneTia.BackupScheduler;
 using JalneTia.BusinessLayer;
@@ -95,7 +96,7 @@ namespace JalneTia.UI
                 foreach (FileDetail fileDetail in files)
                 {
                     ListViewItem item = new ListViewItem(new string[] {
-                        fileDetail.Name,
+                        Path.GetFileName(fileDetail.Fullpath),
                         fileDetail.Fullpath,
                         fileDetail.Version,
                         BusinessLayer.CommonFunction.GetFileSizeInUnit(Convert.ToDecimal(fileDetail.Size)),
