@@ -53,6 +53,9 @@ namespace JalneTia.UI
         {
             try
             {
+                // The search reads the local catalog, so it is synced first, as the main
+                // window's Find does.
+                BusinessLayer.CommonFunction.SynchronizeServer(false, false, false);
                 frmSearch frm = new frmSearch();
                 frm.UpdateUsedSpace += delegate(string usedSpace) { return UpdateUsedSpace != null ? UpdateUsedSpace(usedSpace) : usedSpace; };
                 frm.RestoreOperationStarted += delegate() { return RestoreOperationStarted == null || RestoreOperationStarted(); };
