@@ -171,7 +171,7 @@ namespace JalneTia.SchedulerUI
             {
                 // ScheduleInstance.exe is looked up under the application path; launch failures
                 // are only logged, and the user is not told.
-                Process.Start(GlobalSettings.Instance.ApplicationPath + System.IO.Path.DirectorySeparatorChar + "ScheduleInstance.exe", cmdArgs);
+                scheduleInstances.Add(Process.Start(GlobalSettings.Instance.ApplicationPath + System.IO.Path.DirectorySeparatorChar + "ScheduleInstance.exe", cmdArgs));
             }
             catch (System.Exception exc)
             {
@@ -293,11 +293,16 @@ namespace JalneTia.SchedulerUI
         }
 
         private bool IsFormClosing = false;
+        private List<Process> scheduleInstances = new List<Process>();
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // This name matches the ScheduleInstance.exe launched for each schedule. Any running
             // copy triggers the prompt, and answering No cancels the exit.
             Process[] processes = Process.GetProcessesByName("ScheduleInstance");
+            // Under Mono a ScheduleInstance runs as a mono process and is not found by its name:
+            // the ones this program started are taken instead.
+            if (processes.Length == 0)
+                processes = scheduleInstances.FindAll(delegate(Process p) { return p != null && !p.HasExited; }).ToArray();
             if (processes.Length >= 1)
             {
                 if (MessageBox.Show("Backup Schedules seem to be in progress at the moment. Quiting ICUBackupScheduler now will also close all running backup schedules.\n\nAre you sure you want to exit?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)

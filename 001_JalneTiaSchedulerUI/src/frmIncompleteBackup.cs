@@ -45,6 +45,7 @@ namespace JalneTia.SchedulerUI
             btnDiscard.Enabled = false;
             Backup backup = new Backup();
             backup.WSProgress += new JalneTiaEventHandler(backup_WSProgress);
+            int resumedCount = 0;
             for (int i = 0; i < _listOfIncompleteFiles.Count; i++)
             {
                 FileDetail file = _listOfIncompleteFiles[i];
@@ -64,9 +65,12 @@ namespace JalneTia.SchedulerUI
                     ErrorLogger.Write(ex);
                 }
                 lvFiles.Items[i].SubItems[2].Text = isResumed ? "Backed up" : "Failed";
+                if (isResumed)
+                    resumedCount++;
                 Application.DoEvents();
             }
-            lblMessage.Text = "Done. Close this window to go on.";
+            MessageBox.Show(resumedCount + " of " + _listOfIncompleteFiles.Count + " files were backed up.", "Incomplete Backup", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            Close();
         }
 
         private void btnDiscard_Click(object sender, EventArgs e)
