@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using JalneTia.BackupScheduler;
+using JalneTia.BusinessLayer;
 using JalneTia.Configuration;
+using JalneTia.FileTransferLibrary;
 using Xunit;
 
 namespace JalneTia.Tests
@@ -26,7 +30,45 @@ namespace JalneTia.Tests
         public void Dispose()
         {
             Scheduler.RemoveAllSchedules();
+            GlobalSettings.Instance = null;
             Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// Signs in to the stand-in as the client's frmLogin does, the program folder being app.
+        /// </summary>
+        private static void SignIn(StandInServer server, string app)
+        {
+            GlobalSettings.Instance = null;
+            GlobalSettings.Instance.ApplicationPath = app;
+            User user = new User();
+            user.SaveUserInformation(user.Authenticate(server.UserName, server.Password));
+            user.SaveLoginPreferences(false, false, true, server.UserName, JalneTia.BusinessLayer.CommonFunction.PublicWebsiteURL());
+            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = app + "workspace" + Path.DirectorySeparatorChar;
+        }
+
+        private string NewFile(string name, int size)
+        {
+            byte[] bytes = new byte[size];
+            new Random(size).NextBytes(bytes);
+            File.WriteAllBytes(folder + name, bytes);
+            return folder + name;
+        }
+
+        private static bool IsRunningFrom(string app)
+        {
+            foreach (Process process in Process.GetProcesses())
+            {
+                try
+                {
+                    if (File.ReadAllText("/proc/" + process.Id + "/cmdline").Contains(app))
+                        return true;
+                }
+                catch (IOException)
+                {
+                }
+            }
+            return false;
         }
 
         private static T Find<T>(Form form, string name) where T : Control
@@ -41,7 +83,7 @@ namespace JalneTia.Tests
         private static string Click(Form form, string button)
         {
             string caption = null;
-            Timer timer = new Timer();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
@@ -65,7 +107,7 @@ namespace JalneTia.Tests
         [Fact]
         public void ScheduleWindowRefusesAnEmptyBackupListThenCreatesTheSchedule()
         {
-            SchedulerUI ui = SchedulerUI.Instance;
+            JalneTia.BackupScheduler.SchedulerUI ui = JalneTia.BackupScheduler.SchedulerUI.Instance;
             Assert.Equal("0", ui.Tag.ToString());
             List<string> created = new List<string>();
             int savedLists = 0;
@@ -103,6 +145,102 @@ namespace JalneTia.Tests
             finally
             {
                 ui.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TrayProgramRunsTheDueScheduleThroughScheduleInstanceWhichBacksUpAndMails()
+        {
+            using (StandInServer server = new StandInServer())
+            {
+                // The programs run from a folder of their own, with the tests' settings.
+                string app = folder + "app" + Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(app);
+                string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+                foreach (string file in Directory.GetFiles(bin, "*.dll"))
+                    File.Copy(file, app + Path.GetFileName(file));
+                foreach (string program in new[] { "JalneTia.SchedulerUI.exe", "ScheduleInstance.exe" })
+                {
+                    File.Copy(Path.Combine(bin, program), app + program);
+                    File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, app + program + ".config");
+                }
+
+                SignIn(server, app);
+                PreferenceSettings preferences = GlobalSettings.Instance.PreferenceSettings;
+                preferences.IsNotifyByMail = true;
+                preferences.MailAddressList = new List<string> { "testuser@example.com" };
+                PreferenceSettings.Serialize(preferences);
+                GlobalSettings.Serialize();
+                string original = NewFile("notes.dat", 5000);
+                FileDetail listed = new FileDetail();
+                listed.Fullpath = original;
+                BackupList.Instance.FileList = new List<FileDetail> { listed };
+                BackupList.Serialize(GlobalSettings.Instance.CurrentUserFolderPath + "Nightly.sbl");
+                Scheduler.AddSchedule(new DailySchedule("Nightly", DateTime.Now.AddSeconds(3)));
+                ScheduleList.Serialize(false);
+                Scheduler.RemoveAllSchedules();
+
+                ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + app + "JalneTia.SchedulerUI.exe\"");
+                start.UseShellExecute = false;
+                Process tray = Process.Start(start);
+                string[] mails = new string[0];
+                try
+                {
+                    for (DateTime until = DateTime.Now.AddSeconds(90); mails.Length == 0 && DateTime.Now < until; Thread.Sleep(250))
+                    {
+                        if (Directory.Exists(server.OutboxFolder))
+                            mails = Directory.GetFiles(server.OutboxFolder);
+                    }
+                }
+                finally
+                {
+                    tray.Kill();
+                    tray.WaitForExit(5000);
+                    // ScheduleInstance closes once it has mailed.
+                    for (DateTime until = DateTime.Now.AddSeconds(20); IsRunningFrom(app) && DateTime.Now < until; )
+                        Thread.Sleep(250);
+                }
+
+                Assert.Single(mails);
+                string mail = File.ReadAllText(mails[0]);
+                Assert.Contains("Scheduled Backup finished successfully", mail);
+                Assert.Contains("<b>Nightly</b>", mail);
+                Assert.Single(new FileOperations().GetFileVersionHistory(original));
+            }
+        }
+
+        [Fact]
+        public void IncompleteScheduledUploadIsListedAndResumed()
+        {
+            using (StandInServer server = new StandInServer())
+            {
+                SignIn(server, folder);
+                GlobalSettings.Instance.PreferenceSettings.IsAutoDataPacketSize = false;
+                GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB = "4";
+                string original = NewFile("big.dat", 60000);
+                FileOperations upload = new FileOperations();
+                upload.WSProgress += delegate(string item, int percent, string message)
+                {
+                    if (percent > 0 && percent < 100)
+                        GlobalSettings.Instance.IsBackupCancelled = true;
+                };
+                Assert.False(upload.UploadFile(original, true, new Backup().GetScheduledBackupInfoFile()));
+                GlobalSettings.Instance.IsBackupCancelled = false;
+
+                JalneTia.SchedulerUI.frmIncompleteBackup form = new JalneTia.SchedulerUI.frmIncompleteBackup();
+                form.ListOfIncompleteFiles = new Backup().GetScheduledBackupInfoFileList();
+                form.Show();
+                Assert.Equal(original, Find<ListView>(form, "lvFiles").Items[0].Text);
+                Assert.Equal("Incomplete Backup", Click(form, "btnResume"));
+                Assert.False(form.Visible);
+
+                Assert.Empty(new Backup().GetScheduledBackupInfoFileList());
+                string restoreFolder = folder + "restored";
+                Directory.CreateDirectory(restoreFolder);
+                FileOperations download = new FileOperations();
+                download.WSProgress += delegate { };
+                Assert.True(download.DownloadFile(original, string.Empty, restoreFolder, false));
+                Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "big.dat")));
             }
         }
     }
