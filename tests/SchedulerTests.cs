@@ -214,19 +214,7 @@ namespace JalneTia.Tests
         {
             using (StandInServer server = new StandInServer())
             {
-                SignIn(server, folder);
-                GlobalSettings.Instance.PreferenceSettings.IsAutoDataPacketSize = false;
-                GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB = "4";
-                string original = NewFile("big.dat", 60000);
-                FileOperations upload = new FileOperations();
-                upload.WSProgress += delegate(string item, int percent, string message)
-                {
-                    if (percent > 0 && percent < 100)
-                        GlobalSettings.Instance.IsBackupCancelled = true;
-                };
-                Assert.False(upload.UploadFile(original, true, new Backup().GetScheduledBackupInfoFile()));
-                GlobalSettings.Instance.IsBackupCancelled = false;
-
+                string original = CancelledScheduledUpload(server);
                 JalneTia.SchedulerUI.frmIncompleteBackup form = new JalneTia.SchedulerUI.frmIncompleteBackup();
                 form.ListOfIncompleteFiles = new Backup().GetScheduledBackupInfoFileList();
                 form.Show();
@@ -242,6 +230,37 @@ namespace JalneTia.Tests
                 Assert.True(download.DownloadFile(original, string.Empty, restoreFolder, false));
                 Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "big.dat")));
             }
+        }
+
+        [Fact]
+        public void IncompleteScheduledUploadIsDiscarded()
+        {
+            using (StandInServer server = new StandInServer())
+            {
+                CancelledScheduledUpload(server);
+                JalneTia.SchedulerUI.frmIncompleteBackup form = new JalneTia.SchedulerUI.frmIncompleteBackup();
+                form.ListOfIncompleteFiles = new Backup().GetScheduledBackupInfoFileList();
+                form.Show();
+                Click(form, "btnDiscard");
+                Assert.Empty(new Backup().GetScheduledBackupInfoFileList());
+            }
+        }
+
+        private string CancelledScheduledUpload(StandInServer server)
+        {
+            SignIn(server, folder);
+            GlobalSettings.Instance.PreferenceSettings.IsAutoDataPacketSize = false;
+            GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB = "4";
+            string original = NewFile("big.dat", 60000);
+            FileOperations upload = new FileOperations();
+            upload.WSProgress += delegate(string item, int percent, string message)
+            {
+                if (percent > 0 && percent < 100)
+                    GlobalSettings.Instance.IsBackupCancelled = true;
+            };
+            Assert.False(upload.UploadFile(original, true, new Backup().GetScheduledBackupInfoFile()));
+            GlobalSettings.Instance.IsBackupCancelled = false;
+            return original;
         }
     }
 }

@@ -99,7 +99,8 @@ namespace JalneTia.Stubs.BackupWebService
                     continue;
                 FileDetail file = new FileDetail();
                 file.Type = "NO";
-                file.Name = Path.GetFileName(entry.GetAttribute("Fullpath"));
+                // A scheduled upload is named by its run's info file, which resuming and discarding pass back
+                file.Name = isScheduled ? entry.GetAttribute("InfoFile") : Path.GetFileName(entry.GetAttribute("Fullpath"));
                 file.Fullpath = entry.GetAttribute("Fullpath");
                 file.CodeName = entry.GetAttribute("CodeName");
                 file.Size = new FileInfo(Path.Combine(this.folder, file.CodeName)).Length.ToString();
