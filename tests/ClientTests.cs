@@ -83,12 +83,12 @@ namespace JalneTia.Tests
             Directory.Delete(folder, true);
         }
 
-        private static T Get<T>(object form, string field)
+        internal static T Get<T>(object form, string field)
         {
             return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
         }
 
-        private static void Until(Func<bool> done)
+        internal static void Until(Func<bool> done)
         {
             for (DateTime end = DateTime.Now.AddSeconds(60); !done(); Thread.Sleep(20))
             {
@@ -121,7 +121,7 @@ namespace JalneTia.Tests
             return main;
         }
 
-        private static void Click(object form, string button)
+        internal static void Click(object form, string button)
         {
             object control = Get<object>(form, button);
             if (control is ToolStripItem)

@@ -11,6 +11,7 @@ using System.Threading;
 using System.Windows.Forms;
 using JalneTia.BusinessLayer;
 using JalneTia.Configuration;
+using JalneTia.FileTransferLibrary;
 using JalneTia.ServiceLayer;
 using JalneTia.UI;
 using Xunit;
@@ -269,6 +270,62 @@ namespace JalneTia.Tests
             frmSpeedTester tester = Open(new frmSpeedTester());
             tester.btnTest.PerformClick();
             Assert.Contains("KB/s", tester.Controls.Find("label2", true)[0].Text);
+        }
+
+        [Fact]
+        public void InterruptedBackupIsResumedAtTheNextSignIn()
+        {
+            GlobalSettings.Instance.PreferenceSettings.IsAutoDataPacketSize = false;
+            GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB = "4";
+            string path = Path.Combine(folder, "big.dat");
+            byte[] bytes = new byte[60000];
+            new Random(1).NextBytes(bytes);
+            File.WriteAllBytes(path, bytes);
+            // The backup list as frmMain saves it, then the upload stopped part way.
+            BackupList.Instance.FileList = new List<FileDetail> { new FileDetail { Fullpath = path, Type = "dat" } };
+            BackupList.Serialize();
+            FileOperations upload = new FileOperations();
+            upload.WSProgress += delegate(string item, int percent, string message)
+            {
+                if (percent > 0 && percent < 100)
+                    GlobalSettings.Instance.IsBackupCancelled = true;
+            };
+            Assert.False(upload.UploadFile(path, false, string.Empty));
+            GlobalSettings.Instance.IsBackupCancelled = false;
+            Assert.False(IsOnAccount(path));
+
+            answerer.Close["frmResumeBackup"] = DialogResult.OK;
+            frmMain main = Open(new frmMain());
+            ClientTests.Until(() => answerer.Closed.Contains("frmResumeBackup") && !ClientTests.Get<Panel>(main, "pnlLoadingData").Visible && !ClientTests.Get<Button>(main, "btnPause").Visible);
+
+            Assert.True(IsOnAccount(path));
+            Assert.True(new Restore().RestoreFile(path, "1", false));
+            Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(restoreFolder, "big.dat")));
+        }
+
+        [Fact]
+        public void CheckForUpdatesTellsOfTheSameVersionAndOffersANewerOne()
+        {
+            answerer.Close["frmMessage"] = DialogResult.No;
+            frmMain main = Open(new frmMain());
+            ClientTests.Click(main, "checkToolStripMenuItem");
+            Assert.Equal(new[] { "No new updates" }, answerer.Captions);
+            Assert.Empty(answerer.Closed);
+
+            server.Dispose();
+            using (new StandInServer("9.9.9.9"))
+                ClientTests.Click(main, "checkToolStripMenuItem");
+            Assert.Equal(new[] { "frmMessage" }, answerer.Closed);
+            Assert.Single(answerer.Captions);
+            Assert.False(main.IsDisposed);
+        }
+
+        [Fact]
+        public void AboutShowsTheProgramNameAndVersion()
+        {
+            frmAbout about = Open(new frmAbout());
+            Assert.Equal("GarreLix", ClientTests.Get<Label>(about, "label1").Text);
+            Assert.Equal("Version " + typeof(frmMain).Assembly.GetName().Version, ClientTests.Get<Label>(about, "label2").Text);
         }
 
         private static void WaitForPort(int port)

@@ -6,6 +6,7 @@ using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Xml;
 
 namespace System.Runtime.CompilerServices
 {
@@ -46,6 +47,8 @@ namespace JalneTia.Tests
     /// Runs the stand-in of the backup web service (bin/BackupWebService.exe) under mono as a
     /// process of its own, on the port of FileTransferWSUrl in the tests' App.config, with a fresh
     /// data folder holding its one test account. Dispose kills it and removes the folder.
+    /// Given a latestVersion, it runs from a copy in the data folder whose .config reports that
+    /// version (dnversion.xml) instead of the one in BackupWebService.exe.config.
     /// </summary>
     public sealed class StandInServer : IDisposable
     {
@@ -56,14 +59,31 @@ namespace JalneTia.Tests
         public string Password { get { return "testpass"; } }
         public string OutboxFolder { get { return Path.Combine(this.DataFolder, "outbox"); } }
 
-        public StandInServer()
+        public StandInServer() : this(null)
+        {
+        }
+
+        internal StandInServer(string latestVersion)
         {
             Uri url = new Uri(ConfigurationManager.AppSettings["FileTransferWSUrl"]);
             string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "BackupWebService.exe"));
             this.DataFolder = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(this.DataFolder);
 
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + url.Port + " \"" + this.DataFolder + "\"");
+            ProcessStartInfo start = new ProcessStartInfo();
+            if (latestVersion != null)
+            {
+                string copy = Path.Combine(this.DataFolder, "BackupWebService.exe");
+                File.Copy(exe, copy);
+                XmlDocument config = new XmlDocument();
+                config.Load(exe + ".config");
+                ((XmlElement)config.SelectSingleNode("//add[@key='LatestVersion']")).SetAttribute("value", latestVersion);
+                config.Save(copy + ".config");
+                start.EnvironmentVariables["MONO_PATH"] = Path.GetDirectoryName(exe);
+                exe = copy;
+            }
+            start.FileName = "mono";
+            start.Arguments = "\"" + exe + "\" " + url.Port + " \"" + this.DataFolder + "\"";
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             start.RedirectStandardError = true;
