@@ -196,9 +196,16 @@ namespace JalneTia.Tests
             Assert.False(login.Visible);
             Assert.Contains(server.UserName, File.ReadAllText(Path.Combine(folder, "login.config")));
 
+            frmPreference preference = new frmPreference();
+            preference.Show();
+            preference.chkCompressionAndEncryption.Checked = true;
+            preference.btnSave.PerformClick();
             Click(main, "logOutToolStripMenuItem");
             Assert.True(main.IsDisposed);
             Assert.True(login.Visible);
+            Assert.True(Get<CheckBox>(login, "chkCompressionAndEncryption").Checked);
+            SignIn(login, server.Password);
+            Assert.True(PreferenceSettings.DeSerialize().IsEnableFileCompressionAndEncryption);
         }
 
         [Fact]

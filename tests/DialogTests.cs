@@ -72,6 +72,11 @@ namespace JalneTia.Tests
             return form;
         }
 
+        private static string Restored(string restoreFolder, string name)
+        {
+            return File.ReadAllText(Directory.GetFiles(restoreFolder, name, SearchOption.AllDirectories).Single());
+        }
+
         private static bool IsOnAccount(string path)
         {
             GlobalSettings.Instance.IsServerSync = false;
@@ -79,10 +84,14 @@ namespace JalneTia.Tests
             return new FileHistory().LoadFileVersionHistory(path).Count > 0;
         }
 
+        /// <summary>
+        /// A fresh account asks for the restore folder; with asking turned off the default one is used.
+        /// </summary>
         [Fact]
         public void FindRestoresAndDeletesAFileByPartOfItsName()
         {
             string path = BackUp("quarterly-report.txt", "figures");
+            string chosen = Path.Combine(folder, "chosen");
             BackUp("notes.txt", "other");
             int restores = 0;
             frmSearch search = Open(new frmSearch());
@@ -96,9 +105,17 @@ namespace JalneTia.Tests
             Assert.Equal(new[] { path }, search.lvSearchResult.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
 
             search.lvSearchResult.Items[0].Checked = true;
+            answerer.Folder = chosen;
             search.btnRestore.PerformClick();
-            Assert.Equal(1, restores);
-            Assert.Equal("figures", File.ReadAllText(Path.Combine(restoreFolder, "quarterly-report.txt")));
+            Assert.Equal("figures", Restored(chosen, "quarterly-report.txt"));
+            frmPreference preference = Open(new frmPreference());
+            Assert.True(preference.chkPromptForRestoreDirectory.Checked);
+            Assert.StartsWith("Ask for a folder", preference.chkPromptForRestoreDirectory.Text);
+            preference.chkPromptForRestoreDirectory.Checked = false;
+            preference.btnSave.PerformClick();
+            search.btnRestore.PerformClick();
+            Assert.Equal(2, restores);
+            Assert.Equal("figures", Restored(restoreFolder, "quarterly-report.txt"));
 
             search.btnDelete.PerformClick();
             Assert.Equal(DialogResult.OK, search.DialogResult);
@@ -118,29 +135,46 @@ namespace JalneTia.Tests
 
             ListViewItem first = history.lvFiles.Items.Cast<ListViewItem>().First(i => i.SubItems[2].Text == "1");
             first.Selected = true;
+            // A fresh account has no default restore folder: the one asked for is used.
+            GlobalSettings.Instance.PreferenceSettings.DefaultRestoreDirectory = string.Empty;
+            answerer.Folder = restoreFolder;
             history.btnRestore.PerformClick();
-            Assert.Equal("first", File.ReadAllText(Path.Combine(restoreFolder, "plan.txt")));
+            Assert.Equal("first", Restored(restoreFolder, "plan.txt"));
 
             history.btnDelete.PerformClick();
             Assert.Equal(DialogResult.OK, history.DialogResult);
             Assert.Equal(new[] { "2" }, new FileHistory().LoadFileVersionHistory(path).Select(f => f.Version));
         }
 
+        /// <summary>
+        /// The main window's Sync lists what the restore-tree refresh finds, on every try.
+        /// </summary>
         [Fact]
         public void SynchronizeRemovesTheCheckedFilesGoneFromThisComputer()
         {
             string gone = BackUp("gone.txt", "old");
             string kept = BackUp("kept.txt", "new");
             File.Delete(gone);
-            GlobalSettings.Instance.FileList = new FileHistory().LoadFileVersionHistory(gone);
-            frmVersionHistory sync = new frmVersionHistory();
-            sync.Tag = "Sync";
-            Open(sync);
+            frmMain main = Open(new frmMain());
+            ClientTests.Until(() => !ClientTests.Get<Panel>(main, "pnlLoadingData").Visible);
+            List<string> offered = new List<string>();
+            answerer.Seen = form => offered.AddRange(((frmVersionHistory)form).lvFiles.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+            answerer.Close["frmVersionHistory"] = DialogResult.Cancel;
+            for (int i = 0; i < 3; i++)
+            {
+                // As while the refresh rewrites it: the list must wait for the refresh.
+                File.Delete(GlobalSettings.Instance.CurrentUserFolderPath + "RestoreTree.XML");
+                ClientTests.Click(main, "tsbSync");
+            }
+            Assert.Equal(new[] { gone, gone, gone }, offered);
 
-            sync.lvFiles.Items[0].Checked = true;
-            sync.btnSynchronize.PerformClick();
-
-            Assert.Equal(DialogResult.OK, sync.DialogResult);
+            answerer.Seen = delegate(Form form)
+            {
+                ((frmVersionHistory)form).lvFiles.Items[0].Checked = true;
+                ((frmVersionHistory)form).btnSynchronize.PerformClick();
+            };
+            answerer.Close["frmVersionHistory"] = DialogResult.OK;
+            ClientTests.Click(main, "tsbSync");
             Assert.False(IsOnAccount(gone));
             Assert.True(IsOnAccount(kept));
         }
@@ -215,8 +249,12 @@ namespace JalneTia.Tests
         }
 
         [Fact]
-        public void CleanSlateDeleteNeedsTheAccountPassword()
+        public void CleanSlateDeleteNeedsTheAccountPasswordAndLetsANewCustomKeyBeSet()
         {
+            answerer.Key = "s3cret";
+            frmPreference preference = Open(new frmPreference());
+            preference.tabPreference.SelectedIndex = 1;
+            preference.btnCustomKey.PerformClick();
             string path = BackUp("all.txt", "gone soon");
             frmVerifyAccount verify = Open(new frmVerifyAccount());
 
@@ -229,6 +267,14 @@ namespace JalneTia.Tests
             verify.btnVerify.PerformClick();
             Assert.Equal(DialogResult.OK, verify.DialogResult);
             Assert.False(IsOnAccount(path));
+
+            // The next sign-in.
+            User user = new User();
+            user.SaveUserInformation(user.Authenticate(server.UserName, server.Password));
+            frmMain main = Open(new frmMain());
+            ClientTests.Until(() => !ClientTests.Get<Panel>(main, "pnlLoadingData").Visible);
+            Assert.Contains("Account Reset", answerer.Captions);
+            Assert.True(Open(new frmPreference()).btnCustomKey.Enabled);
         }
 
         [Fact]
@@ -264,12 +310,17 @@ namespace JalneTia.Tests
         }
 
         [Fact]
-        public void BandwidthTestTimesADownload()
+        public void BandwidthTestTimesAnUploadOfAKnownSizeAndLeavesTheAccountAsItWas()
         {
-            BackUp("data.bin", new string('x', 50000));
+            string path = BackUp("data.bin", "stored");
+            FileOperations account = new FileOperations();
+            string used = account.GetUsedSpace();
             frmSpeedTester tester = Open(new frmSpeedTester());
             tester.btnTest.PerformClick();
-            Assert.Contains("KB/s", tester.Controls.Find("label2", true)[0].Text);
+            Assert.Matches(@"^Upload speed: [1-9][0-9]*\.[0-9] KB/s \(524288 bytes in ", tester.Controls.Find("label2", true)[0].Text);
+            Assert.Equal(used, account.GetUsedSpace());
+            Assert.Empty(account.GetScheduledBackupInfoFileList());
+            Assert.True(IsOnAccount(path));
         }
 
         [Fact]
@@ -346,8 +397,8 @@ namespace JalneTia.Tests
 
         /// <summary>
         /// Answers, from a timer on the UI thread, the modal windows the dialogs open: message boxes
-        /// (with Reply, their captions kept), the custom key window (with Key) and the forms named
-        /// in Close.
+        /// (with Reply, their captions kept), the custom key window (with Key), the folder browser
+        /// (with Folder) and the forms named in Close (shown to Seen first).
         /// </summary>
         private sealed class Answerer : IDisposable
         {
@@ -357,6 +408,8 @@ namespace JalneTia.Tests
             public readonly Dictionary<string, DialogResult> Close = new Dictionary<string, DialogResult>();
             public DialogResult Reply = DialogResult.Yes;
             public string Key;
+            public string Folder;
+            public Action<Form> Seen = delegate { };
 
             public Answerer()
             {
@@ -380,8 +433,15 @@ namespace JalneTia.Tests
                         form.Controls.Find("txtKey", true)[0].Text = Key;
                         ((Button)form.Controls.Find("btnOK", true)[0]).PerformClick();
                     }
+                    else if (form.GetType().Name == "DialogForm")
+                    {
+                        // Mono's folder browser, its dialog being the form's owner.
+                        ((FolderBrowserDialog)form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).SelectedPath = Folder;
+                        form.DialogResult = DialogResult.OK;
+                    }
                     else if (Close.ContainsKey(form.Name))
                     {
+                        Seen(form);
                         Closed.Add(form.Name);
                         form.DialogResult = Close[form.Name];
                     }

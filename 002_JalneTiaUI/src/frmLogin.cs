@@ -55,10 +55,13 @@ namespace JalneTia.UI
         #region Form Events
 
         /// <summary>
-        /// The last user is read from login.config; his folder holds the login preferences shown.
+        /// Each time the window is shown (at start and on log out) the last user is read from
+        /// login.config; his folder holds the login preferences shown.
         /// </summary>
-        private void frmLogin_Load(object sender, EventArgs e)
+        private void frmLogin_VisibleChanged(object sender, EventArgs e)
         {
+            if (!this.Visible)
+                return;
             try
             {
                 string xmlPath = GlobalSettings.Instance.ApplicationPath + "login.config";
@@ -300,7 +303,7 @@ namespace JalneTia.UI
             this.Name = "frmLogin";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "ICU Backup - Sign In";
-            this.Load += new System.EventHandler(this.frmLogin_Load);
+            this.VisibleChanged += new System.EventHandler(this.frmLogin_VisibleChanged);
             this.Shown += new System.EventHandler(this.frmLogin_Shown);
             this.panel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);

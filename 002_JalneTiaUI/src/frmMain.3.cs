@@ -750,6 +750,9 @@ namespace JalneTia.UI
             // IsReloadRestoreTree is set just before the call so the refresh runs and is not
             // skipped.
             this.refreshRestoreTree(false, true, "Analysing files on web account to perform synchronization...Please wait.");
+            // The refresh rewrites RestoreTree.XML on its worker: the file is read once it is done.
+            while (bw_LoadRestoreTree.IsBusy)
+                Application.DoEvents();
 
             List<FileDetail> SyncableFiles = new List<FileDetail>();
 

@@ -428,7 +428,7 @@ namespace JalneTia.UI
             this.chkPromptForRestoreDirectory.AutoSize = true;
             this.chkPromptForRestoreDirectory.Location = new System.Drawing.Point(12, 76);
             this.chkPromptForRestoreDirectory.Name = "chkPromptForRestoreDirectory";
-            this.chkPromptForRestoreDirectory.Text = "Restore to the default folder without asking for one";
+            this.chkPromptForRestoreDirectory.Text = "Ask for a folder when restoring";
             this.chkPromptForRestoreDirectory.TabIndex = 10;
             // 
             // chkOverwriteExistingFile

@@ -143,10 +143,7 @@ namespace JalneTia.UI
                 this.Cursor = Cursors.WaitCursor;
                 Restore restore = new Restore();
                 restore.WSProgress += this.restore_WSProgress;
-                foreach (FileDetail fileDetail in files)
-                {
-                    restore.RestoreFile(fileDetail.Fullpath, fileDetail.Version, false);
-                }
+                restore.RestoreFile(files);
             }
             catch (Exception ex)
             {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Diagnostics;
-using System.IO;
 using JalneTia.BackupScheduler;
 using JalneTia.Configuration;
 using JalneTia.FileTransferLibrary;
@@ -11,8 +10,8 @@ using JalneTia.FileTransferLibrary;
 namespace JalneTia.UI
 {
     /// <summary>
-    /// Times a real transfer with the web service: the account's catalog is downloaded through
-    /// the file transfer classes into a temporary folder, and the speed shown.
+    /// Times a real transfer with the web service: a test upload of a known size through the file
+    /// transfer classes, and the speed shown.
     /// </summary>
     public class frmSpeedTester : Form
     {
@@ -34,28 +33,23 @@ namespace JalneTia.UI
 
         private void btnTest_Click(object sender, EventArgs e)
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             this.Cursor = Cursors.WaitCursor;
             btnTest.Enabled = false;
             label2.Text = "Testing...Please wait.";
             label2.Refresh();
             try
             {
-                Directory.CreateDirectory(folder);
-                FileTransferDownload download = new FileTransferDownload();
-                download.RemoteFileName = "RestoreTree.XML";
-                download.IsSystemFile = true;
-                download.LocalSaveFolder = folder;
-                Exception error = null;
-                download.RunWorkerCompleted += delegate(object s, RunWorkerCompletedEventArgs args) { error = args.Error; };
+                SpeedTest test = new SpeedTest();
+                RunWorkerCompletedEventArgs completed = null;
+                test.RunWorkerCompleted += delegate(object s, RunWorkerCompletedEventArgs args) { completed = args; };
                 Stopwatch watch = Stopwatch.StartNew();
-                download.RunWorkerSync(new DoWorkEventArgs(0));
+                test.RunWorkerSync(new DoWorkEventArgs(null));
                 watch.Stop();
-                if (error != null)
-                    throw error;
-                long bytes = new FileInfo(Path.Combine(folder, download.RemoteFileName)).Length;
+                if (completed.Error != null)
+                    throw completed.Error;
+                long bytes = Convert.ToInt64(completed.Result);
                 double seconds = Math.Max(watch.Elapsed.TotalSeconds, 0.001);
-                label2.Text = "Download speed: " + (bytes / 1024.0 / seconds).ToString("0.0") + " KB/s (" +
+                label2.Text = "Upload speed: " + (bytes / 1024.0 / seconds).ToString("0.0") + " KB/s (" +
                     bytes + " bytes in " + seconds.ToString("0.000") + " s)";
             }
             catch (Exception ex)
@@ -65,11 +59,35 @@ namespace JalneTia.UI
             }
             finally
             {
-                try { Directory.Delete(folder, true); } catch { }
                 btnTest.Enabled = true;
                 this.Cursor = Cursors.Default;
             }
         }
+
+        /// <summary>
+        /// Sends TestSize bytes to the web service as the upload of a scheduled run of its own, then
+        /// discards that run, so the account's stored files and used space stay as they were. The
+        /// result is the bytes the service received.
+        /// </summary>
+        private class SpeedTest : FileTransferBase
+        {
+            private const int TestSize = 512 * 1024;
+
+            protected override void OnDoWork(DoWorkEventArgs e)
+            {
+                string run = "SpeedTest-" + Guid.NewGuid().ToString("N");
+                try
+                {
+                    e.Result = this.WebService.AppendChunk(PASS_CODE, this.userName, run, string.Empty, false, false, true, run,
+                        new byte[TestSize], 0);
+                }
+                finally
+                {
+                    this.WebService.DeleteIncompleteBackup(PASS_CODE, this.userName, true, run);
+                }
+            }
+        }
+
         #region Cleaning Resources
         /// <summary>
         /// Clean up any resources being used.

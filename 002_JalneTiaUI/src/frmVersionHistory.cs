@@ -134,7 +134,7 @@ namespace JalneTia.UI
                 this.Cursor = Cursors.WaitCursor;
                 Restore restore = new Restore();
                 restore.WSProgress += this.restore_WSProgress;
-                restore.RestoreFile(fileDetail.Fullpath, fileDetail.Version, false);
+                restore.RestoreFile(new List<FileDetail> { fileDetail });
             }
             catch (Exception ex)
             {

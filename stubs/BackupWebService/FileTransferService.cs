@@ -150,7 +150,7 @@ namespace JalneTia.Stubs.BackupWebService
             string userFolder = Path.Combine(Path.Combine(this.dataFolder, "users"), user);
             if (Directory.Exists(userFolder))
                 Directory.Delete(userFolder, true);
-            return true;
+            return this.accounts.SetCustomKey(user, false);
         }
 
         private bool NotifyByMail(string from, string to, string cc, string bcc, string subject, string body)
