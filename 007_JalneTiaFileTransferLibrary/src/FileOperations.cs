@@ -1088,14 +1088,14 @@ using JalneTia.Configuration;
              // It is downloaded only on the first call, or later when the local copy is gone.
              if (!IsTestKeyFileAlreadyExist)
              {
-                 bool IsDownloaded = this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true);
+                 bool IsDownloaded = this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
                  IsTestKeyFileAlreadyExist = true;
              }
              else
              {
                 if(!File.Exists(KeyFileLocation))
                  {
-                     bool IsDownloaded = this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true);
+                     bool IsDownloaded = this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
                      IsTestKeyFileAlreadyExist = true;
                  }
 
