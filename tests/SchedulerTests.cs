@@ -149,6 +149,38 @@ namespace JalneTia.Tests
         }
 
         [Fact]
+        public void DailyScheduleFirstRunsOnItsFirstTickedWeekDay()
+        {
+            JalneTia.BackupScheduler.SchedulerUI ui = JalneTia.BackupScheduler.SchedulerUI.Instance;
+            ui.ReadOnly = false;
+            ui.Show();
+            try
+            {
+                // Both start on the coming Sunday at 09:00; "SunMon" has Sunday ticked, "MonOnly" not.
+                DateTime sunday = DateTime.Today.AddDays(7 - (int)DateTime.Today.DayOfWeek).AddHours(9);
+                foreach (CheckBox day in Find<Panel>(ui, "pnlWeekDays").Controls)
+                    day.Checked = day.Name == "chkSunday" || day.Name == "chkMonday";
+                foreach (string name in new[] { "SunMon", "MonOnly" })
+                {
+                    Find<TextBox>(ui, "txtName").Text = name;
+                    Find<DateTimePicker>(ui, "dtpStartDate").Value = sunday;
+                    Find<DateTimePicker>(ui, "dtpStartTime").Value = sunday;
+                    Assert.Null(Click(ui, "btnCreate"));
+                    Find<CheckBox>(ui, "chkSunday").Checked = false;
+                }
+
+                ScheduleList.DeSerialize();
+                Assert.Equal("SunMon", Scheduler.GetScheduleAt(0).Name);
+                Assert.Equal(sunday, Scheduler.GetScheduleAt(0).NextInvokeTime);
+                Assert.Equal(sunday.AddDays(1), Scheduler.GetScheduleAt(1).NextInvokeTime);
+            }
+            finally
+            {
+                ui.Dispose();
+            }
+        }
+
+        [Fact]
         public void TrayProgramRunsTheDueScheduleThroughScheduleInstanceWhichBacksUpAndMails()
         {
             using (StandInServer server = new StandInServer())

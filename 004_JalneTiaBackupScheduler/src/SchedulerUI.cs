@@ -171,6 +171,8 @@ namespace JalneTia.BackupScheduler
                         MessageBox.Show("Please choose at least one week day.", "Week days", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
                     }
+                    if (!schedule.CanInvokeOnNextWeekDay())
+                        schedule.CalculateNextInvokeTime();
                     break;
             }
 
