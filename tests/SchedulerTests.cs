@@ -181,7 +181,7 @@ namespace JalneTia.Tests
         }
 
         [Fact]
-        public void TrayProgramRunsTheDueScheduleThroughScheduleInstanceWhichBacksUpAndMails()
+        public void TrayProgramRunsTheScheduleThatFellDueInTheClientThroughScheduleInstanceWhichBacksUpAndMails()
         {
             using (StandInServer server = new StandInServer())
             {
@@ -208,8 +208,18 @@ namespace JalneTia.Tests
                 listed.Fullpath = original;
                 BackupList.Instance.FileList = new List<FileDetail> { listed };
                 BackupList.Serialize(GlobalSettings.Instance.CurrentUserFolderPath + "Nightly.sbl");
-                Scheduler.AddSchedule(new DailySchedule("Nightly", DateTime.Now.AddSeconds(3)));
+                Scheduler.AddSchedule(new DailySchedule("Nightly", DateTime.Now.AddSeconds(1)));
                 ScheduleList.Serialize(false);
+                // It falls due while the client's schedule window has it loaded; a schedule for
+                // tomorrow is then created there.
+                JalneTia.BackupScheduler.SchedulerUI ui = JalneTia.BackupScheduler.SchedulerUI.Instance;
+                ui.ReadOnly = false;
+                ui.Show();
+                Thread.Sleep(2500);
+                Find<TextBox>(ui, "txtName").Text = "Later";
+                Find<DateTimePicker>(ui, "dtpStartDate").Value = DateTime.Today.AddDays(1);
+                Assert.Null(Click(ui, "btnCreate"));
+                ui.Dispose();
                 Scheduler.RemoveAllSchedules();
 
                 ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + app + "JalneTia.SchedulerUI.exe\"");

@@ -97,6 +97,14 @@ namespace JalneTia.BackupScheduler
 			set { m_active = value; }
 		}
 
+		/// <summary>
+		/// Whether a handler runs the schedule when it is due
+		/// </summary>
+		internal bool HasTrigger
+		{
+			get { return OnTrigger != null; }
+		}
+
 		public int Interval
 		{
 			get { return m_interval; }

@@ -71,7 +71,8 @@ namespace JalneTia.BackupScheduler
 		}
 
 		/// <summary>
-		/// Triggers each active schedule whose time has come, once, and moves it on past now
+		/// Triggers each active schedule whose time has come, once, and moves it on past now;
+		/// one that no handler runs (OnTrigger) stays due
 		/// </summary>
 		internal static void CheckSchedules()
 		{
@@ -85,7 +86,7 @@ namespace JalneTia.BackupScheduler
 				{
 					foreach (Schedule schedule in m_schedules)
 					{
-						if (schedule == null || !schedule.Active || schedule.NextInvokeTime > DateTime.Now)
+						if (schedule == null || !schedule.Active || !schedule.HasTrigger || schedule.NextInvokeTime > DateTime.Now)
 							continue;
 						// Moved on before it is triggered, so what the handler saves is the next run
 						while (schedule.NextInvokeTime <= DateTime.Now)
