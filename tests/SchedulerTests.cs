@@ -149,7 +149,39 @@ namespace JalneTia.Tests
         }
 
         [Fact]
-        public void TrayProgramRunsTheDueScheduleThroughScheduleInstanceWhichBacksUpAndMails()
+        public void DailyScheduleFirstRunsOnItsFirstTickedWeekDay()
+        {
+            JalneTia.BackupScheduler.SchedulerUI ui = JalneTia.BackupScheduler.SchedulerUI.Instance;
+            ui.ReadOnly = false;
+            ui.Show();
+            try
+            {
+                // Both start on the coming Sunday at 09:00; "SunMon" has Sunday ticked, "MonOnly" not.
+                DateTime sunday = DateTime.Today.AddDays(7 - (int)DateTime.Today.DayOfWeek).AddHours(9);
+                foreach (CheckBox day in Find<Panel>(ui, "pnlWeekDays").Controls)
+                    day.Checked = day.Name == "chkSunday" || day.Name == "chkMonday";
+                foreach (string name in new[] { "SunMon", "MonOnly" })
+                {
+                    Find<TextBox>(ui, "txtName").Text = name;
+                    Find<DateTimePicker>(ui, "dtpStartDate").Value = sunday;
+                    Find<DateTimePicker>(ui, "dtpStartTime").Value = sunday;
+                    Assert.Null(Click(ui, "btnCreate"));
+                    Find<CheckBox>(ui, "chkSunday").Checked = false;
+                }
+
+                ScheduleList.DeSerialize();
+                Assert.Equal("SunMon", Scheduler.GetScheduleAt(0).Name);
+                Assert.Equal(sunday, Scheduler.GetScheduleAt(0).NextInvokeTime);
+                Assert.Equal(sunday.AddDays(1), Scheduler.GetScheduleAt(1).NextInvokeTime);
+            }
+            finally
+            {
+                ui.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TrayProgramRunsTheScheduleThatFellDueInTheClientThroughScheduleInstanceWhichBacksUpAndMails()
         {
             using (StandInServer server = new StandInServer())
             {
@@ -176,8 +208,18 @@ namespace JalneTia.Tests
                 listed.Fullpath = original;
                 BackupList.Instance.FileList = new List<FileDetail> { listed };
                 BackupList.Serialize(GlobalSettings.Instance.CurrentUserFolderPath + "Nightly.sbl");
-                Scheduler.AddSchedule(new DailySchedule("Nightly", DateTime.Now.AddSeconds(3)));
+                Scheduler.AddSchedule(new DailySchedule("Nightly", DateTime.Now.AddSeconds(1)));
                 ScheduleList.Serialize(false);
+                // It falls due while the client's schedule window has it loaded; a schedule for
+                // tomorrow is then created there.
+                JalneTia.BackupScheduler.SchedulerUI ui = JalneTia.BackupScheduler.SchedulerUI.Instance;
+                ui.ReadOnly = false;
+                ui.Show();
+                Thread.Sleep(2500);
+                Find<TextBox>(ui, "txtName").Text = "Later";
+                Find<DateTimePicker>(ui, "dtpStartDate").Value = DateTime.Today.AddDays(1);
+                Assert.Null(Click(ui, "btnCreate"));
+                ui.Dispose();
                 Scheduler.RemoveAllSchedules();
 
                 ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + app + "JalneTia.SchedulerUI.exe\"");
