@@ -400,7 +400,7 @@ namespace JalneTia.Tests
         /// (with Reply, their captions kept), the custom key window (with Key), the folder browser
         /// (with Folder) and the forms named in Close (shown to Seen first).
         /// </summary>
-        private sealed class Answerer : IDisposable
+        internal sealed class Answerer : IDisposable
         {
             private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             public readonly List<string> Captions = new List<string>();

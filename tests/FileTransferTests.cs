@@ -141,34 +141,14 @@ namespace JalneTia.Tests
             GlobalSettings.Instance.UserSettings.HasCustomKey = true;
             Assert.True(Operations().MarkKeyFlag());
 
-            string key = null;
-            System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer();
-            answerer.Interval = 50;
-            answerer.Tick += delegate
+            using (DialogTests.Answerer answerer = new DialogTests.Answerer())
             {
-                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
-                {
-                    if (form is frmEncryption && form.Visible)
-                    {
-                        form.Controls.Find("txtKey", true)[0].Text = key;
-                        ((System.Windows.Forms.Button)form.Controls.Find("btnOK", true)[0]).PerformClick();
-                        return;
-                    }
-                }
-            };
-            answerer.Start();
-            try
-            {
-                key = "s3cret";
+                answerer.Key = "s3cret";
                 Assert.Equal("s3cret", Operations().ProcessCustomKey());
                 Assert.Equal("s3cret", CommonFunction.DecryptAccountInfo(PreferenceSettings.DeSerialize().EncKey));
-                key = "wrong";
+                answerer.Key = "wrong";
                 Assert.Equal(string.Empty, Operations().ProcessCustomKey());
                 Assert.Equal(string.Empty, PreferenceSettings.DeSerialize().EncKey);
-            }
-            finally
-            {
-                answerer.Dispose();
             }
         }
 
