@@ -117,5 +117,13 @@ namespace JalneTia.Tests
             new Cryptic("my own key").EncodeFile(source, "enc2.tve");
             Assert.ThrowsAny<Exception>(() => new Cryptic("other key").DecodeFile(wrong, "bad.bin"));
         }
+
+        [Fact]
+        public void AutoSelectionGivesEachProgramItsOwnExtension()
+        {
+            AutoSelectionSettings settings = new AutoSelectionSettings();
+            string[] programs = { "MicrosoftOutlook", "MyFavourites", "MicrosoftOutlookAddressBook", "IntuitTurboTax", "MicrosoftOutlookExpress", "MicrosoftMoney", "MicrosoftAccess", "MicrosoftWord" };
+            Assert.Equal(new[] { "pst", "fav", "wab", "tax", "dbx", "mny", "mdb", "doc" }, programs.Select(settings.GetFileExtension).ToArray());
+        }
     }
 }
