@@ -119,6 +119,16 @@ namespace JalneTia.Tests
         }
 
         [Fact]
+        public void CrypticMadeByTheDesignerEncodesWithTheDefaultKey()
+        {
+            string source = Path.Combine(folder, "plain.bin");
+            File.WriteAllBytes(source, new byte[] { 1, 2, 3, 4, 5 });
+            new Cryptic(new System.ComponentModel.Container()).EncodeFile(source, "enc.tve");
+            new Cryptic(string.Empty).DecodeFile(Path.Combine(folder, "enc.tve"), "dec.bin");
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, File.ReadAllBytes(Path.Combine(folder, "dec.bin")));
+        }
+
+        [Fact]
         public void AutoSelectionGivesEachProgramItsOwnExtension()
         {
             AutoSelectionSettings settings = new AutoSelectionSettings();

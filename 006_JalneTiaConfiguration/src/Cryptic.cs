@@ -40,14 +40,13 @@ namespace JalneTia.Configuration
             this._passStringStrength = 4;
         }
 
-        public Cryptic(IContainer container)
+        public Cryptic(IContainer container) : this(string.Empty)
         {
             ///<summary>
             /// Required for Windows.Forms Class Composition Designer support
             ///</summary>
 
             container.Add(this);
-            InitializeComponent();
         }
         //Component overrides dispose to clean up the component list.
         protected override void Dispose(bool disposing)
