@@ -253,7 +253,7 @@ namespace JalneTia.Configuration
 
                     fileToOut = inFileInfo.DirectoryName + System.IO.Path.DirectorySeparatorChar + fileToOutput;
 
-                    if (fileToOut.LastIndexOf(".") < 1)
+                    if (fileToOutput.LastIndexOf(".") < 1)
                     {
                         #region "without extension"
                         if (processCode == ProcessCode.Encode)
@@ -318,8 +318,9 @@ namespace JalneTia.Configuration
             catch (IOException e)
             {
                 ErrorLogger.Write(e);
-                string mesg = e.Message.ToString();
-                if (mesg.Contains("The process cannot access the file"))
+                // Sharing or lock violation (Win32 errors 32 and 33), whatever the message's language.
+                int errorCode = e.HResult & 0xFFFF;
+                if (errorCode == 32 || errorCode == 33)
                 {
                     return true;
                 }
