@@ -44,7 +44,7 @@ namespace JalneTia.Configuration
         public string UserName
         {
             get { return _UserName; }
-            set { _UserName = GlobalSettings.Instance.UserSettings.UserName.ToString(); }
+            set { _UserName = value; }
         }
 
         public string OperationType
