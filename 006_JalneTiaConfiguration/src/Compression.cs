@@ -30,8 +30,8 @@ namespace JalneTia.Configuration
         /// </summary>
         public static void Zip(string SrcFile, string DstFile, int BufferSize, string zipPassword)
         {
-            FileStream SrcStream = new FileStream(SrcFile, FileMode.Open, FileAccess.Read);
-            FileStream DstStream = new FileStream(DstFile, FileMode.Create, FileAccess.Write);
+            using FileStream SrcStream = new FileStream(SrcFile, FileMode.Open, FileAccess.Read);
+            using FileStream DstStream = new FileStream(DstFile, FileMode.Create, FileAccess.Write);
 
             ICSharpCode.SharpZipLib.Zip.ZipOutputStream ZipStream = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(DstStream);
 
@@ -73,7 +73,7 @@ namespace JalneTia.Configuration
 
         public static string UnZip(string SrcFile, string DstFile, int BufferSize, string zipPassword)
         {
-            FileStream SrcStream = new FileStream(SrcFile, FileMode.Open, FileAccess.Read);
+            using FileStream SrcStream = new FileStream(SrcFile, FileMode.Open, FileAccess.Read);
 
             // A constructor never yields null, so this branch does not run; a missing file throws
             // instead.
