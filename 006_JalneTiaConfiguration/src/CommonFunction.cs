@@ -204,7 +204,7 @@ namespace JalneTia.Configuration
             }
             catch (Exception ex)
             {
-                
+                ErrorLogger.Write(ex);
                 return false;
             }
             finally
@@ -280,7 +280,7 @@ namespace JalneTia.Configuration
                         operatingSystem = "95";
                         break;
                     case 10:
-                        if (vs.Revision.ToString() == "2222A")
+                        if (vs.Build == 2222)
                             operatingSystem = "98SE";
                         else
                             operatingSystem = "98";
