@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -44,15 +45,18 @@ namespace JalneTia.Tests
             Scheduler.AddSchedule(daily);
             Scheduler.AddSchedule(new WeeklySchedule("weekly", start));
             Scheduler.AddSchedule(new MonthlySchedule("monthly", start));
+            IntervalSchedule interval = new IntervalSchedule("interval", start, 3600, new TimeSpan(8, 0, 0), new TimeSpan(18, 0, 0));
+            interval.SetWeekDay(DayOfWeek.Saturday, false);
+            Scheduler.AddSchedule(interval);
             ScheduleList.Serialize(true);
             Assert.True(File.Exists(folder + "scheduletmp.lst"));
 
             Scheduler.RemoveAllSchedules();
             ScheduleList.DeSerialize();
 
-            Assert.Equal(4, Scheduler.Count());
-            Assert.Equal(new[] { ScheduleType.ONETIME, ScheduleType.DAILY, ScheduleType.WEEKLY, ScheduleType.MONTHLY },
-                new[] { 0, 1, 2, 3 }.Select(i => Scheduler.GetScheduleAt(i).Type).ToArray());
+            Assert.Equal(5, Scheduler.Count());
+            Assert.Equal(new[] { ScheduleType.ONETIME, ScheduleType.DAILY, ScheduleType.WEEKLY, ScheduleType.MONTHLY, ScheduleType.INTERVAL },
+                new[] { 0, 1, 2, 3, 4 }.Select(i => Scheduler.GetScheduleAt(i).Type).ToArray());
             Assert.False(Scheduler.GetScheduleAt(0).Active);
             Schedule loaded = Scheduler.GetScheduleAt(1);
             Assert.Equal("daily", loaded.Name);
@@ -60,6 +64,35 @@ namespace JalneTia.Tests
             Assert.True(loaded.Active);
             Assert.False(loaded.WeekDayActive(DayOfWeek.Monday));
             Assert.True(loaded.WeekDayActive(DayOfWeek.Sunday));
+            // 2030-05-31 is a Friday: 18:05 is past the interval schedule's range and Saturday is off
+            loaded = Scheduler.GetScheduleAt(4);
+            Next(loaded);
+            Next(loaded);
+            Assert.Equal(new DateTime(2030, 5, 31, 17, 5, 0), Next(loaded));
+            Assert.Equal(new DateTime(2030, 6, 2, 8, 0, 0), Next(loaded));
+        }
+
+        [Fact]
+        public void ScheduleListKeepsTheHalfDayInACultureWithoutAmPm()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            CultureInfo noAmPm = (CultureInfo)new CultureInfo("de-DE").Clone();
+            noAmPm.DateTimeFormat.AMDesignator = noAmPm.DateTimeFormat.PMDesignator = "";
+            Thread.CurrentThread.CurrentCulture = noAmPm;
+            try
+            {
+                DateTime morning = new DateTime(2030, 5, 31, 9, 30, 0), afternoon = new DateTime(2030, 5, 31, 14, 5, 0);
+                Scheduler.AddSchedule(new OneTimeSchedule("morning", morning));
+                Scheduler.AddSchedule(new OneTimeSchedule("afternoon", afternoon));
+                ScheduleList.Serialize(false);
+                Scheduler.RemoveAllSchedules();
+                ScheduleList.DeSerialize();
+                Assert.Equal(new[] { morning, afternoon }, new[] { 0, 1 }.Select(i => Scheduler.GetScheduleAt(i).NextInvokeTime).ToArray());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

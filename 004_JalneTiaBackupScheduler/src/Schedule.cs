@@ -111,6 +111,19 @@ namespace JalneTia.BackupScheduler
 			set { m_interval = value; }
 		}
 
+		/// <summary>
+		/// Start and end of the daily time range; written to schedule.lst
+		/// </summary>
+		internal TimeSpan FromTime
+		{
+			get { return m_fromTime; }
+		}
+
+		internal TimeSpan ToTime
+		{
+			get { return m_toTime; }
+		}
+
 		public bool IsInvokeTimeInTimeRange()
 		{
 			return m_nextTime.TimeOfDay >= m_fromTime && m_nextTime.TimeOfDay <= m_toTime;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Collections;
+using System.Globalization;
 using JalneTia.Configuration;
 
 namespace JalneTia.BackupScheduler
@@ -121,12 +122,12 @@ namespace JalneTia.BackupScheduler
                 schActive = sch.Active.ToString();
                 schInterval = sch.Interval.ToString();
                 // The 12-hour pattern with tt must be parsed back with the identical pattern. Both
-                // calls use the current culture's separators and AM/PM designators; e.g. 14:05:00
-                // is written as 02:05:00 PM.
-                schInvokeTime = sch.NextInvokeTime.ToString("MM/dd/yyyy hh:mm:ss tt");
+                // calls use the invariant culture's separators and AM/PM designators, so a culture
+                // with empty designators keeps the half day; e.g. 14:05:00 is written as 02:05:00 PM.
+                schInvokeTime = sch.NextInvokeTime.ToString("MM/dd/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture);
                 // startTime is also written from NextInvokeTime. On load it becomes the start time
                 // of the rebuilt schedule.
-                schStartTime = sch.NextInvokeTime.ToString("MM/dd/yyyy hh:mm:ss tt");
+                schStartTime = sch.NextInvokeTime.ToString("MM/dd/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture);
 
                 //"MM/dd/yyyy HH:mm:ss" Don't work because client PC may work in NON 24 hours format then saving would
                 // provide error, if load PC worked in 24 hour format.
@@ -158,9 +159,18 @@ namespace JalneTia.BackupScheduler
                 child.Attributes.Append(attr);
 
                 attr = doc.CreateAttribute("weekDays");
-                // Empty for every type but DAILY. Only the DAILY branch of DeserializeFromXML
-                // reads it.
+                // Empty for every type but DAILY and INTERVAL. Only their branches of
+                // DeserializeFromXML read it.
                 attr.InnerText = WeekDays(sch);
+                child.Attributes.Append(attr);
+
+                // The daily time range; only the INTERVAL branch of DeserializeFromXML reads it.
+                attr = doc.CreateAttribute("fromTime");
+                attr.InnerText = sch.FromTime.ToString();
+                child.Attributes.Append(attr);
+
+                attr = doc.CreateAttribute("toTime");
+                attr.InnerText = sch.ToTime.ToString();
                 child.Attributes.Append(attr);
 
                 root.AppendChild(child);
@@ -175,7 +185,7 @@ namespace JalneTia.BackupScheduler
         /// </summary>
         private static String WeekDays(Schedule sc)
         {
-            if(sc.Type == ScheduleType.DAILY)
+            if(sc.Type == ScheduleType.DAILY || sc.Type == ScheduleType.INTERVAL)
             {
                 String strSavedWeeks = String.Empty;
                 strSavedWeeks +=  sc.WeekDayActive(DayOfWeek.Sunday) + ",";
@@ -245,7 +255,7 @@ namespace JalneTia.BackupScheduler
                 {
                     case "ONETIME":
                         OneTimeSchedule otSch = new OneTimeSchedule(schName,
-                                                                    DateTime.ParseExact(schStartTime, "MM/dd/yyyy hh:mm:ss tt", null));
+                                                                    ParseTime(schStartTime));
                         // Matched case-insensitively against TRUE. Any other text, including
                         // empty, gives an inactive schedule.
                         otSch.Active = (schActive.ToUpper()=="TRUE")? true : false ;
@@ -254,7 +264,7 @@ namespace JalneTia.BackupScheduler
 
                     case "DAILY":
                         DailySchedule dailySch = new DailySchedule(schName,
-                                                                   DateTime.ParseExact(schStartTime, "MM/dd/yyyy hh:mm:ss tt", null));
+                                                                   ParseTime(schStartTime));
                         dailySch.Active = (schActive.ToUpper()=="TRUE")? true : false ;
                         sch = dailySch;
                         SetScheduleWeekDays(sch, schWeekDays);
@@ -262,16 +272,28 @@ namespace JalneTia.BackupScheduler
 
                     case "WEEKLY":
                         WeeklySchedule weeklySch = new WeeklySchedule(schName,
-                                                                      DateTime.ParseExact(schStartTime, "MM/dd/yyyy hh:mm:ss tt", null));
+                                                                      ParseTime(schStartTime));
                         weeklySch.Active = (schActive.ToUpper()=="TRUE")? true : false ;
                         sch = weeklySch;
                         break;
 
                     case "MONTHLY":
                         MonthlySchedule monthlySch = new MonthlySchedule(schName,
-                                                                           DateTime.ParseExact(schStartTime, "MM/dd/yyyy hh:mm:ss tt", null));
+                                                                           ParseTime(schStartTime));
                         monthlySch.Active = (schActive.ToUpper()=="TRUE")? true : false ;
                         sch = monthlySch;
+                        break;
+
+                    case "INTERVAL":
+                        // One saved without its time range or week days keeps the whole day and
+                        // every day.
+                        IntervalSchedule intervalSch = new IntervalSchedule(schName, ParseTime(schStartTime), Int32.Parse(schInterval),
+                            (node.Attributes["fromTime"] == null) ? TimeSpan.Zero : TimeSpan.Parse(node.Attributes["fromTime"].InnerText, CultureInfo.InvariantCulture),
+                            (node.Attributes["toTime"] == null) ? TimeSpan.FromDays(1) : TimeSpan.Parse(node.Attributes["toTime"].InnerText, CultureInfo.InvariantCulture));
+                        intervalSch.Active = (schActive.ToUpper()=="TRUE")? true : false ;
+                        sch = intervalSch;
+                        if (schWeekDays.Length > 0)
+                            SetScheduleWeekDays(sch, schWeekDays);
                         break;
                 }
 
@@ -280,6 +302,18 @@ namespace JalneTia.BackupScheduler
             }
 
             Scheduler.SetScheduleList(schList);
+        }
+
+        /// <summary>
+        /// Reads a time as SerializeToXML writes it. One written in the current culture's form,
+        /// as schedule files were before, is read in that form.
+        /// </summary>
+        private static DateTime ParseTime(String time)
+        {
+            DateTime parsed;
+            if (DateTime.TryParseExact(time, "MM/dd/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
+                return parsed;
+            return DateTime.ParseExact(time, "MM/dd/yyyy hh:mm:ss tt", null);
         }
 
         private static void SetScheduleWeekDays(Schedule sc, String WeekDays)
