@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using JalneTia.BackupScheduler;
@@ -248,6 +249,45 @@ namespace JalneTia.Tests
                 Assert.Contains("Scheduled Backup finished successfully", mail);
                 Assert.Contains("<b>Nightly</b>", mail);
                 Assert.Single(new FileOperations().GetFileVersionHistory(original));
+            }
+        }
+
+        [Fact]
+        public void TrayReloadsRunningAtOnceKeepEachScheduleOnce()
+        {
+            // A marker file that appears while a reload runs starts another one on a thread of its own.
+            foreach (string name in new[] { "Nightly", "Weekly", "Monthly" })
+                Scheduler.AddSchedule(new DailySchedule(name, DateTime.Today.AddDays(1)));
+            ScheduleList.Serialize(false);
+            JalneTia.SchedulerUI.frmBase tray = new JalneTia.SchedulerUI.frmBase();
+            MethodInfo load = typeof(JalneTia.SchedulerUI.frmBase).GetMethod("LoadSchedules", BindingFlags.Instance | BindingFlags.NonPublic);
+            try
+            {
+                for (int round = 0; round < 20; round++)
+                {
+                    Exception error = null;
+                    Thread[] reloads = new Thread[3];
+                    for (int i = 0; i < reloads.Length; i++)
+                    {
+                        reloads[i] = new Thread(delegate()
+                        {
+                            try { load.Invoke(tray, null); }
+                            catch (Exception e) { error = e; }
+                        });
+                        reloads[i].IsBackground = true;
+                        reloads[i].Start();
+                    }
+                    foreach (Thread reload in reloads)
+                        Assert.True(reload.Join(10000));
+                    Assert.Null(error);
+                    Assert.Equal(3, Scheduler.Count());
+                }
+                ScheduleList.DeSerialize();
+                Assert.Equal(3, Scheduler.Count());
+            }
+            finally
+            {
+                tray.Dispose();
             }
         }
 

@@ -88,34 +88,41 @@ namespace JalneTia.SchedulerUI
         {
         }
         
+        // LoadSchedules runs on the reload thread and the UI thread, s_OnTrigger on the scheduler's.
+        private static readonly object scheduleLock = new object();
+
         private void LoadSchedules()
         {
-            this.notifyIcon.ShowBalloonTip(5, "Synchronizing Backup Schedules...", "Refreshing backup schedules", ToolTipIcon.Info);
-            // Order matters: the scheduler is emptied and the saved list read before the list is
-            // fetched, and the scheduler list is reset before the schedules are added back.
-            Scheduler.RemoveAllSchedules(); //virtual cleanup
-            ScheduleList.DeSerialize();
-            System.Collections.ArrayList scheduleList = Scheduler.GetScheduleList();
-            // A null or empty list returns here, so the event handler is not re-attached and the
-            // list is not saved again.
-            if (scheduleList == null) return;
-            if (scheduleList.Count < 1) return;
-            Scheduler.SetScheduleList(new ArrayList());
-            // Removing before adding keeps exactly one subscription however many times schedules
-            // are reloaded.
-            Scheduler.OnSchedulerEvent -= new SchedulerEventDelegate(Scheduler_OnSchedulerEvent);
-            Scheduler.OnSchedulerEvent += new SchedulerEventDelegate(Scheduler_OnSchedulerEvent);
+            // One reload or trigger at a time: each empties, rebuilds or saves the scheduler's list.
+            lock (scheduleLock)
+            {
+                this.notifyIcon.ShowBalloonTip(5, "Synchronizing Backup Schedules...", "Refreshing backup schedules", ToolTipIcon.Info);
+                // Order matters: the scheduler is emptied and the saved list read before the list is
+                // fetched, and the scheduler list is reset before the schedules are added back.
+                Scheduler.RemoveAllSchedules(); //virtual cleanup
+                ScheduleList.DeSerialize();
+                System.Collections.ArrayList scheduleList = Scheduler.GetScheduleList();
+                // A null or empty list returns here, so the event handler is not re-attached and the
+                // list is not saved again.
+                if (scheduleList == null) return;
+                if (scheduleList.Count < 1) return;
+                Scheduler.SetScheduleList(new ArrayList());
+                // Removing before adding keeps exactly one subscription however many times schedules
+                // are reloaded.
+                Scheduler.OnSchedulerEvent -= new SchedulerEventDelegate(Scheduler_OnSchedulerEvent);
+                Scheduler.OnSchedulerEvent += new SchedulerEventDelegate(Scheduler_OnSchedulerEvent);
 
-             for (int qw = 0; qw < scheduleList.Count; qw++)
-             {
-                 Schedule s_re = (Schedule)scheduleList[qw];
-                 // Each schedule gets the trigger handler before it is handed back to the
-                 // scheduler, so every loaded schedule can start a backup.
-                 s_re.OnTrigger += new Invoke(s_OnTrigger);
-                 Scheduler.AddSchedule(s_re);
-             }
-            //backup previous records
-            ScheduleList.Serialize(false);
+                 for (int qw = 0; qw < scheduleList.Count; qw++)
+                 {
+                     Schedule s_re = (Schedule)scheduleList[qw];
+                     // Each schedule gets the trigger handler before it is handed back to the
+                     // scheduler, so every loaded schedule can start a backup.
+                     s_re.OnTrigger += new Invoke(s_OnTrigger);
+                     Scheduler.AddSchedule(s_re);
+                 }
+                //backup previous records
+                ScheduleList.Serialize(false);
+            }
         }
 
         private void Scheduler_OnSchedulerEvent(SchedulerEventType type, string scheduleName)
@@ -138,27 +145,30 @@ namespace JalneTia.SchedulerUI
 
         void s_OnTrigger(string scheduleName)
         {
-            // Only the first schedule whose name matches is launched; the method returns after it.
-            for (int qw = 0; qw < Scheduler.Count(); qw++)
+            lock (scheduleLock)
             {
-                if (Scheduler.GetScheduleAt(qw).Name.Equals(scheduleName))
+                // Only the first schedule whose name matches is launched; the method returns after it.
+                for (int qw = 0; qw < Scheduler.Count(); qw++)
                 {
-                    Schedule s_re = Scheduler.GetScheduleAt(qw);
-                    // The backup process receives one argument of five pipe-separated fields: user
-                    // name, schedule name, type, start time and next invoke time.
-                    string cmdArgs = GlobalSettings.Instance.UserSettings.UserName + "|" + s_re.Name.ToString() + "|" + s_re.Type + "|" + s_re.StartTime + "|" + s_re.NextInvokeTime;
-
-                    // Memory-based schedules are removed once they fire, so they run a single
-                    // time.
-                    if (s_re.Type == ScheduleType.WhenSystemMemoryFreeAvailable)
+                    if (Scheduler.GetScheduleAt(qw).Name.Equals(scheduleName))
                     {
-                        Scheduler.RemoveSchedule(s_re);
-                    }                  
-                    //Sync Schedule, Nofify Scheduled Instances - To sync when user add/configure/update schedule
-                    ScheduleList.Serialize(false);
-                    Thread.Sleep(1000);
-                    StartScheduelnstance(cmdArgs);                   
-                    return;
+                        Schedule s_re = Scheduler.GetScheduleAt(qw);
+                        // The backup process receives one argument of five pipe-separated fields: user
+                        // name, schedule name, type, start time and next invoke time.
+                        string cmdArgs = GlobalSettings.Instance.UserSettings.UserName + "|" + s_re.Name.ToString() + "|" + s_re.Type + "|" + s_re.StartTime + "|" + s_re.NextInvokeTime;
+
+                        // Memory-based schedules are removed once they fire, so they run a single
+                        // time.
+                        if (s_re.Type == ScheduleType.WhenSystemMemoryFreeAvailable)
+                        {
+                            Scheduler.RemoveSchedule(s_re);
+                        }                  
+                        //Sync Schedule, Nofify Scheduled Instances - To sync when user add/configure/update schedule
+                        ScheduleList.Serialize(false);
+                        Thread.Sleep(1000);
+                        StartScheduelnstance(cmdArgs);                   
+                        return;
+                    }
                 }
             }
         }
