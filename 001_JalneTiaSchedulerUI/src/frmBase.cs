@@ -318,14 +318,19 @@ namespace JalneTia.SchedulerUI
                 if (MessageBox.Show("Backup Schedules seem to be in progress at the moment. Quiting ICUBackupScheduler now will also close all running backup schedules.\n\nAre you sure you want to exit?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                     return;
             }
-            try
+            foreach (Process p in processes)
             {
-                foreach (Process p in processes)
+                // One that cannot be ended (already exited, no right to) does not keep the rest
+                // running.
+                try
                 {
                     p.Kill();
                 }
+                catch (System.Exception exc)
+                {
+                    ErrorLogger.Write(exc);
+                }
             }
-            catch { }
             IsFormClosing = true;
             Close();
             Application.Exit();
