@@ -208,29 +208,42 @@ namespace JalneTia.Tests
             Assert.True(PreferenceSettings.DeSerialize().IsEnableFileCompressionAndEncryption);
         }
 
-        [Fact]
-        public void BackupListTakesCheckedFoldersLessExcludedOnesDroppedFilesAndLosesDeletedOnes()
+        private static void Drop(ListView list, params string[] paths)
         {
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] {
+                new DragEventArgs(new DataObject(DataFormats.FileDrop, paths), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+        }
+
+        [Fact]
+        public void BackupListTakesCheckedFoldersLessExcludedOnesDroppedFilesAndFoldersAndLosesDeletedOnes()
+        {
+            // A sibling whose name begins with the excluded folder's name is not excluded.
+            string subway = Path.Combine(docs, "subway");
+            Directory.CreateDirectory(subway);
+            File.WriteAllText(Path.Combine(subway, "d.txt"), "delta");
             frmMain main = SignIn(ShowLogin(), server.Password);
             ListView list = main.ListViewControl;
             AddDocsToBackupList(main);
-            Assert.Equal(new[] { Path.Combine(docs, "a.txt"), Path.Combine(docs, "b.txt") }, Paths(list));
+            Assert.Equal(new[] { Path.Combine(docs, "a.txt"), Path.Combine(docs, "b.txt"), Path.Combine(subway, "d.txt") }, Paths(list));
 
             string dropped = Path.Combine(docs, "sub", "c.txt");
-            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] {
-                new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { dropped }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+            Drop(list, dropped);
             Assert.Equal(dropped, Paths(list).Last());
 
             list.Items[0].Selected = true;
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new KeyEventArgs(Keys.Delete) });
-            Assert.Equal(new[] { Path.Combine(docs, "b.txt"), dropped }, Paths(list));
+            Assert.Equal(new[] { Path.Combine(docs, "b.txt"), Path.Combine(subway, "d.txt"), dropped }, Paths(list));
 
             Click(main, "btnClearBackupList");
             Assert.Empty(list.Items);
+
+            // A dropped folder adds the files under it.
+            Drop(list, subway, Path.Combine(docs, "a.txt"));
+            Assert.Equal(new[] { Path.Combine(docs, "a.txt"), Path.Combine(subway, "d.txt") }, Paths(list));
         }
 
         [Fact]
-        public void StartBackupSendsTheListWithProgressAndUpdatesTheUsedSpace()
+        public void StartBackupSendsTheListWithProgressAndUpdatesTheUsedSpaceThenOnlyModifiedFilesAreListed()
         {
             frmMain main = SignIn(ShowLogin(), server.Password);
             Label spaceUsed = Get<Label>(main, "lblSpaceUsed");
@@ -246,14 +259,27 @@ namespace JalneTia.Tests
             Assert.False(IsOnAccount(Path.Combine(docs, "sub", "c.txt")));
             Assert.Contains(progress, p => !string.IsNullOrEmpty(p));
             Assert.False(spaceUsed.Text.StartsWith("0 "));
+
+            GlobalSettings.Instance.PreferenceSettings.IsBackupModifiedFilesOnly = true;
+            File.SetLastWriteTime(Path.Combine(docs, "b.txt"), DateTime.Now.AddMinutes(1));
+            Click(main, "btnAddToBackupList");
+            Assert.Equal(new[] { Path.Combine(docs, "b.txt") }, Paths(main.ListViewControl));
+            // The workspace folder is gone (a drive taken away): the list is built from the last
+            // refresh's file list, without waiting for a refresh that cannot run.
+            string gone = Path.Combine(folder, "gone");
+            File.WriteAllText(gone, string.Empty);
+            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = Path.Combine(gone, "workspace") + Path.DirectorySeparatorChar;
+            DateTime start = DateTime.Now;
+            Click(main, "btnAddToBackupList");
+            Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(30));
+            Assert.Equal(new[] { Path.Combine(docs, "b.txt") }, Paths(main.ListViewControl));
         }
 
         private string DropBigFile(frmMain main, string name)
         {
             string path = Path.Combine(docs, name);
             File.WriteAllBytes(path, new byte[2 * 1024 * 1024]);
-            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main.ListViewControl, new object[] {
-                new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+            Drop(main.ListViewControl, path);
             return path;
         }
 
@@ -313,6 +339,15 @@ namespace JalneTia.Tests
             Until(() => Get<ToolStripButton>(main, "tsbRefresh").Enabled && file("a.txt") != null);
             Assert.Null(file("b.txt"));
             Assert.False(IsOnAccount(Path.Combine(docs, "b.txt")));
+
+            // With the web account out of reach the delete fails: the file stays listed and in
+            // the catalog, and the window does not stay waiting.
+            server.Dispose();
+            checkBox.ToggleCheckState(file("a.txt"));
+            Click(main, "tsbDeleteFile");
+            Assert.False(Get<Panel>(main, "pnlLoadingData").Visible);
+            Assert.NotNull(file("a.txt"));
+            Assert.NotEmpty(new FileHistory().LoadFileVersionHistory(Path.Combine(docs, "a.txt")));
         }
 
         [Fact]
@@ -320,7 +355,6 @@ namespace JalneTia.Tests
         {
             string desktop = Path.Combine(folder, "Desktop");
             Directory.CreateDirectory(desktop);
-            File.WriteAllText(Path.Combine(desktop, "note.txt"), "on the desktop");
             string before = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
             try
@@ -336,6 +370,11 @@ namespace JalneTia.Tests
                 Assert.True(AutoSelectionSettings.DeSerialize().IsDesktopItemsSelected);
                 Assert.True(Get<Label>(main, "lblAutoSelectionNotify").Visible);
 
+                // Nothing on the desktop yet: nothing to back up, and the window is not left loading.
+                StartBackup(main);
+                Assert.False(Get<Panel>(main, "pnlLoadingData").Visible);
+
+                File.WriteAllText(Path.Combine(desktop, "note.txt"), "on the desktop");
                 StartBackup(main);
                 Assert.True(IsOnAccount(Path.Combine(desktop, "note.txt")));
             }

@@ -691,9 +691,8 @@ namespace JalneTia.UI
                     {
                         if (node.Tag is FileItem)
                         {
-                            // This is return, not continue: an excluded file ends the scan of all
-                            // its remaining siblings.
-                            if (IsExcludeFolder(item.ItemPath.ToString())) return;
+                            // An excluded file is skipped; its remaining siblings are still scanned.
+                            if (IsExcludeFolder(item.ItemPath.ToString())) continue;
 
                             try
                             {
@@ -864,9 +863,9 @@ namespace JalneTia.UI
         }
 
         /// <summary>
-        /// Matches on substring, not on a path prefix, so "C:\Temp" also excludes
-        /// "D:\Old\C:\Temp..." or any path containing it. Entries whose Value is "False" are turned
-        /// off. Any error counts as not excluded.
+        /// Matches the excluded folder itself and the paths under it, so "C:\Temp" excludes
+        /// "C:\Temp\a.txt" but not "C:\Temp2". Entries whose Value is "False" are turned off. Any
+        /// error counts as not excluded.
         /// </summary>
         private Boolean IsExcludeFolder(String folder)
         {
@@ -879,7 +878,7 @@ namespace JalneTia.UI
                 {
                     if (keyValue.Value != "False")
                     {
-                        if (folder.Contains(keyValue.Name))
+                        if ((folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).StartsWith(keyValue.Name.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                         {
                             return true;
                         }

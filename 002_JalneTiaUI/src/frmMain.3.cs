@@ -666,12 +666,13 @@ namespace JalneTia.UI
                     objInnerDetails.FileVersion = obFileDetail.Version.ToString();
                     objInnerDetails.FileLastModified = obFileDetail.LastModified.ToString();
                     objInnerDetails.StartTime = Convert.ToString(DateTime.Now);
-                    // The server delete is issued first. A failed catalog update is only logged,
-                    // and the loop goes on to the next file.
-                    objRestore.DeleteFile(obFileDetail.Fullpath.ToString(), obFileDetail.Version.ToString());
+                    // The server delete is issued first; only a version it deleted leaves the
+                    // local catalog. A failed delete or catalog update is only logged, and the
+                    // loop goes on to the next file.
                     try
                     {
-                        objLocalFileCatalogManager.DeleteFileVersionFromFileCatalog(strLocalFileCatalogPath
+                        if (objRestore.DeleteFile(obFileDetail.Fullpath.ToString(), obFileDetail.Version.ToString()))
+                            objLocalFileCatalogManager.DeleteFileVersionFromFileCatalog(strLocalFileCatalogPath
                                                                                     ,
                                                                                     obFileDetail.Fullpath.ToString(),
                                                                                     obFileDetail.Version.ToString());
@@ -707,7 +708,11 @@ namespace JalneTia.UI
             }
             catch (Exception ex)
             {
+                // E.g. the used space cannot be read while the server is out of reach: the
+                // window is not left waiting.
                 ErrorLogger.Write(ex);
+                pnlLoadingData.Visible = false;
+                this.Cursor = Cursors.Default;
             }
         }
 

@@ -379,9 +379,12 @@ namespace JalneTia.UI
                 favouriteList = autoSelection.GetAutoSelectionFavouriteItems();
                 favouriteList = RemoveUnmodifiedFiles(favouriteList);
 
-                // An empty favourite list returns early, and the loading panel is left visible.
+                // An empty favourite list returns early, and the loading panel is hidden.
                 if (favouriteList.Count <= 0)
+                {
+                    pnlLoadingData.Visible = false;
                     return;
+                }
 
                 lblLoadingData.Text = "Populating ListView with Favourite Items...Please wait.";
                 Application.DoEvents();
@@ -813,11 +816,15 @@ namespace JalneTia.UI
                 if (e.Data.GetDataPresent(DataFormats.FileDrop))
                 {
                     string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
+                    // A dropped folder stands for the files under it, as a checked folder of the
+                    // tree does.
+                    List<FileDetail> folderFiles = new List<FileDetail>();
+                    foreach (string folder in files.Where(Directory.Exists))
+                        AddAllFilesUnderThisNodeToBackupFileList(new DirectoryInfo(folder), folderFiles);
+                    files = files.Where(f => !Directory.Exists(f)).Concat(folderFiles.Select(f => f.Fullpath)).ToArray();
                     foreach (string file in files)
                     {
                         // Duplicates are matched by exact full-path text and reported one by one.
-                        // Dropped folders are still added as rows, but with the size of the folder
-                        // entry itself rather than its contents.
                         if (IsFileAlreadyExistInList(file))
                         {
                             MessageBox.Show(string.Format("File {0} Already Exists in the list.", file), "File Already Exists", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -897,19 +904,11 @@ namespace JalneTia.UI
                 IsReloadRestoreTree = true;
                 refreshRestoreTree(false, false, "Retrieving file modification info. from web account...Please wait");
                 Application.DoEvents();
-                int counter = 0;
-                // This polls the restore-tree sync once a second on the UI thread. It stops when
-                // the sync finishes or after 300 tries, about 5 minutes. The form does not repaint
-                // while it waits, because it sleeps and never calls DoEvents in the loop.
-                do
-                {
-                    System.Threading.Thread.Sleep(1000);
-                    counter++;
-                } while (JalneTia.BusinessLayer.CommonFunction.IsSyncCompelete == false && counter < 300);
-
-                // The flag is reset so that the next call waits for a fresh sync. On a timeout,
-                // the RestoreTree.XML already on disk is used as it is.
-                JalneTia.BusinessLayer.CommonFunction.IsSyncCompelete = false;
+                // The refresh rewrites RestoreTree.XML on its worker: the file is read once it is
+                // done, the form still painting meanwhile. A refresh that failed or could not
+                // start leaves the RestoreTree.XML already on disk, which is used as it is.
+                while (bw_LoadRestoreTree.IsBusy)
+                    Application.DoEvents();
                 lblLoadingData.Text = "Generating list of modified files since last backup...";
                 lblLoadingData.Refresh();
                 pnlLoadingData.Visible = true;

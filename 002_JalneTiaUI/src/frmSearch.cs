@@ -195,10 +195,11 @@ namespace JalneTia.UI
                     innerDetails.FileVersion = fileDetail.Version;
                     innerDetails.FileLastModified = fileDetail.LastModified;
                     innerDetails.StartTime = Convert.ToString(DateTime.Now);
-                    search.DeleteFile(fileDetail.Fullpath, fileDetail.Version);
                     try
                     {
-                        localFileCatalogManager.DeleteFileVersionFromFileCatalog(localFileCatalogPath, fileDetail.Fullpath, fileDetail.Version);
+                        // Only a version deleted on the web account leaves the local catalog.
+                        if (search.DeleteFile(fileDetail.Fullpath, fileDetail.Version))
+                            localFileCatalogManager.DeleteFileVersionFromFileCatalog(localFileCatalogPath, fileDetail.Fullpath, fileDetail.Version);
                     }
                     catch (Exception ex)
                     {
