@@ -78,8 +78,12 @@ namespace JalneTia.UI
                     regKeyCommand.SetValue("", Application.ExecutablePath);
 
 
-                // Reassigning regKey and regKeyCommand drops the earlier handles, so the finally
-                // block closes only the folder keys.
+                // The file-type keys are closed here, before regKey and regKeyCommand take the
+                // folder keys, which the finally block closes.
+                if (regKey != null)
+                    regKey.Close();
+                if (regKeyCommand != null)
+                    regKeyCommand.Close();
                 regKey = Registry.ClassesRoot.CreateSubKey(MenuNameFolder);
                 if (regKey != null)
                     regKey.SetValue("", "Backup with ICUbackup");
@@ -136,6 +140,7 @@ namespace JalneTia.UI
                     {
                         DateTime dt = DateTime.MinValue;
                         int i = 0;
+                        int newest = 0;
 
                         // Keeps the newest start time seen so far and kills whichever process is
                         // older in each comparison, so only the most recently started process,
@@ -152,11 +157,10 @@ namespace JalneTia.UI
                             {
                                 if (dt < p.StartTime)
                                 {
-                                    // i-1 is the previous array entry, which is not necessarily
-                                    // the process whose time is held in dt once an earlier
-                                    // comparison has gone the other way.
-                                    RunningProcesses[i - 1].Kill();
+                                    // newest is the entry whose start time is held in dt.
+                                    RunningProcesses[newest].Kill();
                                     dt = p.StartTime;
+                                    newest = i;
                                 }
                                 else
                                 {

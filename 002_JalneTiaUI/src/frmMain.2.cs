@@ -131,10 +131,18 @@ namespace JalneTia.UI
              new JalneTiaLastBackupFileEventHandler(backup_LastBackupFile);
                 backup.FileSizeExceededAvailableSpace +=
           new JalneTiaFileSizeExceededEventHandler(backup_FileSizeExceededAvailableSpace);
-                bool returnValue;
+                bool returnValue = false;
                 // Blocks this worker thread until the whole list has been sent; the progress,
-                // used-space, last-file and space-exceeded events are raised while it runs.
-                returnValue = backup.BackupFile(lstBackupFileList, false, String.Empty);
+                // used-space, last-file and space-exceeded events are raised while it runs. A
+                // backup that throws counts as failed, and the panel below is still reset.
+                try
+                {
+                    returnValue = backup.BackupFile(lstBackupFileList, false, String.Empty);
+                }
+                catch (Exception ex)
+                {
+                    ErrorLogger.Write(ex);
+                }
 
                 if (returnValue)
                 {
@@ -821,11 +829,11 @@ namespace JalneTia.UI
                                 ToDecimal(file.Length));
                             fileDetail.LastModified = file.LastWriteTime.ToString();
                             fileDetail.IsParentFolderBackup = true;
-                            // Inside a folder named "outlook", only .pst files are added, and the
-                            // extension check is case-sensitive.
+                            // Inside a folder named "outlook", only .pst files are added, whatever
+                            // the case of the extension.
                             if (dirInfo.Name.ToLower() == "outlook")
                             {
-                                if (fileDetail.Type.Equals(".pst"))
+                                if (fileDetail.Type.ToLower().Equals(".pst"))
                                     backupFileList.Add(fileDetail);
                             }
                             else

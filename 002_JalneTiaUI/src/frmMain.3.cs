@@ -315,8 +315,9 @@ namespace JalneTia.UI
         }
 
         /// <summary>
-        /// Busy-waits on the UI thread for nSeconds. It compares seconds-of-day, so no messages are
-        /// pumped while it runs.
+        /// Busy-waits on the UI thread for nSeconds. It compares the time since year 1, not the
+        /// time of day, so a wait across midnight ends on time; no messages are pumped while it
+        /// runs.
         /// </summary>
         protected void DelayExecution(int nSeconds)
         {
@@ -325,7 +326,7 @@ namespace JalneTia.UI
                 System.TimeSpan myTimeSpan;
                 //Get the first time capture.
                 DateTime myDate = System.DateTime.Now;
-                myTimeSpan = new TimeSpan(myDate.Hour, myDate.Minute, myDate.Second);
+                myTimeSpan = new TimeSpan(myDate.Ticks);
                 double startSeconds = myTimeSpan.TotalSeconds;
 
                 double endSeconds = startSeconds;
@@ -335,7 +336,7 @@ namespace JalneTia.UI
                 {		//Get the second time capture.
                     myDate = System.DateTime.Now;
 
-                    myTimeSpan = new TimeSpan(myDate.Hour, myDate.Minute, myDate.Second);
+                    myTimeSpan = new TimeSpan(myDate.Ticks);
                     endSeconds = myTimeSpan.TotalSeconds;
                 }
             }
@@ -913,6 +914,7 @@ namespace JalneTia.UI
 
             StreamReader sr = new StreamReader(path);
             string contents = sr.ReadToEnd();
+            sr.Close();
             return contents;
 
         }
