@@ -131,10 +131,18 @@ namespace JalneTia.UI
              new JalneTiaLastBackupFileEventHandler(backup_LastBackupFile);
                 backup.FileSizeExceededAvailableSpace +=
           new JalneTiaFileSizeExceededEventHandler(backup_FileSizeExceededAvailableSpace);
-                bool returnValue;
+                bool returnValue = false;
                 // Blocks this worker thread until the whole list has been sent; the progress,
-                // used-space, last-file and space-exceeded events are raised while it runs.
-                returnValue = backup.BackupFile(lstBackupFileList, false, String.Empty);
+                // used-space, last-file and space-exceeded events are raised while it runs. A
+                // backup that throws counts as failed, and the panel below is still reset.
+                try
+                {
+                    returnValue = backup.BackupFile(lstBackupFileList, false, String.Empty);
+                }
+                catch (Exception ex)
+                {
+                    ErrorLogger.Write(ex);
+                }
 
                 if (returnValue)
                 {
@@ -691,9 +699,8 @@ namespace JalneTia.UI
                     {
                         if (node.Tag is FileItem)
                         {
-                            // This is return, not continue: an excluded file ends the scan of all
-                            // its remaining siblings.
-                            if (IsExcludeFolder(item.ItemPath.ToString())) return;
+                            // An excluded file is skipped; its remaining siblings are still scanned.
+                            if (IsExcludeFolder(item.ItemPath.ToString())) continue;
 
                             try
                             {
@@ -822,11 +829,11 @@ namespace JalneTia.UI
                                 ToDecimal(file.Length));
                             fileDetail.LastModified = file.LastWriteTime.ToString();
                             fileDetail.IsParentFolderBackup = true;
-                            // Inside a folder named "outlook", only .pst files are added, and the
-                            // extension check is case-sensitive.
+                            // Inside a folder named "outlook", only .pst files are added, whatever
+                            // the case of the extension.
                             if (dirInfo.Name.ToLower() == "outlook")
                             {
-                                if (fileDetail.Type.Equals(".pst"))
+                                if (fileDetail.Type.ToLower().Equals(".pst"))
                                     backupFileList.Add(fileDetail);
                             }
                             else
@@ -864,9 +871,9 @@ namespace JalneTia.UI
         }
 
         /// <summary>
-        /// Matches on substring, not on a path prefix, so "C:\Temp" also excludes
-        /// "D:\Old\C:\Temp..." or any path containing it. Entries whose Value is "False" are turned
-        /// off. Any error counts as not excluded.
+        /// Matches the excluded folder itself and the paths under it, so "C:\Temp" excludes
+        /// "C:\Temp\a.txt" but not "C:\Temp2". Entries whose Value is "False" are turned off. Any
+        /// error counts as not excluded.
         /// </summary>
         private Boolean IsExcludeFolder(String folder)
         {
@@ -879,7 +886,7 @@ namespace JalneTia.UI
                 {
                     if (keyValue.Value != "False")
                     {
-                        if (folder.Contains(keyValue.Name))
+                        if ((folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).StartsWith(keyValue.Name.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                         {
                             return true;
                         }

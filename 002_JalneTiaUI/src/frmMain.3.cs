@@ -315,8 +315,9 @@ namespace JalneTia.UI
         }
 
         /// <summary>
-        /// Busy-waits on the UI thread for nSeconds. It compares seconds-of-day, so no messages are
-        /// pumped while it runs.
+        /// Busy-waits on the UI thread for nSeconds. It compares the time since year 1, not the
+        /// time of day, so a wait across midnight ends on time; no messages are pumped while it
+        /// runs.
         /// </summary>
         protected void DelayExecution(int nSeconds)
         {
@@ -325,7 +326,7 @@ namespace JalneTia.UI
                 System.TimeSpan myTimeSpan;
                 //Get the first time capture.
                 DateTime myDate = System.DateTime.Now;
-                myTimeSpan = new TimeSpan(myDate.Hour, myDate.Minute, myDate.Second);
+                myTimeSpan = new TimeSpan(myDate.Ticks);
                 double startSeconds = myTimeSpan.TotalSeconds;
 
                 double endSeconds = startSeconds;
@@ -335,7 +336,7 @@ namespace JalneTia.UI
                 {		//Get the second time capture.
                     myDate = System.DateTime.Now;
 
-                    myTimeSpan = new TimeSpan(myDate.Hour, myDate.Minute, myDate.Second);
+                    myTimeSpan = new TimeSpan(myDate.Ticks);
                     endSeconds = myTimeSpan.TotalSeconds;
                 }
             }
@@ -666,12 +667,13 @@ namespace JalneTia.UI
                     objInnerDetails.FileVersion = obFileDetail.Version.ToString();
                     objInnerDetails.FileLastModified = obFileDetail.LastModified.ToString();
                     objInnerDetails.StartTime = Convert.ToString(DateTime.Now);
-                    // The server delete is issued first. A failed catalog update is only logged,
-                    // and the loop goes on to the next file.
-                    objRestore.DeleteFile(obFileDetail.Fullpath.ToString(), obFileDetail.Version.ToString());
+                    // The server delete is issued first; only a version it deleted leaves the
+                    // local catalog. A failed delete or catalog update is only logged, and the
+                    // loop goes on to the next file.
                     try
                     {
-                        objLocalFileCatalogManager.DeleteFileVersionFromFileCatalog(strLocalFileCatalogPath
+                        if (objRestore.DeleteFile(obFileDetail.Fullpath.ToString(), obFileDetail.Version.ToString()))
+                            objLocalFileCatalogManager.DeleteFileVersionFromFileCatalog(strLocalFileCatalogPath
                                                                                     ,
                                                                                     obFileDetail.Fullpath.ToString(),
                                                                                     obFileDetail.Version.ToString());
@@ -707,7 +709,11 @@ namespace JalneTia.UI
             }
             catch (Exception ex)
             {
+                // E.g. the used space cannot be read while the server is out of reach: the
+                // window is not left waiting.
                 ErrorLogger.Write(ex);
+                pnlLoadingData.Visible = false;
+                this.Cursor = Cursors.Default;
             }
         }
 
@@ -908,6 +914,7 @@ namespace JalneTia.UI
 
             StreamReader sr = new StreamReader(path);
             string contents = sr.ReadToEnd();
+            sr.Close();
             return contents;
 
         }
