@@ -293,9 +293,14 @@ namespace JalneTia.UI
         {
             try
             {
-                // The cancel flag is set before the busy check so that a running worker is asked
-                // to stop. If it is still busy afterwards, logout is refused and the flag is left
-                // set.
+                // A running backup (a visible progress bar and a busy worker) refuses logout and
+                // goes on: it is checked before the worker is asked to stop.
+                if (pbOperationProgress.Visible && bw_AsyncWorker.IsBusy)
+                {
+                    MessageBox.Show("Backup process is running. Please cancel the backup or wait for it to complete.", "Request Denied", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                // Other work of the worker is asked to stop.
                 GlobalSettings.Instance.IsBackupCancelled = true;
                 if (bw_AsyncWorker.IsBusy)
                 {
@@ -305,12 +310,6 @@ namespace JalneTia.UI
                     }
                 }
                 Application.DoEvents();
-                // The running check needs both a visible progress bar and a busy worker.
-                if (pbOperationProgress.Visible && bw_AsyncWorker.IsBusy)
-                {
-                    MessageBox.Show("Backup process is running. Please cancel the backup or wait for it to complete.", "Request Denied", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
-                }
                 GlobalSettings.Instance.IsBackupPaused = false;
                 // Both flags are cleared and saved so that the next login does not start in a
                 // paused or cancelled state.
