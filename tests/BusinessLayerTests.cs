@@ -225,6 +225,25 @@ namespace JalneTia.Tests
         }
 
         [Fact]
+        public void UploadsThatFailAreNeitherCountedInUsedSpaceNorReportedAsBackedUp()
+        {
+            this.SignIn();
+            GlobalSettings.Instance.UserSettings.AllocatedSpace = "4";
+            GlobalSettings.Instance.UserSettings.AllocatedUnit = "KB";
+            string first = this.WriteSource("first.txt", 3000);
+            string second = this.WriteSource("second.txt", 2000);
+            // A workspace folder that cannot be made: each upload fails after a message.
+            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = Path.Combine(first, "workspace") + Path.DirectorySeparatorChar;
+
+            List<string> reported = new List<string>();
+            using (new DialogTests.Answerer())
+                Assert.False(BackUp(delegate(string remaining) { reported.Add(remaining); return false; }, first, second));
+
+            Assert.Empty(reported);
+            Assert.Equal(0m, CommonFunction.GetUsedSpaceInBytes());
+        }
+
+        [Fact]
         public void CleanSlateDeleteEmptiesAccount()
         {
             this.SignIn();

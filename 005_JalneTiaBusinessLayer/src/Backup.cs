@@ -78,13 +78,12 @@ namespace JalneTia.BusinessLayer
                         //Skip the file, or exit the write call if the backup is not to be continued.
                         bool isSkipFile = FileSizeExceededAvailableSpace(strPath);
                         // When the handler chooses not to skip, the whole backup stops. It returns
-                        // true only if at least one earlier file finished, which is what fileIndex
-                        // above 1 signals.
+                        // true only if at least one earlier file was uploaded.
                         if (isSkipFile)
                             continue;
                         else
                         {
-                            if (fileIndex > 1)
+                            if (isSuccessfull)
                                 return true;
                             else
                                 return false;
@@ -103,6 +102,7 @@ namespace JalneTia.BusinessLayer
                     backupOperation.WSProgress += new JalneTiaEventHandler(backupOperation_WSProgress);
 
                     Boolean isFileInUseSkipped = false;
+                    Boolean uploadSuccessful = false;
                     // The loop repeats for as long as the user keeps choosing Retry while the file
                     // is still locked.
                     while (CommonFunction.IsFileInUse(fileDetail.Fullpath))
@@ -124,8 +124,8 @@ namespace JalneTia.BusinessLayer
                         }
                     }
 
-                    // A skipped locked file still goes on to the cancel check and the used-space
-                    // step below, so it counts toward both the index and the space.
+                    // A skipped locked file still goes on to the cancel check below, but not to the
+                    // used-space step.
                     if (!isFileInUseSkipped)
                     {
                         try
@@ -137,7 +137,7 @@ namespace JalneTia.BusinessLayer
                                 UpdateUsedSpace(fileDetail.Fullpath);
                             }
 
-                            Boolean uploadSuccessful = backupOperation.BackupFile(fileDetail.Fullpath.ToString(), IsScheduledBackup, ScheduledBackupInfoFile);
+                            uploadSuccessful = backupOperation.BackupFile(fileDetail.Fullpath.ToString(), IsScheduledBackup, ScheduledBackupInfoFile);
                             if (uploadSuccessful)
                             {
                                 innerDetails.EndTime = Convert.ToString(DateTime.Now);
@@ -165,13 +165,14 @@ namespace JalneTia.BusinessLayer
                             //Bug 2559 Workaround:Not showing file in use pops up if "Cancel" backup button is pressed
                             if (GlobalSettings.Instance.IsBackupCancelled)
                             {
+                                // Cleared here too, so the next backup starts uncancelled.
+                                GlobalSettings.Instance.IsBackupCancelled = false;
                                 break;
                             }
                             //Update the Last Upload File Message and Progress bar.
                             LastBackupFile(fileDetail.Fullpath);
 
-                            // A failed file still advances the counter, so fileIndex above 1 means
-                            // at least one file was attempted, not that one succeeded.
+                            // A failed file still advances the counter shown as "n out of total".
                             fileIndex++;
                             backedUpFileCount = fileIndex.ToString();
 
@@ -186,9 +187,8 @@ namespace JalneTia.BusinessLayer
                         GlobalSettings.Instance.IsBackupCancelled = false;
 
                         //If Manual File Uploaded, Update the IsServerSynchronized value in XML file.
-                        if (fileIndex > 1)
+                        if (isSuccessfull)
                         {
-                            isSuccessfull = true;
                             CommonFunction.SetIsServerSynchronized(false);
                             return true;
                         }
@@ -198,6 +198,11 @@ namespace JalneTia.BusinessLayer
                             return false;
                         }
                     }
+
+                    // A file that was skipped or not uploaded adds nothing to the used space or the
+                    // count.
+                    if (!uploadSuccessful)
+                        continue;
 
                     FileInfo uploadedFile = new FileInfo(fileDetail.Fullpath.ToString());
                     try
@@ -241,14 +246,11 @@ namespace JalneTia.BusinessLayer
             {
                 ErrorLogger.Write(ex);
                 MessageBox.Show("Error Occured:\n\n" + ex.Message.ToString(), "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                // This value is overwritten in finally, but it was already captured as the return
-                // value, so the caller still gets false.
                 return isSuccessfull =  false;
             }
             finally
             {
-                // The activity log is written only if some upload succeeded or a space-update
-                // fallback was taken.
+                // The activity log is written only if some upload succeeded.
                 if (null != activityLog)
                 {
                     if (isSuccessfull)
@@ -257,7 +259,6 @@ namespace JalneTia.BusinessLayer
                         CommonFunction.PostLogActivity(activityLog);
                     }
                 }
-                isSuccessfull=true;
             }
             return isSuccessfull;
         }
