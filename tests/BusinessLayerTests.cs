@@ -122,9 +122,13 @@ namespace JalneTia.Tests
             List<FileDetail> files = new List<FileDetail>();
             files.Add(new FileHistory().LoadFileVersionHistory(text)[0]);
             files.Add(new FileHistory().LoadFileVersionHistory(data)[0]);
+            // A file of the same name at the top of the restore folder is not the one restored.
+            string unrelated = Path.Combine(this.restoreFolder, "report.txt");
+            File.WriteAllText(unrelated, "other");
             Restore restore = new Restore();
             restore.WSProgress += delegate { };
             Assert.True(restore.RestoreFile(files));
+            Assert.Equal("other", File.ReadAllText(unrelated));
 
             foreach (string path in new string[] { text, data })
             {
@@ -140,6 +144,10 @@ namespace JalneTia.Tests
             Assert.Equal(2, backupActivity.SelectNodes("InnerDetail").Count);
             Assert.Equal(text, backupActivity.SelectSingleNode("InnerDetail/FileName").InnerText);
             Assert.NotNull(log.SelectSingleNode("root/Activity[@OperationType='Restore']"));
+
+            // With the restore folder gone, a single file is restored nowhere.
+            GlobalSettings.Instance.PreferenceSettings.DefaultRestoreDirectory = Path.Combine(this.root, "gone");
+            Assert.False(new Restore().RestoreFile(text, files[0].Version, false));
         }
 
         [Fact]

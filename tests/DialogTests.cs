@@ -206,6 +206,7 @@ namespace JalneTia.Tests
             preference.txtDefaultRestoreDirectory.Text = otherFolder;
             preference.chkCompressionAndEncryption.Checked = true;
             preference.clbExcludedFolders.Items.Add(Path.Combine(folder, "cache"), true);
+            preference.chkPromptForRestoreDirectory.Checked = false;
             preference.btnSave.PerformClick();
             Assert.Equal(DialogResult.OK, preference.DialogResult);
 
@@ -350,6 +351,7 @@ namespace JalneTia.Tests
             ClientTests.Until(() => answerer.Closed.Contains("frmResumeBackup") && !ClientTests.Get<Panel>(main, "pnlLoadingData").Visible && !ClientTests.Get<Button>(main, "btnPause").Visible);
 
             Assert.True(IsOnAccount(path));
+            answerer.Folder = restoreFolder;
             Assert.True(new Restore().RestoreFile(path, "1", false));
             Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(restoreFolder, "big.dat")));
         }

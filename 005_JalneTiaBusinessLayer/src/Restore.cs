@@ -41,10 +41,10 @@ namespace JalneTia.BusinessLayer
             }
             else
             {
-                // In this overload the prompt setting picks the default folder, and the folder
-                // dialog appears only when the setting is off. If the default folder is missing,
-                // localSaveDirectory stays empty.
-                if (GlobalSettings.Instance.PreferenceSettings.IsPromptForRestoreDirectory)
+                // As in the list overload, the folder dialog appears when the prompt setting is
+                // on, and the default folder is used when it is off. If the default folder is
+                // missing or no folder is chosen, nothing is restored.
+                if (!GlobalSettings.Instance.PreferenceSettings.IsPromptForRestoreDirectory)
                 {
                     DirectoryInfo checkFolder = new DirectoryInfo(GlobalSettings.Instance.PreferenceSettings.DefaultRestoreDirectory);
 
@@ -60,6 +60,8 @@ namespace JalneTia.BusinessLayer
                     fbd.ShowDialog();
                     localSaveDirectory = fbd.SelectedPath.ToString();
                 }
+                if (string.IsNullOrEmpty(localSaveDirectory))
+                    return false;
 
                 //Delete existing file with same name
                 string localFile = localSaveDirectory + Path.DirectorySeparatorChar + Path.GetFileName(file);
@@ -148,8 +150,8 @@ namespace JalneTia.BusinessLayer
 
                 foreach (FileDetail fileDtl in fileList)
                 {
-                    //Delete existing file with same name
-                    string localFile = localSaveDirectory + Path.DirectorySeparatorChar + Path.GetFileName(fileDtl.Fullpath.ToString());
+                    //Delete existing file with same name, where the file is restored below
+                    string localFile = localSaveDirectory + Path.DirectorySeparatorChar + fileDtl.Fullpath.ToString().Replace(":", string.Empty);
 
                     if (File.Exists(localFile))
                     {
@@ -235,6 +237,9 @@ namespace JalneTia.BusinessLayer
                 {
                     CommonFunction.PostLogActivity(activityLog);
                 }
+                // The next restore on this instance counts from the start again.
+                restoreFileCount = "1";
+                TotalFileCount = "0";
             }
             return flag;
         }
@@ -254,7 +259,9 @@ namespace JalneTia.BusinessLayer
                 localSaveDirectory = fbd.SelectedPath.ToString();
 
                 // The same settings object is changed, serialized and assigned back, so the saved
-                // copy and the in-memory copy match.
+                // copy and the in-memory copy match. A cancelled dialog keeps the saved folder.
+                if (string.IsNullOrEmpty(localSaveDirectory))
+                    return string.Empty;
                 PreferenceSettings preferenceSettings = GlobalSettings.Instance.PreferenceSettings;
                 preferenceSettings.DefaultRestoreDirectory = localSaveDirectory;
                 PreferenceSettings.Serialize(preferenceSettings);
