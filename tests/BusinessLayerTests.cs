@@ -252,6 +252,36 @@ namespace JalneTia.Tests
         }
 
         [Fact]
+        public void AutoSelectionTakesOutlookFilesWhateverTheCaseOfTheirExtension()
+        {
+            this.SignIn();
+            GlobalSettings.Instance.OperatingSystem = OS.MicrosoftWindows;
+            string outlook = Directory.CreateDirectory(Path.Combine(this.root, "Microsoft", "Outlook")).FullName;
+            File.WriteAllText(Path.Combine(outlook, "archive.pst"), "a");
+            File.WriteAllText(Path.Combine(outlook, "Mail.PST"), "b");
+            File.WriteAllText(Path.Combine(outlook, "notes.txt"), "c");
+            AutoSelectionSettings settings = new AutoSelectionSettings();
+            settings.IsMicrosoftOutlookSelected = true;
+            AutoSelectionSettings.Serialize(settings);
+
+            // Mono reads the local application data folder from XDG_DATA_HOME.
+            string before = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", this.root);
+            try
+            {
+                AutoSelection selection = new AutoSelection();
+                selection.TaskProgress += delegate { };
+                List<string> found = selection.GetAutoSelectionFavouriteItems().ConvertAll(f => Path.GetFileName(f.Fullpath));
+                found.Sort(StringComparer.Ordinal);
+                Assert.Equal(new string[] { "Mail.PST", "archive.pst" }, found.ToArray());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", before);
+            }
+        }
+
+        [Fact]
         public void CleanSlateDeleteEmptiesAccount()
         {
             this.SignIn();

@@ -340,9 +340,8 @@ namespace JalneTia.BusinessLayer
                     {
                         foreach (FavouriteItem fileExtension in fileExtensionList)
                         {
-                            // The comparison is case-sensitive, so "Report.DOC" does not match
-                            // "doc".
-                            if (fileInfo.Extension.ToString().Substring(1) == fileExtension.Extension.ToString())
+                            // The comparison ignores case, so "Report.DOC" matches "doc".
+                            if (String.Equals(fileInfo.Extension.ToString().Substring(1), fileExtension.Extension.ToString(), StringComparison.OrdinalIgnoreCase))
                             {
                                 FileDetail fileDetail = new FileDetail();
                                 fileDetail.Fullpath = fileInfo.FullName.ToString();
