@@ -123,6 +123,7 @@ namespace JalneTia.BusinessLayer
             finally
             {
                 _XMLDOC = null;
+                webClient.Dispose();
             }
         }
 
