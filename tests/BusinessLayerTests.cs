@@ -230,25 +230,15 @@ namespace JalneTia.Tests
 
             Assert.Equal(new string[] { "3.02 KB" }, reported.ToArray());
             Assert.Equal(1000m, CommonFunction.GetUsedSpaceInBytes());
-        }
 
-        [Fact]
-        public void UploadsThatFailAreNeitherCountedInUsedSpaceNorReportedAsBackedUp()
-        {
-            this.SignIn();
-            GlobalSettings.Instance.UserSettings.AllocatedSpace = "4";
-            GlobalSettings.Instance.UserSettings.AllocatedUnit = "KB";
-            string first = this.WriteSource("first.txt", 3000);
-            string second = this.WriteSource("second.txt", 2000);
-            // A workspace folder that cannot be made: each upload fails after a message.
-            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = Path.Combine(first, "workspace") + Path.DirectorySeparatorChar;
-
-            List<string> reported = new List<string>();
+            // With a workspace folder that cannot be made, each upload fails after a message: a
+            // failed file takes no space from the next one, and the run reports no backup.
+            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = Path.Combine(small, "workspace") + Path.DirectorySeparatorChar;
+            string large = this.WriteSource("large.bin", 3000);
             using (new DialogTests.Answerer())
-                Assert.False(BackUp(delegate(string remaining) { reported.Add(remaining); return false; }, first, second));
-
-            Assert.Empty(reported);
-            Assert.Equal(0m, CommonFunction.GetUsedSpaceInBytes());
+                Assert.False(BackUp(delegate(string remaining) { reported.Add(remaining); return false; }, large, after));
+            Assert.Single(reported);
+            Assert.Equal(1000m, CommonFunction.GetUsedSpaceInBytes());
         }
 
         [Fact]
