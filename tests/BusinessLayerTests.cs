@@ -122,9 +122,13 @@ namespace JalneTia.Tests
             List<FileDetail> files = new List<FileDetail>();
             files.Add(new FileHistory().LoadFileVersionHistory(text)[0]);
             files.Add(new FileHistory().LoadFileVersionHistory(data)[0]);
+            // A file of the same name at the top of the restore folder is not the one restored.
+            string unrelated = Path.Combine(this.restoreFolder, "report.txt");
+            File.WriteAllText(unrelated, "other");
             Restore restore = new Restore();
             restore.WSProgress += delegate { };
             Assert.True(restore.RestoreFile(files));
+            Assert.Equal("other", File.ReadAllText(unrelated));
 
             foreach (string path in new string[] { text, data })
             {
@@ -140,6 +144,10 @@ namespace JalneTia.Tests
             Assert.Equal(2, backupActivity.SelectNodes("InnerDetail").Count);
             Assert.Equal(text, backupActivity.SelectSingleNode("InnerDetail/FileName").InnerText);
             Assert.NotNull(log.SelectSingleNode("root/Activity[@OperationType='Restore']"));
+
+            // With the restore folder gone, a single file is restored nowhere.
+            GlobalSettings.Instance.PreferenceSettings.DefaultRestoreDirectory = Path.Combine(this.root, "gone");
+            Assert.False(new Restore().RestoreFile(text, files[0].Version, false));
         }
 
         [Fact]
@@ -222,6 +230,45 @@ namespace JalneTia.Tests
 
             Assert.Equal(new string[] { "3.02 KB" }, reported.ToArray());
             Assert.Equal(1000m, CommonFunction.GetUsedSpaceInBytes());
+
+            // With a workspace folder that cannot be made, each upload fails after a message: a
+            // failed file takes no space from the next one, and the run reports no backup.
+            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = Path.Combine(small, "workspace") + Path.DirectorySeparatorChar;
+            string large = this.WriteSource("large.bin", 3000);
+            using (new DialogTests.Answerer())
+                Assert.False(BackUp(delegate(string remaining) { reported.Add(remaining); return false; }, large, after));
+            Assert.Single(reported);
+            Assert.Equal(1000m, CommonFunction.GetUsedSpaceInBytes());
+        }
+
+        [Fact]
+        public void AutoSelectionTakesOutlookFilesWhateverTheCaseOfTheirExtension()
+        {
+            this.SignIn();
+            GlobalSettings.Instance.OperatingSystem = OS.MicrosoftWindows;
+            string outlook = Directory.CreateDirectory(Path.Combine(this.root, "Microsoft", "Outlook")).FullName;
+            File.WriteAllText(Path.Combine(outlook, "archive.pst"), "a");
+            File.WriteAllText(Path.Combine(outlook, "Mail.PST"), "b");
+            File.WriteAllText(Path.Combine(outlook, "notes.txt"), "c");
+            AutoSelectionSettings settings = new AutoSelectionSettings();
+            settings.IsMicrosoftOutlookSelected = true;
+            AutoSelectionSettings.Serialize(settings);
+
+            // Mono reads the local application data folder from XDG_DATA_HOME.
+            string before = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", this.root);
+            try
+            {
+                AutoSelection selection = new AutoSelection();
+                selection.TaskProgress += delegate { };
+                List<string> found = selection.GetAutoSelectionFavouriteItems().ConvertAll(f => Path.GetFileName(f.Fullpath));
+                found.Sort(StringComparer.Ordinal);
+                Assert.Equal(new string[] { "Mail.PST", "archive.pst" }, found.ToArray());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", before);
+            }
         }
 
         [Fact]
