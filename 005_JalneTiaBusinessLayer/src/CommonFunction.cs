@@ -547,8 +547,9 @@ namespace JalneTia.BusinessLayer
             }
             catch (IOException ioException)
             {
-                string message = ioException.Message.ToString();
-                if (message.Contains("The process cannot access the file"))
+                // Sharing or lock violation (Win32 errors 32 and 33), whatever the message's language.
+                int errorCode = ioException.HResult & 0xFFFF;
+                if (errorCode == 32 || errorCode == 33)
                 {
                     return true;
                 }
