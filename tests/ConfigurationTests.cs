@@ -80,8 +80,33 @@ namespace JalneTia.Tests
             string tree = Path.Combine(folder, "RestoreTree.XML");
             catalogManager.BuildRestoreTree(Path.Combine(folder, "missing.XML"), tree);
             Assert.Contains("<WebDrive></WebDrive>", File.ReadAllText(tree));
+            new XmlDocument().Load(tree);
             catalogManager.BuildRestoreTree(WriteCatalog(), tree);
             Assert.Contains("<WebDrive></WebDrive>", File.ReadAllText(tree));
+            new XmlDocument().Load(tree);
+            File.WriteAllText(Path.Combine(folder, "FileCatalog.XML"), string.Empty);
+            catalogManager.BuildRestoreTree(Path.Combine(folder, "FileCatalog.XML"), tree);
+            new XmlDocument().Load(tree);
+        }
+
+        [Fact]
+        public void RestoreTreeListsEachFileOnceInItsFolderWithItsLatestVersion()
+        {
+            string catalog = WriteCatalog("/home/u/report.txt", "9", "/home/u/report.txt", "10", "/home/u/report.txt1", "1",
+                "/home/u/notes/notes", "1", "/a.txt", "1");
+            string tree = Path.Combine(folder, "RestoreTree.XML");
+            catalogManager.BuildRestoreTree(catalog, tree);
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(tree);
+            Assert.Equal(new[] { "/a.txt", "/home/u/notes/notes", "/home/u/report.txt", "/home/u/report.txt1" },
+                doc.SelectNodes("//File").Cast<XmlElement>().Select(f => f.GetAttribute("fullpath")).OrderBy(p => p, StringComparer.Ordinal).ToArray());
+            Assert.Equal("10", ((XmlElement)doc.SelectSingleNode("//File[@name='report.txt']")).GetAttribute("version"));
+            Assert.Equal("notes", ((XmlElement)doc.SelectSingleNode("//File[@name='notes']").ParentNode).GetAttribute("name"));
+
+            XmlDocument catalogDoc = new XmlDocument();
+            catalogDoc.Load(catalog);
+            Assert.Equal("9", catalogManager.GetSecondMaxFileVersion(catalogDoc, "/home/u/report.txt"));
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace JalneTia.Configuration
                     try
                     {
                         StreamWriter xmlStreamWriter = new StreamWriter(RestoreTreeFile);
-                        xmlStreamWriter.Write("<? xml encoding=\"UTF-8\" version=\"1.0\" ?>");
+                        xmlStreamWriter.Write("<?xml version=\"1.0\" encoding=\"UTF-8\" ?>");
                         xmlStreamWriter.Write("<WebDrive></WebDrive>");
                         xmlStreamWriter.Close();
                         xmlStreamWriter.Dispose();
@@ -62,7 +62,7 @@ namespace JalneTia.Configuration
             else
             {
                 StreamWriter xmlStreamWriter = new StreamWriter(RestoreTreeFile);
-                xmlStreamWriter.Write("<? xml encoding=\"UTF-8\" version=\"1.0\" ?>");
+                xmlStreamWriter.Write("<?xml version=\"1.0\" encoding=\"UTF-8\" ?>");
                 xmlStreamWriter.Write("<WebDrive></WebDrive>");
                 xmlStreamWriter.Close();
                 xmlStreamWriter.Dispose();
@@ -79,7 +79,7 @@ namespace JalneTia.Configuration
             if (xmlNodeList.Count <= 0)
             {
                 StreamWriter xmlStreamWriter = new StreamWriter(RestoreTreeFile);
-                xmlStreamWriter.Write("<? xml encoding=\"UTF-8\" version=\"1.0\" ?>");
+                xmlStreamWriter.Write("<?xml version=\"1.0\" encoding=\"UTF-8\" ?>");
                 xmlStreamWriter.Write("<WebDrive></WebDrive>");
                 xmlStreamWriter.Close();
                 xmlStreamWriter.Dispose();
@@ -120,13 +120,15 @@ namespace JalneTia.Configuration
                 tmpFileDetailList.Add(fileDetail);
             }
 
-            // This is an ordinal-by-culture string comparison of path + version, so all versions
-            // of one path end up next to each other. Versions are compared as text, not numbers.
+            // Sorted by path, then by version as a number, so all versions of one path end up next
+            // to each other with the highest last.
             tmpFileDetailList.Sort(
                     delegate(FileDetail fileDetail1, FileDetail fileDetail2)
                     {
-                        return Comparer<string>.Default.Compare(fileDetail1.Fullpath + fileDetail1.Version,
-                                                                fileDetail2.Fullpath + fileDetail2.Version);
+                        int pathOrder = Comparer<string>.Default.Compare(fileDetail1.Fullpath, fileDetail2.Fullpath);
+                        if (pathOrder != 0)
+                            return pathOrder;
+                        return Convert.ToInt32(fileDetail1.Version).CompareTo(Convert.ToInt32(fileDetail2.Version));
                     });
 
             FileDetail previousFileDetail = new FileDetail();
@@ -211,8 +213,9 @@ namespace JalneTia.Configuration
         /// <summary>
         /// Derives each file's folder by removing its name from the full path. For example,
         /// "C:\Docs\a.txt" becomes "C:\Docs\", and GetDirectoryName turns that into "C:\Docs".
-        /// Results that end in a backslash are skipped. Any exception stops the scan, and the list
-        /// is sorted only if no exception occurred.
+        /// Results that end in a backslash are skipped, and so is a file directly under a root,
+        /// which has no folder. Any exception stops the scan, and the list is sorted only if no
+        /// exception occurred.
         /// </summary>
         private void folderNameList()
         {
@@ -224,9 +227,9 @@ namespace JalneTia.Configuration
                     parent = file.Name;
                     string tmppath = file.Name;
                     tmppath = file.Fullpath;
-                    parent = tmppath.Replace(parent, string.Empty);
+                    parent = tmppath.Substring(0, tmppath.Length - parent.Length);
                     parent = Path.GetDirectoryName(parent);
-                    if (restoreFolderNameList.Contains(parent) == false && parent.EndsWith(@"\") == false)
+                    if (parent != null && restoreFolderNameList.Contains(parent) == false && parent.EndsWith(@"\") == false)
                         restoreFolderNameList.Add(parent);
                 }
                 restoreFolderNameList.Sort();
@@ -513,8 +516,8 @@ namespace JalneTia.Configuration
 
                 string filePath;
                 filePath = Path.GetFileName(fileFullPath);
-                // Replace removes every occurrence of the name, not just the last one.
-                string dirName = fileFullPath.Replace(filePath, string.Empty);
+                // Only the trailing name is cut off; the same text may also occur in a folder name.
+                string dirName = fileFullPath.Substring(0, fileFullPath.Length - filePath.Length);
 
                 if (string.IsNullOrEmpty(fileName))
                 {
@@ -570,7 +573,7 @@ namespace JalneTia.Configuration
 
                 filePath = Path.GetFileName(fileFullPath);
 
-                dirName = fileFullPath.Replace(filePath, string.Empty);
+                dirName = fileFullPath.Substring(0, fileFullPath.Length - filePath.Length);
 
                 if (string.IsNullOrEmpty(fileName))
                 {
@@ -881,8 +884,8 @@ namespace JalneTia.Configuration
         }
 
         /// <summary>
-        /// Versions are sorted as strings and then reversed, so index 1 is the second-highest text
-        /// value. For example, 1, 2, 3 gives "2". It returns "0" when fewer than two entries match.
+        /// Versions are sorted as numbers and then reversed, so index 1 is the second-highest
+        /// version. For example, 1, 2, 3 gives "2". It returns "0" when fewer than two entries match.
         /// </summary>
         public string GetSecondMaxFileVersion(XmlDocument xmlDocument, string file)
         {
@@ -905,7 +908,10 @@ namespace JalneTia.Configuration
                     fileVersionString[maxFileVersion] = xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString();
                     maxFileVersion = maxFileVersion + 1;
                 }
-                Array.Sort(fileVersionString);
+                Array.Sort(fileVersionString, delegate(string version1, string version2)
+                    {
+                        return Convert.ToInt32(version1).CompareTo(Convert.ToInt32(version2));
+                    });
                 Array.Reverse(fileVersionString);
                 if (fileVersionString.Length >= 2)
                     return fileVersionString[1];
