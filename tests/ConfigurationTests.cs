@@ -110,6 +110,17 @@ namespace JalneTia.Tests
         }
 
         [Fact]
+        public void BackupListSavesWhatIsAddedToTheListOfAMissingFile()
+        {
+            string path = Path.Combine(folder, "bkupList.lst");
+            FileDetail file = new FileDetail();
+            file.Fullpath = "/home/u/a.txt";
+            BackupList.DeSerialize(path).FileList = new[] { file }.ToList();
+            BackupList.Serialize(path);
+            Assert.Equal("/home/u/a.txt", BackupList.DeSerialize(path).FileList.Single().Fullpath);
+        }
+
+        [Fact]
         public void CompressionRoundTripsWithAndWithoutPassword()
         {
             string source = Path.Combine(folder, "data.txt");

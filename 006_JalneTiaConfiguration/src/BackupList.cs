@@ -71,13 +71,18 @@ namespace JalneTia.Configuration
 
         private static void SerializeObject(string filePath)
         {
-            // OpenOrCreate does not truncate, so writing a shorter list over a longer file leaves
-            // stale bytes after the new data.
-            Stream fStream = File.Open(filePath, FileMode.OpenOrCreate);
+            // Create truncates, so no bytes of a longer earlier list are left after the new data.
+            Stream fStream = File.Open(filePath, FileMode.Create);
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             // Always writes the shared Instance, regardless of which list a caller built.
-            bf.Serialize(fStream, BackupList.Instance);
-            fStream.Close();
+            try
+            {
+                bf.Serialize(fStream, BackupList.Instance);
+            }
+            finally
+            {
+                fStream.Close();
+            }
             bf = null;
         }
         #endregion
@@ -104,19 +109,26 @@ namespace JalneTia.Configuration
             if (File.Exists(filePath).Equals(false))
             {
                 //Since file is missing, return a new BackupList Object - so that user can successfully add that into the list.
-                return new BackupList();
+                // It becomes the shared Instance, as a loaded list does, so Serialize writes what the user added.
+                BackupList.Instance = new BackupList();
+                return BackupList.Instance;
             }
 
-            // Only reached when the file exists; a missing file returns a new empty list without
-            // touching Instance.
+            // Only reached when the file exists.
             Stream fStream = File.Open(filePath, FileMode.Open);
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             // The binder limits which types the formatter will create while reading the file.
             bf.Binder = new BackupListBinder();
             // The loaded list replaces the shared Instance, so later Serialize calls write this
             // list back.
-            BackupList.Instance = (BackupList)bf.Deserialize(fStream);
-            fStream.Close();
+            try
+            {
+                BackupList.Instance = (BackupList)bf.Deserialize(fStream);
+            }
+            finally
+            {
+                fStream.Close();
+            }
             bf = null;
 
             return BackupList.Instance;
