@@ -232,8 +232,14 @@ namespace JalneTia.Configuration
         {
             Stream stream = File.Open(filePath, FileMode.Create);
             DataContractSerializer serializer = new DataContractSerializer(typeof(GlobalSettings));
-            serializer.WriteObject(stream, Instance);
-            stream.Close();
+            try
+            {
+                serializer.WriteObject(stream, Instance);
+            }
+            finally
+            {
+                stream.Close();
+            }
             serializer = null;
         }
         /// <summary>
@@ -265,8 +271,14 @@ namespace JalneTia.Configuration
         {
             Stream stream = File.Open(filePath, FileMode.Open);
             DataContractSerializer serializer = new DataContractSerializer(typeof(GlobalSettings));
-            Instance = (GlobalSettings)serializer.ReadObject(stream);
-            stream.Close();
+            try
+            {
+                Instance = (GlobalSettings)serializer.ReadObject(stream);
+            }
+            finally
+            {
+                stream.Close();
+            }
             serializer = null;
             return Instance;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
@@ -228,10 +229,16 @@ namespace JalneTia.Configuration
 
         static private void SerializeObject(PreferenceSettings preferenceSettings, string filePath)
         {
-            System.IO.Stream stream = System.IO.File.Open(filePath, FileMode.OpenOrCreate);
+            System.IO.Stream stream = System.IO.File.Open(filePath, FileMode.Create);
             BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(stream, preferenceSettings);
-            stream.Close();
+            try
+            {
+                bf.Serialize(stream, preferenceSettings);
+            }
+            finally
+            {
+                stream.Close();
+            }
             bf = null;
         }
 
@@ -256,6 +263,7 @@ namespace JalneTia.Configuration
 
             System.IO.Stream stream = System.IO.File.Open(filePath, FileMode.Open);
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new PreferenceSettingsBinder();
             PreferenceSettings preferenceSettings = new PreferenceSettings();
 
             try
@@ -286,6 +294,24 @@ namespace JalneTia.Configuration
             bf = null;
 
             return preferenceSettings;
+        }
+
+        /// <summary>
+        /// Restricts deserialization to the types stored in the preference settings file.
+        /// </summary>
+        private sealed class PreferenceSettingsBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == typeof(PreferenceSettings) || type == typeof(NameValue) || type == typeof(NameValue[])
+                    || type == typeof(List<NameValue>) || type == typeof(List<string>) || type == typeof(bool?))
+                {
+                    return type;
+                }
+
+                throw new SerializationException("Unexpected type in preference settings: " + typeName);
+            }
         }
         #endregion Serialize/DeSerialize
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace JalneTia.Configuration
@@ -133,10 +134,16 @@ namespace JalneTia.Configuration
 
         static private void SerializeObject(UserSettings userSettings, string filePath)
         {
-            System.IO.Stream stream = System.IO.File.Open(filePath, FileMode.OpenOrCreate);
+            System.IO.Stream stream = System.IO.File.Open(filePath, FileMode.Create);
             BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(stream, userSettings);
-            stream.Close();
+            try
+            {
+                bf.Serialize(stream, userSettings);
+            }
+            finally
+            {
+                stream.Close();
+            }
             bf = null;
         }
 
@@ -165,11 +172,36 @@ namespace JalneTia.Configuration
 
             System.IO.Stream stream = System.IO.File.Open(filePath, FileMode.Open);
             BinaryFormatter bf = new BinaryFormatter();
-            UserSettings userSettings = (UserSettings)bf.Deserialize(stream);
-            stream.Close();
+            bf.Binder = new UserSettingsBinder();
+            UserSettings userSettings;
+            try
+            {
+                userSettings = (UserSettings)bf.Deserialize(stream);
+            }
+            finally
+            {
+                stream.Close();
+            }
             bf = null;
 
             return userSettings;
+        }
+
+        /// <summary>
+        /// Restricts deserialization to the types stored in the user settings file.
+        /// </summary>
+        private sealed class UserSettingsBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == typeof(UserSettings) || type == typeof(UserType) || type == typeof(ArrayList))
+                {
+                    return type;
+                }
+
+                throw new SerializationException("Unexpected type in user settings: " + typeName);
+            }
         }
         #endregion Serialize/DeSerialize
     }
