@@ -108,6 +108,26 @@ namespace JalneTia.Tests
         }
 
         [Fact]
+        public void CustomKeyFileIsNotRestoredOnAnAccountWithoutTheCustomKeyFlag()
+        {
+            GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = true;
+            GlobalSettings.Instance.PreferenceSettings.EncKey = CommonFunction.EncryptAccountInfo("s3cret");
+            GlobalSettings.Instance.UserSettings.HasCustomKey = true;
+            string original = NewFile("secret.dat", 3000);
+            Assert.True(Operations().UploadFile(original, false, string.Empty));
+            string restoreFolder = Path.Combine(folder, "restored");
+            Directory.CreateDirectory(restoreFolder);
+
+            GlobalSettings.Instance.UserSettings.HasCustomKey = false;
+            using (DialogTests.Answerer answerer = new DialogTests.Answerer())
+            {
+                Assert.False(Operations().DownloadFile(original, string.Empty, restoreFolder, false));
+                Assert.Equal(new[] { "Custom Key is missing", "Error" }, answerer.Captions);
+            }
+            Assert.False(File.Exists(Path.Combine(restoreFolder, "secret.dat")));
+        }
+
+        [Fact]
         public void VersionsAreListedDeletedAndInTheDownloadedCatalog()
         {
             string original = NewFile("notes.txt", 3000);

@@ -214,7 +214,7 @@ using JalneTia.Configuration;
                                     System.Windows.Forms.MessageBox.Show("There was some problem in decrypting this file.\n\nPlease try again or contact administrator for support.",
                                                          "Error", System.Windows.Forms.MessageBoxButtons.OK,
                                                         System.Windows.Forms.MessageBoxIcon.Error);
-
+                                    return this.AbortDownload(ftd);
                                 }
                                 break;
                             case EncryptionType.Custom:
@@ -230,9 +230,8 @@ using JalneTia.Configuration;
                                             System.Windows.Forms.MessageBoxIcon.Error);
 
                                         // Without a key the downloaded file is removed here and c
-                                        // stays null, so the DecodeFile call below throws. The
-                                        // outer catch logs it and skips decompression, leaving
-                                        // nothing in the target folder.
+                                        // stays null, so the DecodeFile call below throws and the
+                                        // download fails, leaving nothing in the target folder.
                                         if (File.Exists(file))
                                         {
                                             File.Delete(file);
@@ -257,8 +256,8 @@ using JalneTia.Configuration;
                                 }
 
                                 // This decode runs after every custom-key branch, including those
-                                // that leave c null; in those cases the exception ends up in the
-                                // outer catch.
+                                // that leave c null; there, as with a wrong key, it throws and the
+                                // download fails without copying the encrypted file to the target.
                                 try
                                 {
                                     c.DecodeFile(file, Path.GetFileName(file2), workSpaceFolder);
@@ -275,7 +274,7 @@ using JalneTia.Configuration;
                                     System.Windows.Forms.MessageBox.Show("There was some problem in decrypting this file.\n\nPlease try again or contact administrator for support.",
                                                          "Error", System.Windows.Forms.MessageBoxButtons.OK,
                                                         System.Windows.Forms.MessageBoxIcon.Error);
-
+                                    return this.AbortDownload(ftd);
                                 }
                                 break;
 
@@ -308,6 +307,7 @@ using JalneTia.Configuration;
                         catch (Exception cmx)
                         {
                             ErrorLogger.Write(cmx, "Error while Decompressing");
+                            return this.AbortDownload(ftd);
                         }
 
                         #endregion
@@ -315,6 +315,7 @@ using JalneTia.Configuration;
                     catch (Exception dex)
                     {
                         ErrorLogger.Write(dex, "Error While Decrypting file");
+                        return this.AbortDownload(ftd);
                     }
                     #endregion
                 }
@@ -387,7 +388,7 @@ using JalneTia.Configuration;
                     ErrorLogger.Write(eex, "Error While Disposing FileTransferDownload object");
                 }
                 ErrorLogger.Write(ex, "Error while downloading file");
-                return true;
+                return false;
             }
         }
 
