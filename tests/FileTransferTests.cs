@@ -107,6 +107,23 @@ namespace JalneTia.Tests
             Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "big.dat")));
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void UploadOfAFileThatCannotBeReadFailsAndTheNextDownloadStillWorks(bool compressAndEncrypt)
+        {
+            GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = compressAndEncrypt;
+            string original = NewFile("kept.dat", 3000);
+            Assert.True(Operations().UploadFile(original, false, string.Empty));
+            string restoreFolder = Path.Combine(folder, "restored");
+            Directory.CreateDirectory(restoreFolder);
+
+            FileOperations operations = Operations();
+            Assert.False(operations.UploadFile(Path.Combine(folder, "gone.dat"), false, string.Empty));
+            Assert.True(operations.DownloadFile(original, string.Empty, restoreFolder, false));
+            Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "kept.dat")));
+        }
+
         [Fact]
         public void CustomKeyFileIsNotRestoredOnAnAccountWithoutTheCustomKeyFlag()
         {

@@ -839,12 +839,13 @@ using JalneTia.Configuration;
 
 
                     // Encoding writes a .tve file next to fileToUpload. If encoding fails the
-                    // upload is skipped, and the result is true unless a cancel was recorded
-                    // earlier.
+                    // upload is skipped, the zipped copy removed, and the result is false.
                     if (!c.EncodeFile(fileToUpload))
                     {
                         ftu.WebService = null;
-                        return !this.IsbackupCancelled;
+                        if (File.Exists(wsFile))
+                            File.Delete(wsFile);
+                        return false;
                     }
 
                     ftu.LocalFilePath = Path.ChangeExtension(fileToUpload, "tve");
@@ -881,15 +882,18 @@ using JalneTia.Configuration;
                         File.Delete(wsFile);
                 }
 
-                if (!IsTestKeyFile && !this.IsbackupCancelled)
+                if (!IsTestKeyFile && !this.IsbackupCancelled && !this.IsFatalError)
                 {
                     this.wsProgressHandler.Invoke(this.operation + this.fileName, 100, "[Done...]");
                 }
             
             ftu.WebService = null;
 
-                if (this.IsbackupCancelled)
+                // A worker error fails this upload; the flag is cleared so that it does not
+                // abort the next download on this instance.
+                if (this.IsbackupCancelled || this.IsFatalError)
                 {
+                    this.IsFatalError = false;
                     return false;
 
                 }
@@ -898,7 +902,7 @@ using JalneTia.Configuration;
             catch (Exception ex)
             {
                 ErrorLogger.Write(ex);
-                return true;
+                return false;
             }
 
             
