@@ -145,6 +145,22 @@ namespace JalneTia.Tests
         }
 
         [Fact]
+        public void CustomKeyIsNotMarkedWhenItsTestFileIsNotUploaded()
+        {
+            // A workspace folder that cannot be made: a file is where it should be.
+            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = Path.Combine(NewFile("taken", 10), "workspace");
+            GlobalSettings.Instance.PreferenceSettings.EncKey = CommonFunction.EncryptAccountInfo("s3cret");
+            GlobalSettings.Instance.UserSettings.HasCustomKey = true;
+
+            using (DialogTests.Answerer answerer = new DialogTests.Answerer())
+            {
+                Assert.False(Operations().MarkKeyFlag());
+                Assert.Equal(new[] { "Workspace dirctory unspecified!" }, answerer.Captions);
+            }
+            Assert.Equal("False", new JalneTia.BusinessLayer.User().GetUserInformation(server.UserName, server.Password)[11]);
+        }
+
+        [Fact]
         public void VersionsAreListedDeletedAndInTheDownloadedCatalog()
         {
             string original = NewFile("notes.txt", 3000);

@@ -1190,6 +1190,7 @@ using JalneTia.Configuration;
         private bool UploadTestKey()
         {
             bool IsSystemFile = false;
+            bool IsUploaded = true;
             try
             {
                 string filePath = GlobalSettings.Instance.TestKeyFile;
@@ -1206,12 +1207,12 @@ using JalneTia.Configuration;
                     // the same way.
                     IsTestKeyFile = true;
                     GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = true;
-                    this.UploadFile(filePath, false, string.Empty);
+                    IsUploaded = this.UploadFile(filePath, false, string.Empty);
                     GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsSystemFile;
                     IsTestKeyFile = false;
                 }
 
-                return true;
+                return IsUploaded;
             }
             catch (Exception ex)
             {
