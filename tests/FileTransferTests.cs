@@ -107,6 +107,59 @@ namespace JalneTia.Tests
             Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "big.dat")));
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void UploadOfAFileThatCannotBeReadFailsAndTheNextDownloadStillWorks(bool compressAndEncrypt)
+        {
+            GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = compressAndEncrypt;
+            string original = NewFile("kept.dat", 3000);
+            Assert.True(Operations().UploadFile(original, false, string.Empty));
+            string restoreFolder = Path.Combine(folder, "restored");
+            Directory.CreateDirectory(restoreFolder);
+
+            FileOperations operations = Operations();
+            Assert.False(operations.UploadFile(Path.Combine(folder, "gone.dat"), false, string.Empty));
+            Assert.True(operations.DownloadFile(original, string.Empty, restoreFolder, false));
+            Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "kept.dat")));
+        }
+
+        [Fact]
+        public void CustomKeyFileIsNotRestoredOnAnAccountWithoutTheCustomKeyFlag()
+        {
+            GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = true;
+            GlobalSettings.Instance.PreferenceSettings.EncKey = CommonFunction.EncryptAccountInfo("s3cret");
+            GlobalSettings.Instance.UserSettings.HasCustomKey = true;
+            string original = NewFile("secret.dat", 3000);
+            Assert.True(Operations().UploadFile(original, false, string.Empty));
+            string restoreFolder = Path.Combine(folder, "restored");
+            Directory.CreateDirectory(restoreFolder);
+
+            GlobalSettings.Instance.UserSettings.HasCustomKey = false;
+            using (DialogTests.Answerer answerer = new DialogTests.Answerer())
+            {
+                Assert.False(Operations().DownloadFile(original, string.Empty, restoreFolder, false));
+                Assert.Equal(new[] { "Custom Key is missing", "Error" }, answerer.Captions);
+            }
+            Assert.False(File.Exists(Path.Combine(restoreFolder, "secret.dat")));
+        }
+
+        [Fact]
+        public void CustomKeyIsNotMarkedWhenItsTestFileIsNotUploaded()
+        {
+            // A workspace folder that cannot be made: a file is where it should be.
+            GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder = Path.Combine(NewFile("taken", 10), "workspace");
+            GlobalSettings.Instance.PreferenceSettings.EncKey = CommonFunction.EncryptAccountInfo("s3cret");
+            GlobalSettings.Instance.UserSettings.HasCustomKey = true;
+
+            using (DialogTests.Answerer answerer = new DialogTests.Answerer())
+            {
+                Assert.False(Operations().MarkKeyFlag());
+                Assert.Equal(new[] { "Workspace dirctory unspecified!" }, answerer.Captions);
+            }
+            Assert.Equal("False", new JalneTia.BusinessLayer.User().GetUserInformation(server.UserName, server.Password)[11]);
+        }
+
         [Fact]
         public void VersionsAreListedDeletedAndInTheDownloadedCatalog()
         {

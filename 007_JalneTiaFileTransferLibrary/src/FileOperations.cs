@@ -214,7 +214,7 @@ using JalneTia.Configuration;
                                     System.Windows.Forms.MessageBox.Show("There was some problem in decrypting this file.\n\nPlease try again or contact administrator for support.",
                                                          "Error", System.Windows.Forms.MessageBoxButtons.OK,
                                                         System.Windows.Forms.MessageBoxIcon.Error);
-
+                                    return this.AbortDownload(ftd);
                                 }
                                 break;
                             case EncryptionType.Custom:
@@ -230,9 +230,8 @@ using JalneTia.Configuration;
                                             System.Windows.Forms.MessageBoxIcon.Error);
 
                                         // Without a key the downloaded file is removed here and c
-                                        // stays null, so the DecodeFile call below throws. The
-                                        // outer catch logs it and skips decompression, leaving
-                                        // nothing in the target folder.
+                                        // stays null, so the DecodeFile call below throws and the
+                                        // download fails, leaving nothing in the target folder.
                                         if (File.Exists(file))
                                         {
                                             File.Delete(file);
@@ -257,8 +256,8 @@ using JalneTia.Configuration;
                                 }
 
                                 // This decode runs after every custom-key branch, including those
-                                // that leave c null; in those cases the exception ends up in the
-                                // outer catch.
+                                // that leave c null; there, as with a wrong key, it throws and the
+                                // download fails without copying the encrypted file to the target.
                                 try
                                 {
                                     c.DecodeFile(file, Path.GetFileName(file2), workSpaceFolder);
@@ -275,7 +274,7 @@ using JalneTia.Configuration;
                                     System.Windows.Forms.MessageBox.Show("There was some problem in decrypting this file.\n\nPlease try again or contact administrator for support.",
                                                          "Error", System.Windows.Forms.MessageBoxButtons.OK,
                                                         System.Windows.Forms.MessageBoxIcon.Error);
-
+                                    return this.AbortDownload(ftd);
                                 }
                                 break;
 
@@ -308,6 +307,7 @@ using JalneTia.Configuration;
                         catch (Exception cmx)
                         {
                             ErrorLogger.Write(cmx, "Error while Decompressing");
+                            return this.AbortDownload(ftd);
                         }
 
                         #endregion
@@ -315,6 +315,7 @@ using JalneTia.Configuration;
                     catch (Exception dex)
                     {
                         ErrorLogger.Write(dex, "Error While Decrypting file");
+                        return this.AbortDownload(ftd);
                     }
                     #endregion
                 }
@@ -387,7 +388,7 @@ using JalneTia.Configuration;
                     ErrorLogger.Write(eex, "Error While Disposing FileTransferDownload object");
                 }
                 ErrorLogger.Write(ex, "Error while downloading file");
-                return true;
+                return false;
             }
         }
 
@@ -838,12 +839,13 @@ using JalneTia.Configuration;
 
 
                     // Encoding writes a .tve file next to fileToUpload. If encoding fails the
-                    // upload is skipped, and the result is true unless a cancel was recorded
-                    // earlier.
+                    // upload is skipped, the zipped copy removed, and the result is false.
                     if (!c.EncodeFile(fileToUpload))
                     {
                         ftu.WebService = null;
-                        return !this.IsbackupCancelled;
+                        if (File.Exists(wsFile))
+                            File.Delete(wsFile);
+                        return false;
                     }
 
                     ftu.LocalFilePath = Path.ChangeExtension(fileToUpload, "tve");
@@ -880,15 +882,18 @@ using JalneTia.Configuration;
                         File.Delete(wsFile);
                 }
 
-                if (!IsTestKeyFile && !this.IsbackupCancelled)
+                if (!IsTestKeyFile && !this.IsbackupCancelled && !this.IsFatalError)
                 {
                     this.wsProgressHandler.Invoke(this.operation + this.fileName, 100, "[Done...]");
                 }
             
             ftu.WebService = null;
 
-                if (this.IsbackupCancelled)
+                // A worker error fails this upload; the flag is cleared so that it does not
+                // abort the next download on this instance.
+                if (this.IsbackupCancelled || this.IsFatalError)
                 {
+                    this.IsFatalError = false;
                     return false;
 
                 }
@@ -897,7 +902,7 @@ using JalneTia.Configuration;
             catch (Exception ex)
             {
                 ErrorLogger.Write(ex);
-                return true;
+                return false;
             }
 
             
@@ -1185,6 +1190,7 @@ using JalneTia.Configuration;
         private bool UploadTestKey()
         {
             bool IsSystemFile = false;
+            bool IsUploaded = true;
             try
             {
                 string filePath = GlobalSettings.Instance.TestKeyFile;
@@ -1201,12 +1207,12 @@ using JalneTia.Configuration;
                     // the same way.
                     IsTestKeyFile = true;
                     GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = true;
-                    this.UploadFile(filePath, false, string.Empty);
+                    IsUploaded = this.UploadFile(filePath, false, string.Empty);
                     GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsSystemFile;
                     IsTestKeyFile = false;
                 }
 
-                return true;
+                return IsUploaded;
             }
             catch (Exception ex)
             {
