@@ -122,11 +122,15 @@ namespace JalneTia.Tests
             List<FileDetail> files = new List<FileDetail>();
             files.Add(new FileHistory().LoadFileVersionHistory(text)[0]);
             files.Add(new FileHistory().LoadFileVersionHistory(data)[0]);
+            Restore restore = new Restore();
+            restore.WSProgress += delegate { };
+            // A restore cancelled at its first file writes nothing, and the next one is not cancelled.
+            GlobalSettings.Instance.IsRestoreCancelled = true;
+            Assert.False(restore.RestoreFile(files));
+            Assert.Empty(Directory.GetFiles(this.restoreFolder, "*", SearchOption.AllDirectories));
             // A file of the same name at the top of the restore folder is not the one restored.
             string unrelated = Path.Combine(this.restoreFolder, "report.txt");
             File.WriteAllText(unrelated, "other");
-            Restore restore = new Restore();
-            restore.WSProgress += delegate { };
             Assert.True(restore.RestoreFile(files));
             Assert.Equal("other", File.ReadAllText(unrelated));
 

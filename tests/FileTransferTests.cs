@@ -66,6 +66,11 @@ namespace JalneTia.Tests
             Directory.CreateDirectory(restoreFolder);
 
             Assert.True(Operations().UploadFile(original, false, string.Empty));
+            // A download cancelled at its first chunk fails and leaves nothing in the target.
+            GlobalSettings.Instance.IsRestoreCancelled = true;
+            Assert.False(Operations().DownloadFile(original, string.Empty, restoreFolder, false));
+            GlobalSettings.Instance.IsRestoreCancelled = false;
+            Assert.False(File.Exists(Path.Combine(restoreFolder, "report.dat")));
             Assert.True(Operations().DownloadFile(original, string.Empty, restoreFolder, false));
 
             Assert.Equal(File.ReadAllBytes(original), File.ReadAllBytes(Path.Combine(restoreFolder, "report.dat")));

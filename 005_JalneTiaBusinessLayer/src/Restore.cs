@@ -199,8 +199,13 @@ namespace JalneTia.BusinessLayer
 
                     flag = resOperation.RestoreFile(fileDtl.Fullpath.ToString(), fileDtl.Version, saveDirectory, false);
                     // The first failed file ends the whole batch. The finally block still writes
-                    // the log, and it holds only the files that finished.
-                    if (!flag) return flag;
+                    // the log, and it holds only the files that finished. A cancelled download
+                    // fails too, so the cancel flag is cleared here as well.
+                    if (!flag)
+                    {
+                        GlobalSettings.Instance.IsRestoreCancelled = false;
+                        return flag;
+                    }
                     innerDtl.EndTime = Convert.ToString(DateTime.Now);
                     activityLog.InnerDetails.Add(innerDtl);
 

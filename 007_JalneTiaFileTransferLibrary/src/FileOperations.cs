@@ -141,6 +141,11 @@ using JalneTia.Configuration;
 
                 }
 
+                // A cancelled download holds only part of the file: it is neither decoded nor
+                // copied to the target.
+                if (this.IsbackupCancelled)
+                    return this.AbortDownload(ftd);
+
                 // The downloaded file lands in the workspace under its remote name. file2 (.tvd)
                 // holds the decrypted bytes, file1 (.tvz) the decompressed bytes, and only
                 // finalPath is in the target folder. For example, with fileToDownload
