@@ -32,7 +32,7 @@ namespace JalneTia.UI
         {
             GlobalSettings.Instance.OperatingSystem = GetOperatingSystemInfo();
             // The trailing separator lets other code append file names directly.
-            GlobalSettings.Instance.ApplicationPath = Application.StartupPath.ToString() + Path.DirectorySeparatorChar;
+            GlobalSettings.Instance.ApplicationPath = Application.StartupPath + Path.DirectorySeparatorChar;
 
             AddExplorerMenu();
             // The single-instance check and visual styles are applied only on Windows; other
@@ -196,9 +196,7 @@ namespace JalneTia.UI
 
             // Only the first letter of the PlatformID name is checked, so Win32NT, Win32S and
             // WinCE all map to Windows, Unix to Linux and MacOSX to Mac.
-            string substring = s.Substring(0, 1);
-            string upper = substring.ToUpper();
-            switch (upper.ToString())
+            switch (s.Substring(0, 1).ToUpper())
             {
                 case "W":
                     return OS.MicrosoftWindows;
