@@ -77,8 +77,7 @@ namespace JalneTia.UI
 
         private void frmAutoSelection_Shown(object sender, EventArgs e)
         {
-            AutoSelectionSettings aSettings = new AutoSelectionSettings();
-            aSettings = AutoSelectionSettings.DeSerialize();
+            AutoSelectionSettings aSettings = AutoSelectionSettings.DeSerialize();
 
             // If the stored value is true, this raises chkActivateAutoSelection_CheckedChanged,
             // which enables the item panels that the designer starts disabled. If it is false,
