@@ -45,7 +45,7 @@ namespace JalneTia.UI
         private CheckBox chkMicrosoftExcel;
         private CheckBox chkActivateSettings;
         private CheckBox chkSelectAll;
-        public PictureBox picLoadingData;
+        public PictureBox picAutoSelection;
         private Label label2;
         public GlassButton btnClose;
         public GlassButton btnSave;
@@ -309,7 +309,7 @@ namespace JalneTia.UI
             this.chkActivateSettings = new System.Windows.Forms.CheckBox();
             this.panel1 = new System.Windows.Forms.Panel();
             this.label2 = new System.Windows.Forms.Label();
-            this.picLoadingData = new System.Windows.Forms.PictureBox();
+            this.picAutoSelection = new System.Windows.Forms.PictureBox();
             this.label1 = new System.Windows.Forms.Label();
             this.btnClose = new JalneTia.BackupScheduler.GlassButton();
             this.btnSave = new JalneTia.BackupScheduler.GlassButton();
@@ -321,7 +321,7 @@ namespace JalneTia.UI
             this.pnlAutoSelection1.SuspendLayout();
             this.panel3.SuspendLayout();
             this.panel1.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.picLoadingData)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAutoSelection)).BeginInit();
             this.SuspendLayout();
             // 
             // panel2
@@ -655,7 +655,7 @@ namespace JalneTia.UI
             this.panel1.BackgroundImage = global::JalneTia.UI.Properties.Resources.logo_BG;
             this.panel1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.panel1.Controls.Add(this.label2);
-            this.panel1.Controls.Add(this.picLoadingData);
+            this.panel1.Controls.Add(this.picAutoSelection);
             this.panel1.Controls.Add(this.label1);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel1.Location = new System.Drawing.Point(0, 0);
@@ -675,16 +675,16 @@ namespace JalneTia.UI
             this.label2.TabIndex = 34;
             this.label2.Text = "Favourite Items Settings";
             // 
-            // picLoadingData
+            // picAutoSelection
             // 
-            this.picLoadingData.BackColor = System.Drawing.Color.Transparent;
-            this.picLoadingData.Image = global::JalneTia.UI.Properties.Resources.AutoSelection;
-            this.picLoadingData.Location = new System.Drawing.Point(5, 8);
-            this.picLoadingData.Name = "picLoadingData";
-            this.picLoadingData.Size = new System.Drawing.Size(37, 38);
-            this.picLoadingData.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.picLoadingData.TabIndex = 33;
-            this.picLoadingData.TabStop = false;
+            this.picAutoSelection.BackColor = System.Drawing.Color.Transparent;
+            this.picAutoSelection.Image = global::JalneTia.UI.Properties.Resources.AutoSelection;
+            this.picAutoSelection.Location = new System.Drawing.Point(5, 8);
+            this.picAutoSelection.Name = "picAutoSelection";
+            this.picAutoSelection.Size = new System.Drawing.Size(37, 38);
+            this.picAutoSelection.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.picAutoSelection.TabIndex = 33;
+            this.picAutoSelection.TabStop = false;
             // 
             // label1
             // 
@@ -760,7 +760,7 @@ namespace JalneTia.UI
             this.panel3.PerformLayout();
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.picLoadingData)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAutoSelection)).EndInit();
             this.ResumeLayout(false);
 
         }
