@@ -30,8 +30,8 @@ namespace JalneTia.Controls.Tree
         private Point _toolTipPoint;
         private bool _loadOnDemand = true;
         private bool _useColumns;
-        private const int _rowHeight = 18;
-        private const int _indent = 19;
+        private const int RowHeight = 18;
+        private const int Indent = 19;
 
         public event EventHandler<TreeViewAdvEventArgs> Expanded;
 
@@ -154,7 +154,7 @@ namespace JalneTia.Controls.Tree
 
         private int VisibleRowCount
         {
-            get { return Math.Max(1, (ClientSize.Height - TopOffset) / _rowHeight); }
+            get { return Math.Max(1, (ClientSize.Height - TopOffset) / RowHeight); }
         }
 
         #endregion Properties
@@ -280,7 +280,7 @@ namespace JalneTia.Controls.Tree
 
         private Rectangle GetRowBounds(int row)
         {
-            return new Rectangle(0, TopOffset + (row - _vScrollBar.Value) * _rowHeight, ContentWidth, _rowHeight);
+            return new Rectangle(0, TopOffset + (row - _vScrollBar.Value) * RowHeight, ContentWidth, RowHeight);
         }
 
         private int ContentWidth
@@ -295,7 +295,7 @@ namespace JalneTia.Controls.Tree
             {
                 return null;
             }
-            int row = (point.Y - TopOffset) / _rowHeight + _vScrollBar.Value;
+            int row = (point.Y - TopOffset) / RowHeight + _vScrollBar.Value;
             if (row >= _rows.Count)
             {
                 return null;
@@ -306,7 +306,7 @@ namespace JalneTia.Controls.Tree
 
         private Rectangle GetExpanderBounds(TreeNodeAdv node, Rectangle row)
         {
-            return new Rectangle(row.X + node.Level * _indent + (_indent - 9) / 2, row.Y + (row.Height - 9) / 2, 9, 9);
+            return new Rectangle(row.X + node.Level * Indent + (Indent - 9) / 2, row.Y + (row.Height - 9) / 2, 9, 9);
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ namespace JalneTia.Controls.Tree
         private List<KeyValuePair<NodeControl, Rectangle>> GetControlBounds(TreeNodeAdv node, Rectangle row)
         {
             List<KeyValuePair<NodeControl, Rectangle>> result = new List<KeyValuePair<NodeControl, Rectangle>>();
-            int start = row.X + (node.Level + 1) * _indent;
+            int start = row.X + (node.Level + 1) * Indent;
             if (!_useColumns || _columns.Count == 0)
             {
                 int x = start;
@@ -365,7 +365,7 @@ namespace JalneTia.Controls.Tree
                 {
                     using (Brush brush = new SolidBrush(Focused ? SystemColors.Highlight : SystemColors.ControlDark))
                     {
-                        g.FillRectangle(brush, new Rectangle(row.X + (node.Level + 1) * _indent, row.Y, row.Width, row.Height));
+                        g.FillRectangle(brush, new Rectangle(row.X + (node.Level + 1) * Indent, row.Y, row.Width, row.Height));
                     }
                 }
                 if (!node.IsLeaf)
