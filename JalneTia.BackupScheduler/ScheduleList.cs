@@ -37,9 +37,9 @@ namespace JalneTia.BackupScheduler
         /// <param name="IsSchedulerWindowAction">Also write the temporary copy used by the scheduler window</param>
         public static void Serialize(bool IsSchedulerWindowAction)
         {
-            ScheduleList l = new ScheduleList();
+            ScheduleList scheduleList = new ScheduleList();
             // Get the list of schedules invoked by the scheduler
-            l.ScheduleArrayList = Scheduler.GetScheduleList();
+            scheduleList.ScheduleArrayList = Scheduler.GetScheduleList();
 
             // Without a user folder nothing is written, including the temporary copy.
             if (string.IsNullOrEmpty(GlobalSettings.Instance.CurrentUserFolderPath))
@@ -50,14 +50,14 @@ namespace JalneTia.BackupScheduler
             // The file name is appended with no separator, so CurrentUserFolderPath must already
             // end with one.
             string strInvokerFilePath = GlobalSettings.Instance.CurrentUserFolderPath + "schedule.lst";
-            SerializeToXML(l, strInvokerFilePath);
+            SerializeToXML(scheduleList, strInvokerFilePath);
 
             if (IsSchedulerWindowAction)
             {
                 // Same content as schedule.lst, written to a separate file for the scheduler
                 // window.
                 string strWindowFilePath = GlobalSettings.Instance.CurrentUserFolderPath + "scheduletmp.lst";
-                SerializeToXML(l, strWindowFilePath);
+                SerializeToXML(scheduleList, strWindowFilePath);
             }
         }
 
