@@ -227,7 +227,6 @@ namespace JalneTia.BackupScheduler
 
 
             string schName = String.Empty;
-            string schType = String.Empty;
             string schActive = String.Empty;
             string schInterval = String.Empty;
             string schInvokeTime = String.Empty;
@@ -241,7 +240,6 @@ namespace JalneTia.BackupScheduler
                 // Every attribute must exist. A missing one returns null and the InnerText call
                 // throws, which aborts the whole load.
                 schName = node.Attributes["name"].InnerText.ToString();
-                schType = node.Attributes["type"].InnerText.ToString();
                 schActive = node.Attributes["active"].InnerText.ToString();
                 schInterval = node.Attributes["interval"].InnerText.ToString();
                 schInvokeTime = node.Attributes["nextInvokeTime"].InnerText.ToString();
