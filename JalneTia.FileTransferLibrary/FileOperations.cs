@@ -146,15 +146,15 @@ using JalneTia.Configuration;
                 if (this.IsbackupCancelled)
                     return this.AbortDownload(ftd);
 
-                // The downloaded file lands in the workspace under its remote name. file2 (.tvd)
-                // holds the decrypted bytes, file1 (.tvz) the decompressed bytes, and only
-                // finalPath is in the target folder. For example, with fileToDownload
-                // "docs\a.txt", file is "<workspace>\a.txt", file2 "<workspace>\a.tvd", file1
-                // "<workspace>\a.tvz".
+                // The downloaded file lands in the workspace under its remote name. decryptedFile
+                // (.tvd) holds the decrypted bytes, unzippedFile (.tvz) the decompressed bytes, and
+                // only finalPath is in the target folder. For example, with fileToDownload
+                // "docs\a.txt", file is "<workspace>\a.txt", decryptedFile "<workspace>\a.tvd",
+                // unzippedFile "<workspace>\a.tvz".
                 string localFile = Path.Combine(localSaveDirectory, this.fileName);
                 string file = Path.Combine(workSpaceFolder, Path.GetFileName(fileToDownload));
-                string file2 = Path.Combine(workSpaceFolder, Path.GetFileName(Path.ChangeExtension(localFile, "tvd")));
-                string file1 = Path.Combine(workSpaceFolder, Path.GetFileName(Path.ChangeExtension(localFile, "tvz")));
+                string decryptedFile = Path.Combine(workSpaceFolder, Path.GetFileName(Path.ChangeExtension(localFile, "tvd")));
+                string unzippedFile = Path.Combine(workSpaceFolder, Path.GetFileName(Path.ChangeExtension(localFile, "tvz")));
                 string finalPath = localFile;
 
                 #region Decrypt / UnCompress
@@ -203,14 +203,14 @@ using JalneTia.Configuration;
                                     // After a successful decode the encrypted copy is deleted and
                                     // file points to the .tvd output, so the decompress step below
                                     // always reads the latest stage.
-                                    c.DecodeFile(file, Path.GetFileName(file2), workSpaceFolder);
+                                    c.DecodeFile(file, Path.GetFileName(decryptedFile), workSpaceFolder);
 
                                     if (File.Exists(file))
                                     {
                                         File.Delete(file);
                                     }
 
-                                    file = file2;
+                                    file = decryptedFile;
                                 }
                                 catch (Exception ex)
                                 {
@@ -265,12 +265,12 @@ using JalneTia.Configuration;
                                 // download fails without copying the encrypted file to the target.
                                 try
                                 {
-                                    c.DecodeFile(file, Path.GetFileName(file2), workSpaceFolder);
+                                    c.DecodeFile(file, Path.GetFileName(decryptedFile), workSpaceFolder);
                                     if (File.Exists(file))
                                     {
                                         File.Delete(file);
                                     }
-                                    file = file2;
+                                    file = decryptedFile;
                                 }
                                 catch (Exception ex)
                                 {
@@ -294,11 +294,11 @@ using JalneTia.Configuration;
                             {
                                 // Unzip writes to the .tvz file, which is then copied over any
                                 // existing file at finalPath.
-                                Compression.UnZip(file, file1, 10240, string.Empty);
-                                if (File.Exists(file1))
+                                Compression.UnZip(file, unzippedFile, 10240, string.Empty);
+                                if (File.Exists(unzippedFile))
                                 {
-                                    File.Copy(file1, finalPath, true);
-                                    File.Delete(file1);
+                                    File.Copy(unzippedFile, finalPath, true);
+                                    File.Delete(unzippedFile);
                                 }
                             }
                             catch
@@ -359,9 +359,9 @@ using JalneTia.Configuration;
                             {
                                 // Catalog archives are unzipped with a 2048 buffer, while user
                                 // files use 10240.
-                                Compression.UnZip(file, file1, 2048, "CATALOG_ARCHIVE_PASSWORD");
-                                File.Copy(file1, copyTofile, true);
-                                File.Delete(file1);
+                                Compression.UnZip(file, unzippedFile, 2048, "CATALOG_ARCHIVE_PASSWORD");
+                                File.Copy(unzippedFile, copyTofile, true);
+                                File.Delete(unzippedFile);
                             }
                             else
                             {
@@ -450,17 +450,17 @@ using JalneTia.Configuration;
         {
             try
             {
-                JalneTia.Configuration.frmEncryption GetKey = new JalneTia.Configuration.frmEncryption();
-                GetKey.customMessage("ICU Backup is unable to find the custom encryption key that you had specified earlier.", "Please specify the key again here to continue. Please contact administrator for support, If you cannot recall your custom key anyhow.");
-                GetKey.TopMost = true;
-                if (GetKey.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                JalneTia.Configuration.frmEncryption keyForm = new JalneTia.Configuration.frmEncryption();
+                keyForm.customMessage("ICU Backup is unable to find the custom encryption key that you had specified earlier.", "Please specify the key again here to continue. Please contact administrator for support, If you cannot recall your custom key anyhow.");
+                keyForm.TopMost = true;
+                if (keyForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     PreferenceSettings pref = GlobalSettings.Instance.PreferenceSettings;
-                    pref.EncKey = CommonFunction.EncryptAccountInfo(GetKey.Tag.ToString());
+                    pref.EncKey = CommonFunction.EncryptAccountInfo(keyForm.Tag.ToString());
                     GlobalSettings.Instance.PreferenceSettings = pref;
                     PreferenceSettings.Serialize(pref);
                     GlobalSettings.Serialize();
-                    return GetKey.Tag.ToString();
+                    return keyForm.Tag.ToString();
                 }
                 else
                 {
@@ -649,13 +649,13 @@ using JalneTia.Configuration;
                 ftu.WSProgress += new JalneTiaEventHandler(this.ftu_WSProgress);
                 string workSpaceFolder = GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder;
 
-                bool IsSystemFile = false;
+                bool IsEncryptedFile = false;
 
-                // Despite its name, IsSystemFile here means compression-and-encryption is enabled,
-                // and it also marks the upload as encrypted.
-                IsSystemFile = GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption;
+                // IsEncryptedFile follows the compression-and-encryption preference, and it also
+                // marks the upload as encrypted.
+                IsEncryptedFile = GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption;
 
-                ftu.IsEncryptedFile = IsSystemFile;
+                ftu.IsEncryptedFile = IsEncryptedFile;
                 try
                 {
                     if (!Directory.Exists(workSpaceFolder))
@@ -678,7 +678,7 @@ using JalneTia.Configuration;
                     // When encryption is on, the needed space is twice the source size, since the
                     // zipped copy and the encrypted copy exist in the workspace at the same time.
                     // For example, a 500 MB file needs 1000 MB free.
-                    long fileLength = IsSystemFile ? fi.Length * 2 : fi.Length;
+                    long fileLength = IsEncryptedFile ? fi.Length * 2 : fi.Length;
 
                     // The check repeats after each Retry, so the user can free space without
                     // restarting the backup; Cancel ends the upload with false.
@@ -784,11 +784,11 @@ using JalneTia.Configuration;
                 // and the account's custom-key flag.
                 if (IsResumeFile)
                 {
-                    IsSystemFile = IsResumeEncoded;
+                    IsEncryptedFile = IsResumeEncoded;
                     IsCustomKeyAdded = IsResumeCustomKeyEncoded;
                 }
 
-                if (IsSystemFile)
+                if (IsEncryptedFile)
                 {
                     if (!IsTestKeyFile)
                     {
@@ -876,7 +876,7 @@ using JalneTia.Configuration;
 
                 // The staged workspace copy is always deleted, whatever the upload result: the
                 // .tve when encrypted, otherwise the zip.
-                if (IsSystemFile)
+                if (IsEncryptedFile)
                 {
                     if (File.Exists(ftu.LocalFilePath))
                         File.Delete(ftu.LocalFilePath);
@@ -1072,13 +1072,13 @@ using JalneTia.Configuration;
         /// </summary>
         public string ProcessCustomKey()
         {
-            JalneTia.Configuration.frmEncryption GetKey = new JalneTia.Configuration.frmEncryption();
-            GetKey.customMessage("ICU Backup is unable to find the custom encryption key that you had specified earlier.", "Please specify the key again here to continue. Please contact administrator for support, If you cannot recall your custom key anyhow.");
-            GetKey.TopMost = true;
-            if (GetKey.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            JalneTia.Configuration.frmEncryption keyForm = new JalneTia.Configuration.frmEncryption();
+            keyForm.customMessage("ICU Backup is unable to find the custom encryption key that you had specified earlier.", "Please specify the key again here to continue. Please contact administrator for support, If you cannot recall your custom key anyhow.");
+            keyForm.TopMost = true;
+            if (keyForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 PreferenceSettings pref = GlobalSettings.Instance.PreferenceSettings;
-                pref.EncKey = CommonFunction.EncryptAccountInfo(GetKey.Tag.ToString());
+                pref.EncKey = CommonFunction.EncryptAccountInfo(keyForm.Tag.ToString());
                 GlobalSettings.Instance.PreferenceSettings = pref;
                 PreferenceSettings.Serialize(pref);
                 GlobalSettings.Serialize();
@@ -1088,7 +1088,7 @@ using JalneTia.Configuration;
             return "CANCEL";
             }
             
-            string KeyUnEncrypted = GetKey.Tag.ToString();
+            string KeyUnEncrypted = keyForm.Tag.ToString();
             string KeyFileLocation = GlobalSettings.Instance.TestKeyFile;
             string DownloadFile = KeyFileLocation;
             string DecryptedFileName = Path.ChangeExtension(DownloadFile,
@@ -1194,7 +1194,7 @@ using JalneTia.Configuration;
         /// </summary>
         private bool UploadTestKey()
         {
-            bool IsSystemFile = false;
+            bool IsCompressionAndEncryptionOn = false;
             bool IsUploaded = true;
             try
             {
@@ -1203,7 +1203,7 @@ using JalneTia.Configuration;
                 w.Write("THIS IS A DEMO FILE TO TEST CUSTOM ENCRYPTION KEY IN FUTURE");
                 w.Close();
                 w.Dispose();
-                IsSystemFile =
+                IsCompressionAndEncryptionOn =
                     GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption;
                 if (File.Exists(filePath))
                 {
@@ -1213,7 +1213,7 @@ using JalneTia.Configuration;
                     IsTestKeyFile = true;
                     GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = true;
                     IsUploaded = this.UploadFile(filePath, false, string.Empty);
-                    GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsSystemFile;
+                    GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsCompressionAndEncryptionOn;
                     IsTestKeyFile = false;
                 }
 
@@ -1223,7 +1223,7 @@ using JalneTia.Configuration;
             {
                 ErrorLogger.Write(ex);
                 IsTestKeyFile = false;
-                GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsSystemFile;
+                GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsCompressionAndEncryptionOn;
                 return false;
             }
         }
