@@ -109,7 +109,7 @@ using JalneTia.Configuration;
                     }
                     else
                     {
-                        ftd.ChunkSize = string.IsNullOrEmpty(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB) ? 16 * 1024 : Convert.ToInt32(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB.ToString());
+                        ftd.ChunkSize = string.IsNullOrEmpty(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB) ? 16 * 1024 : Convert.ToInt32(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB);
                         ftd.AutoSetChunkSize = false;
                     }
                 }
@@ -733,7 +733,7 @@ using JalneTia.Configuration;
                     }
                     else
                     {
-                        ftu.ChunkSize = string.IsNullOrEmpty(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB) ? 16 * 1024 : Convert.ToInt32(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB.ToString());
+                        ftu.ChunkSize = string.IsNullOrEmpty(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB) ? 16 * 1024 : Convert.ToInt32(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB);
                         ftu.AutoSetChunkSize = false;
                     }
                 }
@@ -995,7 +995,7 @@ using JalneTia.Configuration;
             {
 
 
-                bool itemdeleted = this.WebService.SyncDeleteFileFromFileCatalog(PASS_CODE,
+                this.WebService.SyncDeleteFileFromFileCatalog(PASS_CODE,
                                                         userName, fileName);
 
                 // Any successful catalog delete marks the local catalog as out of sync with the
@@ -1033,7 +1033,7 @@ using JalneTia.Configuration;
             {
 
 
-                bool itemdeleted = this.WebService.DeleteFileVersionFromFileCatalog(PASS_CODE,
+                this.WebService.DeleteFileVersionFromFileCatalog(PASS_CODE,
                                                         fileName, fileVersion, userName);
             }
             catch (Exception ex)
@@ -1090,29 +1090,28 @@ using JalneTia.Configuration;
             
             string KeyUnEncrypted = keyForm.Tag.ToString();
             string KeyFileLocation = GlobalSettings.Instance.TestKeyFile;
-            string DownloadFile = KeyFileLocation;
-            string DecryptedFileName = Path.ChangeExtension(DownloadFile,
+            string DecryptedFileName = Path.ChangeExtension(KeyFileLocation,
                 new Configuration.Cryptic(string.Empty).FileDecryptExtension);
 
              // The test file is downloaded as a system file, so it is not decrypted on the way in.
              // It is downloaded only on the first call, or later when the local copy is gone.
              if (!IsTestKeyFileAlreadyExist)
              {
-                 bool IsDownloaded = this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
+                 this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
                  IsTestKeyFileAlreadyExist = true;
              }
              else
              {
                 if(!File.Exists(KeyFileLocation))
                  {
-                     bool IsDownloaded = this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
+                     this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
                      IsTestKeyFileAlreadyExist = true;
                  }
 
                  
              }
             
-             if (!File.Exists(DownloadFile))
+             if (!File.Exists(KeyFileLocation))
              {
                  System.Windows.Forms.MessageBox.Show("Could not verify your custom key due to unexpected error." +
                      "Please try again or contact administrator", "Key-Check failed"
@@ -1130,7 +1129,7 @@ using JalneTia.Configuration;
                      JalneTia.Configuration.Cryptic c = new JalneTia.Configuration.Cryptic(KeyUnEncrypted);
                      // A wrong key is detected by DecodeFile throwing. The decoded output is
                      // removed in finally, so the plain test file never stays on disk.
-                     c.DecodeFile(DownloadFile);
+                     c.DecodeFile(KeyFileLocation);
                      res = true;
                  }
                  catch (Exception ex)
