@@ -121,7 +121,7 @@ using JalneTia.Configuration;
                 ftd.RemoteFileName = fileToDownload;
                 this.fileName = Path.GetFileName(fileToDownload);
                 ftd.LocalSaveFolder = workSpaceFolder;
-                ftd.fileVersion = fileVersion;
+                ftd.FileVersion = fileVersion;
 
                 ftd.IsSystemFile = isSystemFile;
                 this.operation = "Please wait while restoring ";
@@ -143,7 +143,7 @@ using JalneTia.Configuration;
 
                 // A cancelled download holds only part of the file: it is neither decoded nor
                 // copied to the target.
-                if (this.IsbackupCancelled)
+                if (this.IsCancelled)
                     return this.AbortDownload(ftd);
 
                 // The downloaded file lands in the workspace under its remote name. decryptedFile
@@ -495,7 +495,7 @@ using JalneTia.Configuration;
         }
 
         /// <summary>
-        /// Order matters: an error sets IsFatalError and a cancel sets IsbackupCancelled, and both
+        /// Order matters: an error sets IsFatalError and a cancel sets IsCancelled, and both
         /// return before any sound. The sound only plays for a backup that was neither cancelled
         /// nor failed.
         /// </summary>
@@ -509,7 +509,7 @@ using JalneTia.Configuration;
 
             if (e.Cancelled)
             {
-                this.IsbackupCancelled = true;
+                this.IsCancelled = true;
                 return;
             }
 
@@ -520,7 +520,7 @@ using JalneTia.Configuration;
                 // downloads have IsBackupOperation false and never play the sound.
                 if ((sender as FileTransferBase).IsBackupOperation)
                 {
-                    if ((sender as FileTransferBase).IsbackupCancelled)
+                    if ((sender as FileTransferBase).IsCancelled)
                     {
                         return;
                     }
@@ -887,7 +887,7 @@ using JalneTia.Configuration;
                         File.Delete(wsFile);
                 }
 
-                if (!IsTestKeyFile && !this.IsbackupCancelled && !this.IsFatalError)
+                if (!IsTestKeyFile && !this.IsCancelled && !this.IsFatalError)
                 {
                     this.wsProgressHandler.Invoke(this.operation + this.fileName, 100, "[Done...]");
                 }
@@ -896,7 +896,7 @@ using JalneTia.Configuration;
 
                 // A worker error fails this upload; the flag is cleared so that it does not
                 // abort the next download on this instance.
-                if (this.IsbackupCancelled || this.IsFatalError)
+                if (this.IsCancelled || this.IsFatalError)
                 {
                     this.IsFatalError = false;
                     return false;

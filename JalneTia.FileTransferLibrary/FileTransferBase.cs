@@ -20,7 +20,7 @@ using JalneTia.Configuration;
         public FileTransferWS.FileTransfer WebService = new FileTransferWS.FileTransfer();
 
         public bool IsTestKeyFile = false;
-        public bool IsbackupCancelled = false;
+        public bool IsCancelled = false;
         public bool IsBackupOperation = false;
         public bool AutoSetChunkSize = true;
         public int ChunkSize = 16 * 1024;
@@ -78,7 +78,7 @@ using JalneTia.Configuration;
         {
             if (isCancelledBySettings || this.CancellationPending)
             {
-                this.IsbackupCancelled = true;
+                this.IsCancelled = true;
                 e.Cancel = true;
             }
             return e.Cancel;

@@ -7,7 +7,7 @@ using System.Threading;
 using JalneTia.Configuration;
 
     /// <summary>
-    /// Fetches RemoteFileName at fileVersion (empty: the latest) into LocalSaveFolder under its
+    /// Fetches RemoteFileName at FileVersion (empty: the latest) into LocalSaveFolder under its
     /// file name, in chunks.
     /// </summary>
     public class FileTransferDownload : FileTransferBase
@@ -15,14 +15,14 @@ using JalneTia.Configuration;
         public string Guid = string.Empty;
         public string RemoteFileName = string.Empty;
         public string LocalSaveFolder = string.Empty;
-        public string fileVersion = string.Empty;
+        public string FileVersion = string.Empty;
         public bool IsSystemFile = false;
 
         public event JalneTiaEventHandler WSProgress;
 
         protected override void OnDoWork(DoWorkEventArgs e)
         {
-            long length = this.WebService.GetFileSize(PASS_CODE, this.userName, this.RemoteFileName, this.fileVersion, this.IsSystemFile);
+            long length = this.WebService.GetFileSize(PASS_CODE, this.userName, this.RemoteFileName, this.FileVersion, this.IsSystemFile);
             string localFile = Path.Combine(this.LocalSaveFolder, Path.GetFileName(this.RemoteFileName));
             long offset = 0;
 
@@ -36,7 +36,7 @@ using JalneTia.Configuration;
                         return;
 
                     DateTime start = DateTime.Now;
-                    byte[] buffer = this.WebService.DownloadChunk(PASS_CODE, this.userName, this.RemoteFileName, this.fileVersion,
+                    byte[] buffer = this.WebService.DownloadChunk(PASS_CODE, this.userName, this.RemoteFileName, this.FileVersion,
                         this.IsSystemFile, offset, this.ChunkSize);
                     this.AdjustChunkSize(DateTime.Now - start);
                     if (buffer == null || buffer.Length == 0)
