@@ -186,7 +186,7 @@ using JalneTia.Configuration;
 
                         switch (et)
                         {
-                            // Any index outside 0..2 maps to Unverifiable, and the restore is
+                            // Any index outside 0..2 maps to Unknown, and the restore is
                             // abandoned instead of writing bytes whose form is unknown.
                             case EncryptionType.Unknown:
                                 return this.AbortDownload(ftd);
