@@ -109,7 +109,7 @@ using JalneTia.Configuration;
                     }
                     else
                     {
-                        ftd.ChunkSize = string.IsNullOrEmpty(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB) ? 16 * 1024 : Convert.ToInt32(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB.ToString());
+                        ftd.ChunkSize = string.IsNullOrEmpty(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB) ? 16 * 1024 : Convert.ToInt32(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB);
                         ftd.AutoSetChunkSize = false;
                     }
                 }
@@ -121,7 +121,7 @@ using JalneTia.Configuration;
                 ftd.RemoteFileName = fileToDownload;
                 this.fileName = Path.GetFileName(fileToDownload);
                 ftd.LocalSaveFolder = workSpaceFolder;
-                ftd.fileVersion = fileVersion;
+                ftd.FileVersion = fileVersion;
 
                 ftd.IsSystemFile = isSystemFile;
                 this.operation = "Please wait while restoring ";
@@ -143,18 +143,18 @@ using JalneTia.Configuration;
 
                 // A cancelled download holds only part of the file: it is neither decoded nor
                 // copied to the target.
-                if (this.IsbackupCancelled)
+                if (this.IsCancelled)
                     return this.AbortDownload(ftd);
 
-                // The downloaded file lands in the workspace under its remote name. file2 (.tvd)
-                // holds the decrypted bytes, file1 (.tvz) the decompressed bytes, and only
-                // finalPath is in the target folder. For example, with fileToDownload
-                // "docs\a.txt", file is "<workspace>\a.txt", file2 "<workspace>\a.tvd", file1
-                // "<workspace>\a.tvz".
+                // The downloaded file lands in the workspace under its remote name. decryptedFile
+                // (.tvd) holds the decrypted bytes, unzippedFile (.tvz) the decompressed bytes, and
+                // only finalPath is in the target folder. For example, with fileToDownload
+                // "docs\a.txt", file is "<workspace>\a.txt", decryptedFile "<workspace>\a.tvd",
+                // unzippedFile "<workspace>\a.tvz".
                 string localFile = Path.Combine(localSaveDirectory, this.fileName);
                 string file = Path.Combine(workSpaceFolder, Path.GetFileName(fileToDownload));
-                string file2 = Path.Combine(workSpaceFolder, Path.GetFileName(Path.ChangeExtension(localFile, "tvd")));
-                string file1 = Path.Combine(workSpaceFolder, Path.GetFileName(Path.ChangeExtension(localFile, "tvz")));
+                string decryptedFile = Path.Combine(workSpaceFolder, Path.GetFileName(Path.ChangeExtension(localFile, "tvd")));
+                string unzippedFile = Path.Combine(workSpaceFolder, Path.GetFileName(Path.ChangeExtension(localFile, "tvz")));
                 string finalPath = localFile;
 
                 #region Decrypt / UnCompress
@@ -186,7 +186,7 @@ using JalneTia.Configuration;
 
                         switch (et)
                         {
-                            // Any index outside 0..2 maps to Unverifiable, and the restore is
+                            // Any index outside 0..2 maps to Unknown, and the restore is
                             // abandoned instead of writing bytes whose form is unknown.
                             case EncryptionType.Unknown:
                                 return this.AbortDownload(ftd);
@@ -203,14 +203,14 @@ using JalneTia.Configuration;
                                     // After a successful decode the encrypted copy is deleted and
                                     // file points to the .tvd output, so the decompress step below
                                     // always reads the latest stage.
-                                    c.DecodeFile(file, Path.GetFileName(file2), workSpaceFolder);
+                                    c.DecodeFile(file, Path.GetFileName(decryptedFile), workSpaceFolder);
 
                                     if (File.Exists(file))
                                     {
                                         File.Delete(file);
                                     }
 
-                                    file = file2;
+                                    file = decryptedFile;
                                 }
                                 catch (Exception ex)
                                 {
@@ -265,12 +265,12 @@ using JalneTia.Configuration;
                                 // download fails without copying the encrypted file to the target.
                                 try
                                 {
-                                    c.DecodeFile(file, Path.GetFileName(file2), workSpaceFolder);
+                                    c.DecodeFile(file, Path.GetFileName(decryptedFile), workSpaceFolder);
                                     if (File.Exists(file))
                                     {
                                         File.Delete(file);
                                     }
-                                    file = file2;
+                                    file = decryptedFile;
                                 }
                                 catch (Exception ex)
                                 {
@@ -294,11 +294,11 @@ using JalneTia.Configuration;
                             {
                                 // Unzip writes to the .tvz file, which is then copied over any
                                 // existing file at finalPath.
-                                Compression.UnZip(file, file1, 10240, string.Empty);
-                                if (File.Exists(file1))
+                                Compression.UnZip(file, unzippedFile, 10240, string.Empty);
+                                if (File.Exists(unzippedFile))
                                 {
-                                    File.Copy(file1, finalPath, true);
-                                    File.Delete(file1);
+                                    File.Copy(unzippedFile, finalPath, true);
+                                    File.Delete(unzippedFile);
                                 }
                             }
                             catch
@@ -359,9 +359,9 @@ using JalneTia.Configuration;
                             {
                                 // Catalog archives are unzipped with a 2048 buffer, while user
                                 // files use 10240.
-                                Compression.UnZip(file, file1, 2048, "CATALOG_ARCHIVE_PASSWORD");
-                                File.Copy(file1, copyTofile, true);
-                                File.Delete(file1);
+                                Compression.UnZip(file, unzippedFile, 2048, "CATALOG_ARCHIVE_PASSWORD");
+                                File.Copy(unzippedFile, copyTofile, true);
+                                File.Delete(unzippedFile);
                             }
                             else
                             {
@@ -450,17 +450,17 @@ using JalneTia.Configuration;
         {
             try
             {
-                JalneTia.Configuration.frmEncryption GetKey = new JalneTia.Configuration.frmEncryption();
-                GetKey.customMessage("ICU Backup is unable to find the custom encryption key that you had specified earlier.", "Please specify the key again here to continue. Please contact administrator for support, If you cannot recall your custom key anyhow.");
-                GetKey.TopMost = true;
-                if (GetKey.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                JalneTia.Configuration.frmEncryption keyForm = new JalneTia.Configuration.frmEncryption();
+                keyForm.customMessage("ICU Backup is unable to find the custom encryption key that you had specified earlier.", "Please specify the key again here to continue. Please contact administrator for support, If you cannot recall your custom key anyhow.");
+                keyForm.TopMost = true;
+                if (keyForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     PreferenceSettings pref = GlobalSettings.Instance.PreferenceSettings;
-                    pref.EncKey = CommonFunction.EncryptAccountInfo(GetKey.Tag.ToString());
+                    pref.EncKey = CommonFunction.EncryptAccountInfo(keyForm.Tag.ToString());
                     GlobalSettings.Instance.PreferenceSettings = pref;
                     PreferenceSettings.Serialize(pref);
                     GlobalSettings.Serialize();
-                    return GetKey.Tag.ToString();
+                    return keyForm.Tag.ToString();
                 }
                 else
                 {
@@ -495,7 +495,7 @@ using JalneTia.Configuration;
         }
 
         /// <summary>
-        /// Order matters: an error sets IsFatalError and a cancel sets IsbackupCancelled, and both
+        /// Order matters: an error sets IsFatalError and a cancel sets IsCancelled, and both
         /// return before any sound. The sound only plays for a backup that was neither cancelled
         /// nor failed.
         /// </summary>
@@ -509,7 +509,7 @@ using JalneTia.Configuration;
 
             if (e.Cancelled)
             {
-                this.IsbackupCancelled = true;
+                this.IsCancelled = true;
                 return;
             }
 
@@ -520,7 +520,7 @@ using JalneTia.Configuration;
                 // downloads have IsBackupOperation false and never play the sound.
                 if ((sender as FileTransferBase).IsBackupOperation)
                 {
-                    if ((sender as FileTransferBase).IsbackupCancelled)
+                    if ((sender as FileTransferBase).IsCancelled)
                     {
                         return;
                     }
@@ -649,13 +649,13 @@ using JalneTia.Configuration;
                 ftu.WSProgress += new JalneTiaEventHandler(this.ftu_WSProgress);
                 string workSpaceFolder = GlobalSettings.Instance.PreferenceSettings.WorkSpaceFolder;
 
-                bool IsSystemFile = false;
+                bool IsEncryptedFile = false;
 
-                // Despite its name, IsSystemFile here means compression-and-encryption is enabled,
-                // and it also marks the upload as encrypted.
-                IsSystemFile = GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption;
+                // IsEncryptedFile follows the compression-and-encryption preference, and it also
+                // marks the upload as encrypted.
+                IsEncryptedFile = GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption;
 
-                ftu.IsEncryptedFile = IsSystemFile;
+                ftu.IsEncryptedFile = IsEncryptedFile;
                 try
                 {
                     if (!Directory.Exists(workSpaceFolder))
@@ -678,7 +678,7 @@ using JalneTia.Configuration;
                     // When encryption is on, the needed space is twice the source size, since the
                     // zipped copy and the encrypted copy exist in the workspace at the same time.
                     // For example, a 500 MB file needs 1000 MB free.
-                    long fileLength = IsSystemFile ? fi.Length * 2 : fi.Length;
+                    long fileLength = IsEncryptedFile ? fi.Length * 2 : fi.Length;
 
                     // The check repeats after each Retry, so the user can free space without
                     // restarting the backup; Cancel ends the upload with false.
@@ -733,7 +733,7 @@ using JalneTia.Configuration;
                     }
                     else
                     {
-                        ftu.ChunkSize = string.IsNullOrEmpty(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB) ? 16 * 1024 : Convert.ToInt32(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB.ToString());
+                        ftu.ChunkSize = string.IsNullOrEmpty(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB) ? 16 * 1024 : Convert.ToInt32(GlobalSettings.Instance.PreferenceSettings.DataPacketSizeInKB);
                         ftu.AutoSetChunkSize = false;
                     }
                 }
@@ -784,11 +784,11 @@ using JalneTia.Configuration;
                 // and the account's custom-key flag.
                 if (IsResumeFile)
                 {
-                    IsSystemFile = IsResumeEncoded;
+                    IsEncryptedFile = IsResumeEncoded;
                     IsCustomKeyAdded = IsResumeCustomKeyEncoded;
                 }
 
-                if (IsSystemFile)
+                if (IsEncryptedFile)
                 {
                     if (!IsTestKeyFile)
                     {
@@ -876,7 +876,7 @@ using JalneTia.Configuration;
 
                 // The staged workspace copy is always deleted, whatever the upload result: the
                 // .tve when encrypted, otherwise the zip.
-                if (IsSystemFile)
+                if (IsEncryptedFile)
                 {
                     if (File.Exists(ftu.LocalFilePath))
                         File.Delete(ftu.LocalFilePath);
@@ -887,7 +887,7 @@ using JalneTia.Configuration;
                         File.Delete(wsFile);
                 }
 
-                if (!IsTestKeyFile && !this.IsbackupCancelled && !this.IsFatalError)
+                if (!IsTestKeyFile && !this.IsCancelled && !this.IsFatalError)
                 {
                     this.wsProgressHandler.Invoke(this.operation + this.fileName, 100, "[Done...]");
                 }
@@ -896,7 +896,7 @@ using JalneTia.Configuration;
 
                 // A worker error fails this upload; the flag is cleared so that it does not
                 // abort the next download on this instance.
-                if (this.IsbackupCancelled || this.IsFatalError)
+                if (this.IsCancelled || this.IsFatalError)
                 {
                     this.IsFatalError = false;
                     return false;
@@ -995,7 +995,7 @@ using JalneTia.Configuration;
             {
 
 
-                bool itemdeleted = this.WebService.SyncDeleteFileFromFileCatalog(PASS_CODE,
+                this.WebService.SyncDeleteFileFromFileCatalog(PASS_CODE,
                                                         userName, fileName);
 
                 // Any successful catalog delete marks the local catalog as out of sync with the
@@ -1033,7 +1033,7 @@ using JalneTia.Configuration;
             {
 
 
-                bool itemdeleted = this.WebService.DeleteFileVersionFromFileCatalog(PASS_CODE,
+                this.WebService.DeleteFileVersionFromFileCatalog(PASS_CODE,
                                                         fileName, fileVersion, userName);
             }
             catch (Exception ex)
@@ -1072,13 +1072,13 @@ using JalneTia.Configuration;
         /// </summary>
         public string ProcessCustomKey()
         {
-            JalneTia.Configuration.frmEncryption GetKey = new JalneTia.Configuration.frmEncryption();
-            GetKey.customMessage("ICU Backup is unable to find the custom encryption key that you had specified earlier.", "Please specify the key again here to continue. Please contact administrator for support, If you cannot recall your custom key anyhow.");
-            GetKey.TopMost = true;
-            if (GetKey.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            JalneTia.Configuration.frmEncryption keyForm = new JalneTia.Configuration.frmEncryption();
+            keyForm.customMessage("ICU Backup is unable to find the custom encryption key that you had specified earlier.", "Please specify the key again here to continue. Please contact administrator for support, If you cannot recall your custom key anyhow.");
+            keyForm.TopMost = true;
+            if (keyForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 PreferenceSettings pref = GlobalSettings.Instance.PreferenceSettings;
-                pref.EncKey = CommonFunction.EncryptAccountInfo(GetKey.Tag.ToString());
+                pref.EncKey = CommonFunction.EncryptAccountInfo(keyForm.Tag.ToString());
                 GlobalSettings.Instance.PreferenceSettings = pref;
                 PreferenceSettings.Serialize(pref);
                 GlobalSettings.Serialize();
@@ -1088,31 +1088,30 @@ using JalneTia.Configuration;
             return "CANCEL";
             }
             
-            string KeyUnEncrypted = GetKey.Tag.ToString();
+            string KeyUnEncrypted = keyForm.Tag.ToString();
             string KeyFileLocation = GlobalSettings.Instance.TestKeyFile;
-            string DownloadFile = KeyFileLocation;
-            string DecryptedFileName = Path.ChangeExtension(DownloadFile,
+            string DecryptedFileName = Path.ChangeExtension(KeyFileLocation,
                 new Configuration.Cryptic(string.Empty).FileDecryptExtension);
 
              // The test file is downloaded as a system file, so it is not decrypted on the way in.
              // It is downloaded only on the first call, or later when the local copy is gone.
              if (!IsTestKeyFileAlreadyExist)
              {
-                 bool IsDownloaded = this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
+                 this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
                  IsTestKeyFileAlreadyExist = true;
              }
              else
              {
                 if(!File.Exists(KeyFileLocation))
                  {
-                     bool IsDownloaded = this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
+                     this.DownloadFile(KeyFileLocation, string.Empty, GlobalSettings.Instance.CurrentUserFolderPath, true, true);
                      IsTestKeyFileAlreadyExist = true;
                  }
 
                  
              }
             
-             if (!File.Exists(DownloadFile))
+             if (!File.Exists(KeyFileLocation))
              {
                  System.Windows.Forms.MessageBox.Show("Could not verify your custom key due to unexpected error." +
                      "Please try again or contact administrator", "Key-Check failed"
@@ -1130,7 +1129,7 @@ using JalneTia.Configuration;
                      JalneTia.Configuration.Cryptic c = new JalneTia.Configuration.Cryptic(KeyUnEncrypted);
                      // A wrong key is detected by DecodeFile throwing. The decoded output is
                      // removed in finally, so the plain test file never stays on disk.
-                     c.DecodeFile(DownloadFile);
+                     c.DecodeFile(KeyFileLocation);
                      res = true;
                  }
                  catch (Exception ex)
@@ -1194,7 +1193,7 @@ using JalneTia.Configuration;
         /// </summary>
         private bool UploadTestKey()
         {
-            bool IsSystemFile = false;
+            bool IsCompressionAndEncryptionOn = false;
             bool IsUploaded = true;
             try
             {
@@ -1203,7 +1202,7 @@ using JalneTia.Configuration;
                 w.Write("THIS IS A DEMO FILE TO TEST CUSTOM ENCRYPTION KEY IN FUTURE");
                 w.Close();
                 w.Dispose();
-                IsSystemFile =
+                IsCompressionAndEncryptionOn =
                     GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption;
                 if (File.Exists(filePath))
                 {
@@ -1213,7 +1212,7 @@ using JalneTia.Configuration;
                     IsTestKeyFile = true;
                     GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = true;
                     IsUploaded = this.UploadFile(filePath, false, string.Empty);
-                    GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsSystemFile;
+                    GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsCompressionAndEncryptionOn;
                     IsTestKeyFile = false;
                 }
 
@@ -1223,7 +1222,7 @@ using JalneTia.Configuration;
             {
                 ErrorLogger.Write(ex);
                 IsTestKeyFile = false;
-                GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsSystemFile;
+                GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption = IsCompressionAndEncryptionOn;
                 return false;
             }
         }
