@@ -124,13 +124,13 @@ namespace JalneTia.UI
                         if (!System.IO.File.Exists(fileDetail.Fullpath.ToString()))
                             continue;
 
-                        FileInfo fawkes = new FileInfo(fileDetail.Fullpath);
+                        FileInfo fileInfo = new FileInfo(fileDetail.Fullpath);
                         string[] itemText = new string[]{ fileDetail.Fullpath,
-					     string.IsNullOrEmpty(fawkes.Extension.ToString()) 
-                            ? string.Empty : fawkes.Extension.Substring(1).ToString(),
+					     string.IsNullOrEmpty(fileInfo.Extension.ToString()) 
+                            ? string.Empty : fileInfo.Extension.Substring(1).ToString(),
 					     JalneTia.BusinessLayer.CommonFunction.GetFileSizeInUnit(
-                            Convert.ToDecimal(fawkes.Length)),
-					     fawkes.LastWriteTime.ToString() };
+                            Convert.ToDecimal(fileInfo.Length)),
+					     fileInfo.LastWriteTime.ToString() };
 
                         // Add Paths.
                         lvBackupListView.Items.Add(new ListViewItem(itemText));
@@ -832,14 +832,14 @@ namespace JalneTia.UI
                         string[] itemText = new string[4];
                         string extension = Path.GetExtension(file).ToString();
                         itemText = new string[4];
-                        FileInfo fawkes = new FileInfo(file);
+                        FileInfo fileInfo = new FileInfo(file);
                         itemText[0] = file;
                         // The leading dot is stripped from the extension, so ".txt" becomes "txt".
                         // A file with no extension gets an empty type.
-                        itemText[1] = string.IsNullOrEmpty(fawkes.Extension.ToString()) 
-                            ? string.Empty : fawkes.Extension.Substring(1).ToString();
-                        itemText[2] = JalneTia.BusinessLayer.CommonFunction.GetFileSizeInUnit(Convert.ToDecimal(fawkes.Length));
-                        itemText[3] = fawkes.LastWriteTime.ToString();
+                        itemText[1] = string.IsNullOrEmpty(fileInfo.Extension.ToString()) 
+                            ? string.Empty : fileInfo.Extension.Substring(1).ToString();
+                        itemText[2] = JalneTia.BusinessLayer.CommonFunction.GetFileSizeInUnit(Convert.ToDecimal(fileInfo.Length));
+                        itemText[3] = fileInfo.LastWriteTime.ToString();
                         lvBackupListView.Items.Add(new ListViewItem(itemText));
                     }
                     if (lvBackupListView.Items.Count >= 1) lblDragDropMessage.Visible = false;
