@@ -99,8 +99,7 @@ namespace JalneTia.UI
                 //Populate Backuplist with previously incomplete backup list.
                 if (IsPreviousBackupSession)
                 {
-                    List<FileDetail> backupFileList = new List<FileDetail>();
-                    backupFileList = BackupList.DeSerialize().FileList;
+                    List<FileDetail> backupFileList = BackupList.DeSerialize().FileList;
                     lvBackupListView.Items.Clear();
                     pnlLoadingData.Visible = true;
                     lblLoadingData.Text = "Loading Last Backup Session Contents...Please wait.";
@@ -600,8 +599,7 @@ namespace JalneTia.UI
             try
             {
                 backupFileList.Sort((fileDetail1, fileDetail2) => Comparer<string>.Default.Compare(fileDetail1.Fullpath, fileDetail2.Fullpath));
-                FileDetail prevFileDetail = new FileDetail();
-                prevFileDetail = null;
+                FileDetail prevFileDetail = null;
                 foreach (FileDetail fd in backupFileList)
                 {
                     if (prevFileDetail == null)
@@ -830,8 +828,6 @@ namespace JalneTia.UI
                             continue;
                         }
                         string[] itemText = new string[4];
-                        string extension = Path.GetExtension(file).ToString();
-                        itemText = new string[4];
                         FileInfo fileInfo = new FileInfo(file);
                         itemText[0] = file;
                         // The leading dot is stripped from the extension, so ".txt" becomes "txt".
@@ -889,8 +885,7 @@ namespace JalneTia.UI
                 {
                     GlobalSettings.Instance.PreferenceSettings.IsBackupModifiedFilesOnly = false;
                 }
-                PreferenceSettings ps = GlobalSettings.Instance.PreferenceSettings;
-                PreferenceSettings.Serialize(ps);
+                PreferenceSettings.Serialize(GlobalSettings.Instance.PreferenceSettings);
                 GlobalSettings.Serialize();
             }
 

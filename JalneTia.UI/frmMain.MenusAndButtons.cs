@@ -25,8 +25,7 @@ namespace JalneTia.UI
                 var item = (BaseItem)treeView.SelectedNode.Tag;
                 if (item is FolderItem || item is RootItem)
                 {
-                    var oldNameValueList = new List<NameValue>();
-                    oldNameValueList = GlobalSettings.Instance.PreferenceSettings.FullPathBasedExcludedFolderList;
+                    var oldNameValueList = GlobalSettings.Instance.PreferenceSettings.FullPathBasedExcludedFolderList;
 
                     if (oldNameValueList == null) oldNameValueList = new List<NameValue>();
                     var nameValue = new NameValue();

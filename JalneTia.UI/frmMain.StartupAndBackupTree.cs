@@ -856,11 +856,9 @@ namespace JalneTia.UI
                 {
                     ErrorLogger.Write(ex);
                 }
-                DirectoryInfo subDirInfo;
                 DirectoryInfo[] Dirs = dirInfo.GetDirectories();
-                foreach (DirectoryInfo usbDirInfo in Dirs)
+                foreach (DirectoryInfo subDirInfo in Dirs)
                 {
-                    subDirInfo = usbDirInfo;
                     AddAllFilesUnderThisNodeToBackupFileList(subDirInfo, backupFileList);
                 }
             }
