@@ -304,7 +304,7 @@ namespace JalneTia.UI
 
         #region ----Listeners----
 
-        public void updateTmpBackupLis(string selectedFileName)
+        public void updateTmpBackupList(string selectedFileName)
         {
             // ArrayList.Remove matches by Equals, so for strings the path must match exactly,
             // including letter case. When the same path is in the list more than once, only the
@@ -318,8 +318,8 @@ namespace JalneTia.UI
         /// <summary>
         /// Inspects the node for files checked to backup
         /// </summary>
-        /// <param name="id">Node to be checked on</param>
-        public static void isFilesToBackUp(Node id)
+        /// <param name="node">Node to be checked on</param>
+        public static void isFilesToBackUp(Node node)
         {
         }
 
