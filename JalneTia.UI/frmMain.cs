@@ -27,7 +27,7 @@ namespace JalneTia.UI
         #region ----Declarations----
 
         /// <summary>
-        /// Object of UpdateTreeNodeStatus class
+        /// Object of TreeUpdater class
         /// </summary>       
         private TreeUpdater m_UpdateTreeNodeStatus;
 
