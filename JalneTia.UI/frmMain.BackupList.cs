@@ -492,8 +492,8 @@ namespace JalneTia.UI
             {
                 // Child index 1 of the tree root is treated as the whole-computer node. Checking
                 // it triggers the warning about the long time the list may take to build.
-                BaseItem ctrl = (BaseItem)treeView.Root.Children[1].Tag;
-                if (ctrl.CheckState == System.Windows.Forms.CheckState.Checked)
+                BaseItem myComputerItem = (BaseItem)treeView.Root.Children[1].Tag;
+                if (myComputerItem.CheckState == System.Windows.Forms.CheckState.Checked)
                 {
                     if (MessageBox.Show("When backing up your entire computer it can take several minutes to generate the backup list. For the fastest results\nwe suggest you browse through and select the most important folders to backup first.\n\nDo you want to continue anyway?", "Warning!", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                     {
