@@ -99,8 +99,7 @@ namespace JalneTia.UI
                 //Populate Backuplist with previously incomplete backup list.
                 if (IsPreviousBackupSession)
                 {
-                    List<FileDetail> backupFileList = new List<FileDetail>();
-                    backupFileList = BackupList.DeSerialize().FileList;
+                    List<FileDetail> backupFileList = BackupList.DeSerialize().FileList;
                     lvBackupListView.Items.Clear();
                     pnlLoadingData.Visible = true;
                     lblLoadingData.Text = "Loading Last Backup Session Contents...Please wait.";
@@ -124,13 +123,13 @@ namespace JalneTia.UI
                         if (!System.IO.File.Exists(fileDetail.Fullpath.ToString()))
                             continue;
 
-                        FileInfo fawkes = new FileInfo(fileDetail.Fullpath);
+                        FileInfo fileInfo = new FileInfo(fileDetail.Fullpath);
                         string[] itemText = new string[]{ fileDetail.Fullpath,
-					     string.IsNullOrEmpty(fawkes.Extension.ToString()) 
-                            ? string.Empty : fawkes.Extension.Substring(1).ToString(),
+					     string.IsNullOrEmpty(fileInfo.Extension.ToString()) 
+                            ? string.Empty : fileInfo.Extension.Substring(1).ToString(),
 					     JalneTia.BusinessLayer.CommonFunction.GetFileSizeInUnit(
-                            Convert.ToDecimal(fawkes.Length)),
-					     fawkes.LastWriteTime.ToString() };
+                            Convert.ToDecimal(fileInfo.Length)),
+					     fileInfo.LastWriteTime.ToString() };
 
                         // Add Paths.
                         lvBackupListView.Items.Add(new ListViewItem(itemText));
@@ -493,8 +492,8 @@ namespace JalneTia.UI
             {
                 // Child index 1 of the tree root is treated as the whole-computer node. Checking
                 // it triggers the warning about the long time the list may take to build.
-                BaseItem ctrl = (BaseItem)treeView.Root.Children[1].Tag;
-                if (ctrl.CheckState == System.Windows.Forms.CheckState.Checked)
+                BaseItem myComputerItem = (BaseItem)treeView.Root.Children[1].Tag;
+                if (myComputerItem.CheckState == System.Windows.Forms.CheckState.Checked)
                 {
                     if (MessageBox.Show("When backing up your entire computer it can take several minutes to generate the backup list. For the fastest results\nwe suggest you browse through and select the most important folders to backup first.\n\nDo you want to continue anyway?", "Warning!", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                     {
@@ -600,8 +599,7 @@ namespace JalneTia.UI
             try
             {
                 backupFileList.Sort((fileDetail1, fileDetail2) => Comparer<string>.Default.Compare(fileDetail1.Fullpath, fileDetail2.Fullpath));
-                FileDetail prevFileDetail = new FileDetail();
-                prevFileDetail = null;
+                FileDetail prevFileDetail = null;
                 foreach (FileDetail fd in backupFileList)
                 {
                     if (prevFileDetail == null)
@@ -830,16 +828,14 @@ namespace JalneTia.UI
                             continue;
                         }
                         string[] itemText = new string[4];
-                        string extension = Path.GetExtension(file).ToString();
-                        itemText = new string[4];
-                        FileInfo fawkes = new FileInfo(file);
+                        FileInfo fileInfo = new FileInfo(file);
                         itemText[0] = file;
                         // The leading dot is stripped from the extension, so ".txt" becomes "txt".
                         // A file with no extension gets an empty type.
-                        itemText[1] = string.IsNullOrEmpty(fawkes.Extension.ToString()) 
-                            ? string.Empty : fawkes.Extension.Substring(1).ToString();
-                        itemText[2] = JalneTia.BusinessLayer.CommonFunction.GetFileSizeInUnit(Convert.ToDecimal(fawkes.Length));
-                        itemText[3] = fawkes.LastWriteTime.ToString();
+                        itemText[1] = string.IsNullOrEmpty(fileInfo.Extension.ToString()) 
+                            ? string.Empty : fileInfo.Extension.Substring(1).ToString();
+                        itemText[2] = JalneTia.BusinessLayer.CommonFunction.GetFileSizeInUnit(Convert.ToDecimal(fileInfo.Length));
+                        itemText[3] = fileInfo.LastWriteTime.ToString();
                         lvBackupListView.Items.Add(new ListViewItem(itemText));
                     }
                     if (lvBackupListView.Items.Count >= 1) lblDragDropMessage.Visible = false;
@@ -889,8 +885,7 @@ namespace JalneTia.UI
                 {
                     GlobalSettings.Instance.PreferenceSettings.IsBackupModifiedFilesOnly = false;
                 }
-                PreferenceSettings ps = GlobalSettings.Instance.PreferenceSettings;
-                PreferenceSettings.Serialize(ps);
+                PreferenceSettings.Serialize(GlobalSettings.Instance.PreferenceSettings);
                 GlobalSettings.Serialize();
             }
 
