@@ -71,12 +71,12 @@ namespace JalneTia.BusinessLayer
                     if (!CommonFunction.IsFileExist(fileDetail.Fullpath.ToString()))
                         continue;
 
-                    string strPath;
+                    string remainingSpace;
                     //Bug 2427 Backupping Files greater than free space
-                    if (CommonFunction.IsUsedSpaceExceedAllocatedSpace(fileDetail.Fullpath.ToString(), out strPath, usedSpace))
+                    if (CommonFunction.IsUsedSpaceExceedAllocatedSpace(fileDetail.Fullpath.ToString(), out remainingSpace, usedSpace))
                     {
                         //Skip the file, or exit the write call if the backup is not to be continued.
-                        bool isSkipFile = FileSizeExceededAvailableSpace(strPath);
+                        bool isSkipFile = FileSizeExceededAvailableSpace(remainingSpace);
                         // When the handler chooses not to skip, the whole backup stops. It returns
                         // true only if at least one earlier file was uploaded.
                         if (isSkipFile)
