@@ -65,7 +65,7 @@ namespace JalneTia.BusinessLayer
             string to = string.Empty;
             string from = string.Empty;
             string cc = string.Empty;
-            string fileName = string.Empty;
+            string bcc = string.Empty;
 
             //from address
             try
@@ -82,7 +82,7 @@ namespace JalneTia.BusinessLayer
                     return false;
                 }
                 cc = string.Empty;
-                fileName = string.Empty;
+                bcc = string.Empty;
 
             }
             catch
@@ -127,7 +127,7 @@ namespace JalneTia.BusinessLayer
             CommonFileOperations commonFileOperations = new CommonFileOperations();
 
             //send email
-            return commonFileOperations.NotifyByMail(from, to, cc, fileName, subjectMatter, bodyMatter);
+            return commonFileOperations.NotifyByMail(from, to, cc, bcc, subjectMatter, bodyMatter);
 
         }
 
