@@ -326,7 +326,7 @@ namespace JalneTia.BusinessLayer
                 if (fileExtensionList.Count <= 0)
                 {
                     FileDetail fileDetail = new FileDetail();
-                    fileDetail.Fullpath = fileInfo.FullName.ToString();
+                    fileDetail.Fullpath = fileInfo.FullName;
                     fileDetail.Size = CommonFunction.GetFileSizeInUnit(Convert.ToDecimal(fileInfo.Length));
                     fileDetail.Type = fileProgram + " (FI)";
                     fileDetail.LastModified = fileInfo.LastWriteTime.ToString();
@@ -336,15 +336,15 @@ namespace JalneTia.BusinessLayer
                 else
                 {
                     // Files without an extension never match a filter.
-                    if (!String.IsNullOrEmpty(fileInfo.Extension.ToString()))
+                    if (!String.IsNullOrEmpty(fileInfo.Extension))
                     {
                         foreach (FavouriteItem fileExtension in fileExtensionList)
                         {
                             // The comparison ignores case, so "Report.DOC" matches "doc".
-                            if (String.Equals(fileInfo.Extension.ToString().Substring(1), fileExtension.Extension.ToString(), StringComparison.OrdinalIgnoreCase))
+                            if (String.Equals(fileInfo.Extension.Substring(1), fileExtension.Extension, StringComparison.OrdinalIgnoreCase))
                             {
                                 FileDetail fileDetail = new FileDetail();
-                                fileDetail.Fullpath = fileInfo.FullName.ToString();
+                                fileDetail.Fullpath = fileInfo.FullName;
                                 fileDetail.Size = CommonFunction.GetFileSizeInUnit(Convert.ToDecimal(fileInfo.Length));
                                 fileDetail.Type = fileExtension.ProgramName + " (FI)";
                                 fileDetail.LastModified = fileInfo.LastWriteTime.ToString();

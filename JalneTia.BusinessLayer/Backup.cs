@@ -149,7 +149,7 @@ namespace JalneTia.BusinessLayer
                         {
                             ErrorLogger.Write(ex);
                             if (GlobalSettings.Instance.PreferenceSettings.IsPromptForFileInUseDuringBackup)
-                                MessageBox.Show("Error Occured:\n\n" + ex.Message.ToString(), "Access Denied by the Operating System", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                MessageBox.Show("Error Occured:\n\n" + ex.Message, "Access Denied by the Operating System", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
                             //Delete the Tve file if file upload fails.
                             if (GlobalSettings.Instance.PreferenceSettings.IsEnableFileCompressionAndEncryption)
@@ -245,7 +245,7 @@ namespace JalneTia.BusinessLayer
             catch (Exception ex)
             {
                 ErrorLogger.Write(ex);
-                MessageBox.Show("Error Occured:\n\n" + ex.Message.ToString(), "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show("Error Occured:\n\n" + ex.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return isSuccessfull =  false;
             }
             finally
@@ -276,7 +276,7 @@ namespace JalneTia.BusinessLayer
             // Stops the progress text from showing "out of 0".
             if (TotalFileCount == "0")
                 TotalFileCount = "1";
-            WSProgress(guid+"   (" + backedUpFileCount.ToString() + " out of " + TotalFileCount.ToString() + ")", progressPercentage, message);
+            WSProgress(guid+"   (" + backedUpFileCount + " out of " + TotalFileCount + ")", progressPercentage, message);
         }
 
 

@@ -558,7 +558,7 @@ namespace JalneTia.BusinessLayer
             }
             catch (Exception exception)
             {
-                string message = exception.Message.ToString();
+                string message = exception.Message;
                 if (message.Contains("The process cannot access the file"))
                 {
                     return true;

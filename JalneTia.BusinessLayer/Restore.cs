@@ -58,7 +58,7 @@ namespace JalneTia.BusinessLayer
                 {
                     FolderBrowserDialog fbd = new FolderBrowserDialog();
                     fbd.ShowDialog();
-                    localSaveDirectory = fbd.SelectedPath.ToString();
+                    localSaveDirectory = fbd.SelectedPath;
                 }
                 if (string.IsNullOrEmpty(localSaveDirectory))
                     return false;
@@ -111,9 +111,9 @@ namespace JalneTia.BusinessLayer
                     fbd.ShowDialog();
                     // An empty path here means no folder was chosen, and the restore stops without
                     // starting a log.
-                    if (string.IsNullOrEmpty(fbd.SelectedPath.ToString()))
+                    if (string.IsNullOrEmpty(fbd.SelectedPath))
                         return false;
-                    localSaveDirectory = fbd.SelectedPath.ToString();
+                    localSaveDirectory = fbd.SelectedPath;
                 }
                 else
                 {
@@ -261,7 +261,7 @@ namespace JalneTia.BusinessLayer
             {
                 FolderBrowserDialog fbd = new FolderBrowserDialog();
                 fbd.ShowDialog();
-                localSaveDirectory = fbd.SelectedPath.ToString();
+                localSaveDirectory = fbd.SelectedPath;
 
                 // The same settings object is changed, serialized and assigned back, so the saved
                 // copy and the in-memory copy match. A cancelled dialog keeps the saved folder.
@@ -294,7 +294,7 @@ namespace JalneTia.BusinessLayer
                 else
                 {
                     flagFileExistDialog = string.Empty;
-                    WSProgress(guid + "   (" + restoreFileCount.ToString() + " out of " + TotalFileCount.ToString() + ")", progressPercentage, message);
+                    WSProgress(guid + "   (" + restoreFileCount + " out of " + TotalFileCount + ")", progressPercentage, message);
                 }
             }
         }

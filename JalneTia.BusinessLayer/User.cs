@@ -102,7 +102,7 @@ namespace JalneTia.BusinessLayer
                 ErrorLogger.Write(exception);
                 _ArrayListUserInfo = new ArrayList();
                 _ArrayListUserInfo.Add("Exception");
-                _ArrayListUserInfo.Add("Could not connect to your web account.\n\n--------- Error Details: ---------\n" + exception.Message.Replace("secureupload.garrelix.example","GarreLix Server").ToString() + "\n----------------------------------\n\nPlease try again later or contact administrator.");
+                _ArrayListUserInfo.Add("Could not connect to your web account.\n\n--------- Error Details: ---------\n" + exception.Message.Replace("secureupload.garrelix.example","GarreLix Server") + "\n----------------------------------\n\nPlease try again later or contact administrator.");
 
                 try
                 {
