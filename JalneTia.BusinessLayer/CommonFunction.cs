@@ -157,7 +157,6 @@ namespace JalneTia.BusinessLayer
             List<string> mailAddressList;
             try
             {
-                mailAddressList = new List<string>();
                 mailAddressList = GlobalSettings.Instance.PreferenceSettings.MailAddressList;
 
                 foreach (var item in mailAddressList)
