@@ -166,7 +166,7 @@ namespace JalneTia.SchedulerUI
                         //Sync Schedule, Nofify Scheduled Instances - To sync when user add/configure/update schedule
                         ScheduleList.Serialize(false);
                         Thread.Sleep(1000);
-                        StartScheduelnstance(cmdArgs);                   
+                        StartScheduleInstance(cmdArgs);                   
                         return;
                     }
                 }
@@ -175,7 +175,7 @@ namespace JalneTia.SchedulerUI
 
         
 
-        void StartScheduelnstance(string cmdArgs)
+        void StartScheduleInstance(string cmdArgs)
         {
             try
             {
