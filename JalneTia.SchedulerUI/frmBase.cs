@@ -88,7 +88,7 @@ namespace JalneTia.SchedulerUI
         {
         }
         
-        // LoadSchedules runs on the reload thread and the UI thread, s_OnTrigger on the scheduler's.
+        // LoadSchedules runs on the reload thread and the UI thread, schedule_OnTrigger on the scheduler's.
         private static readonly object scheduleLock = new object();
 
         private void LoadSchedules()
@@ -112,13 +112,13 @@ namespace JalneTia.SchedulerUI
                 Scheduler.OnSchedulerEvent -= new SchedulerEventDelegate(Scheduler_OnSchedulerEvent);
                 Scheduler.OnSchedulerEvent += new SchedulerEventDelegate(Scheduler_OnSchedulerEvent);
 
-                 for (int qw = 0; qw < scheduleList.Count; qw++)
+                 for (int i = 0; i < scheduleList.Count; i++)
                  {
-                     Schedule s_re = (Schedule)scheduleList[qw];
+                     Schedule schedule = (Schedule)scheduleList[i];
                      // Each schedule gets the trigger handler before it is handed back to the
                      // scheduler, so every loaded schedule can start a backup.
-                     s_re.OnTrigger += new Invoke(s_OnTrigger);
-                     Scheduler.AddSchedule(s_re);
+                     schedule.OnTrigger += new Invoke(schedule_OnTrigger);
+                     Scheduler.AddSchedule(schedule);
                  }
                 //backup previous records
                 ScheduleList.Serialize(false);
@@ -143,25 +143,25 @@ namespace JalneTia.SchedulerUI
             }
         }
 
-        void s_OnTrigger(string scheduleName)
+        void schedule_OnTrigger(string scheduleName)
         {
             lock (scheduleLock)
             {
                 // Only the first schedule whose name matches is launched; the method returns after it.
-                for (int qw = 0; qw < Scheduler.Count(); qw++)
+                for (int i = 0; i < Scheduler.Count(); i++)
                 {
-                    if (Scheduler.GetScheduleAt(qw).Name.Equals(scheduleName))
+                    if (Scheduler.GetScheduleAt(i).Name.Equals(scheduleName))
                     {
-                        Schedule s_re = Scheduler.GetScheduleAt(qw);
+                        Schedule schedule = Scheduler.GetScheduleAt(i);
                         // The backup process receives one argument of five pipe-separated fields: user
                         // name, schedule name, type, start time and next invoke time.
-                        string cmdArgs = GlobalSettings.Instance.UserSettings.UserName + "|" + s_re.Name.ToString() + "|" + s_re.Type + "|" + s_re.StartTime + "|" + s_re.NextInvokeTime;
+                        string cmdArgs = GlobalSettings.Instance.UserSettings.UserName + "|" + schedule.Name.ToString() + "|" + schedule.Type + "|" + schedule.StartTime + "|" + schedule.NextInvokeTime;
 
                         // Memory-based schedules are removed once they fire, so they run a single
                         // time.
-                        if (s_re.Type == ScheduleType.WhenSystemMemoryFreeAvailable)
+                        if (schedule.Type == ScheduleType.WhenSystemMemoryFreeAvailable)
                         {
-                            Scheduler.RemoveSchedule(s_re);
+                            Scheduler.RemoveSchedule(schedule);
                         }                  
                         //Sync Schedule, Nofify Scheduled Instances - To sync when user add/configure/update schedule
                         ScheduleList.Serialize(false);
