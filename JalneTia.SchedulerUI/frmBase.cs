@@ -155,7 +155,7 @@ namespace JalneTia.SchedulerUI
                         Schedule schedule = Scheduler.GetScheduleAt(i);
                         // The backup process receives one argument of five pipe-separated fields: user
                         // name, schedule name, type, start time and next invoke time.
-                        string cmdArgs = GlobalSettings.Instance.UserSettings.UserName + "|" + schedule.Name.ToString() + "|" + schedule.Type + "|" + schedule.StartTime + "|" + schedule.NextInvokeTime;
+                        string cmdArgs = GlobalSettings.Instance.UserSettings.UserName + "|" + schedule.Name + "|" + schedule.Type + "|" + schedule.StartTime + "|" + schedule.NextInvokeTime;
 
                         // Memory-based schedules are removed once they fire, so they run a single
                         // time.
@@ -203,7 +203,7 @@ namespace JalneTia.SchedulerUI
         //Check Login Status and Perform Pre Steps
         public bool LoadLoginPreferences()
         {
-            GlobalSettings.Instance.ApplicationPath = Application.StartupPath.ToString() + System.IO.Path.DirectorySeparatorChar;
+            GlobalSettings.Instance.ApplicationPath = Application.StartupPath + System.IO.Path.DirectorySeparatorChar;
             XmlDocument xmlDoc = new XmlDocument();
             // No resolver means DTDs and external entities in login.config are not fetched while
             // loading.
@@ -215,7 +215,7 @@ namespace JalneTia.SchedulerUI
               xmlDoc.Load(xmlPath);
               // The user id is the first attribute of the root User element, so attribute order in
               // login.config matters.
-              userID=xmlDoc.SelectSingleNode("User").Attributes[0].InnerText.ToString();
+              userID=xmlDoc.SelectSingleNode("User").Attributes[0].InnerText;
             }
             else
             {
@@ -228,7 +228,7 @@ namespace JalneTia.SchedulerUI
                 if (!String.IsNullOrEmpty(userID))
             {
                 // Example: a user id of 42 gives StartupPath\42\ as the user folder.
-                GlobalSettings.Instance.CurrentUserFolderPath = System.Windows.Forms.Application.StartupPath.ToString() + System.IO.Path.DirectorySeparatorChar + userID + System.IO.Path.DirectorySeparatorChar;
+                GlobalSettings.Instance.CurrentUserFolderPath = System.Windows.Forms.Application.StartupPath + System.IO.Path.DirectorySeparatorChar + userID + System.IO.Path.DirectorySeparatorChar;
                 try
                 {
                     SystemEvents.TimeChanged += new EventHandler(SystemEvents_TimeChanged);
