@@ -237,7 +237,7 @@ namespace JalneTia.SchedulerUI
                 {
                 }
                 User User = new User();
-                Boolean[] loginPreferences = User.LoadLoginPreferences();
+                User.LoadLoginPreferences();
                 User = null;
                 UserSettings userSettings = UserSettings.DeSerialize();
                 JalneTia.Configuration.GlobalSettings.Instance.UserSettings = userSettings;
