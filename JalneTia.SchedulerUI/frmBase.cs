@@ -236,9 +236,9 @@ namespace JalneTia.SchedulerUI
                 catch
                 {
                 }
-                User User = new User();
-                User.LoadLoginPreferences();
-                User = null;
+                User user = new User();
+                user.LoadLoginPreferences();
+                user = null;
                 UserSettings userSettings = UserSettings.DeSerialize();
                 JalneTia.Configuration.GlobalSettings.Instance.UserSettings = userSettings;
                 // The settings file path depends on CurrentUserFolderPath, so that must be set
