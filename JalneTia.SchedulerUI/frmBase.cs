@@ -88,7 +88,7 @@ namespace JalneTia.SchedulerUI
         {
         }
         
-        // LoadSchedules runs on the reload thread and the UI thread, s_OnTrigger on the scheduler's.
+        // LoadSchedules runs on the reload thread and the UI thread, schedule_OnTrigger on the scheduler's.
         private static readonly object scheduleLock = new object();
 
         private void LoadSchedules()
@@ -112,13 +112,13 @@ namespace JalneTia.SchedulerUI
                 Scheduler.OnSchedulerEvent -= new SchedulerEventDelegate(Scheduler_OnSchedulerEvent);
                 Scheduler.OnSchedulerEvent += new SchedulerEventDelegate(Scheduler_OnSchedulerEvent);
 
-                 for (int qw = 0; qw < scheduleList.Count; qw++)
+                 for (int i = 0; i < scheduleList.Count; i++)
                  {
-                     Schedule s_re = (Schedule)scheduleList[qw];
+                     Schedule schedule = (Schedule)scheduleList[i];
                      // Each schedule gets the trigger handler before it is handed back to the
                      // scheduler, so every loaded schedule can start a backup.
-                     s_re.OnTrigger += new Invoke(s_OnTrigger);
-                     Scheduler.AddSchedule(s_re);
+                     schedule.OnTrigger += new Invoke(schedule_OnTrigger);
+                     Scheduler.AddSchedule(schedule);
                  }
                 //backup previous records
                 ScheduleList.Serialize(false);
@@ -143,30 +143,30 @@ namespace JalneTia.SchedulerUI
             }
         }
 
-        void s_OnTrigger(string scheduleName)
+        void schedule_OnTrigger(string scheduleName)
         {
             lock (scheduleLock)
             {
                 // Only the first schedule whose name matches is launched; the method returns after it.
-                for (int qw = 0; qw < Scheduler.Count(); qw++)
+                for (int i = 0; i < Scheduler.Count(); i++)
                 {
-                    if (Scheduler.GetScheduleAt(qw).Name.Equals(scheduleName))
+                    if (Scheduler.GetScheduleAt(i).Name.Equals(scheduleName))
                     {
-                        Schedule s_re = Scheduler.GetScheduleAt(qw);
+                        Schedule schedule = Scheduler.GetScheduleAt(i);
                         // The backup process receives one argument of five pipe-separated fields: user
                         // name, schedule name, type, start time and next invoke time.
-                        string cmdArgs = GlobalSettings.Instance.UserSettings.UserName + "|" + s_re.Name.ToString() + "|" + s_re.Type + "|" + s_re.StartTime + "|" + s_re.NextInvokeTime;
+                        string cmdArgs = GlobalSettings.Instance.UserSettings.UserName + "|" + schedule.Name + "|" + schedule.Type + "|" + schedule.StartTime + "|" + schedule.NextInvokeTime;
 
                         // Memory-based schedules are removed once they fire, so they run a single
                         // time.
-                        if (s_re.Type == ScheduleType.WhenSystemMemoryFreeAvailable)
+                        if (schedule.Type == ScheduleType.WhenSystemMemoryFreeAvailable)
                         {
-                            Scheduler.RemoveSchedule(s_re);
+                            Scheduler.RemoveSchedule(schedule);
                         }                  
                         //Sync Schedule, Nofify Scheduled Instances - To sync when user add/configure/update schedule
                         ScheduleList.Serialize(false);
                         Thread.Sleep(1000);
-                        StartScheduelnstance(cmdArgs);                   
+                        StartScheduleInstance(cmdArgs);                   
                         return;
                     }
                 }
@@ -175,7 +175,7 @@ namespace JalneTia.SchedulerUI
 
         
 
-        void StartScheduelnstance(string cmdArgs)
+        void StartScheduleInstance(string cmdArgs)
         {
             try
             {
@@ -203,7 +203,7 @@ namespace JalneTia.SchedulerUI
         //Check Login Status and Perform Pre Steps
         public bool LoadLoginPreferences()
         {
-            GlobalSettings.Instance.ApplicationPath = Application.StartupPath.ToString() + System.IO.Path.DirectorySeparatorChar;
+            GlobalSettings.Instance.ApplicationPath = Application.StartupPath + System.IO.Path.DirectorySeparatorChar;
             XmlDocument xmlDoc = new XmlDocument();
             // No resolver means DTDs and external entities in login.config are not fetched while
             // loading.
@@ -215,7 +215,7 @@ namespace JalneTia.SchedulerUI
               xmlDoc.Load(xmlPath);
               // The user id is the first attribute of the root User element, so attribute order in
               // login.config matters.
-              userID=xmlDoc.SelectSingleNode("User").Attributes[0].InnerText.ToString();
+              userID=xmlDoc.SelectSingleNode("User").Attributes[0].InnerText;
             }
             else
             {
@@ -228,7 +228,7 @@ namespace JalneTia.SchedulerUI
                 if (!String.IsNullOrEmpty(userID))
             {
                 // Example: a user id of 42 gives StartupPath\42\ as the user folder.
-                GlobalSettings.Instance.CurrentUserFolderPath = System.Windows.Forms.Application.StartupPath.ToString() + System.IO.Path.DirectorySeparatorChar + userID + System.IO.Path.DirectorySeparatorChar;
+                GlobalSettings.Instance.CurrentUserFolderPath = System.Windows.Forms.Application.StartupPath + System.IO.Path.DirectorySeparatorChar + userID + System.IO.Path.DirectorySeparatorChar;
                 try
                 {
                     SystemEvents.TimeChanged += new EventHandler(SystemEvents_TimeChanged);
@@ -236,9 +236,9 @@ namespace JalneTia.SchedulerUI
                 catch
                 {
                 }
-                User User = new User();
-                Boolean[] loginPreferences = User.LoadLoginPreferences();
-                User = null;
+                User user = new User();
+                user.LoadLoginPreferences();
+                user = null;
                 UserSettings userSettings = UserSettings.DeSerialize();
                 JalneTia.Configuration.GlobalSettings.Instance.UserSettings = userSettings;
                 // The settings file path depends on CurrentUserFolderPath, so that must be set
