@@ -17,7 +17,7 @@ namespace JalneTia.Configuration
     /// </summary>
     public class LocalFileCatalogManager
     {
-        List<FileDetail> restoreFolderList = new List<FileDetail>();
+        List<FileDetail> restoreFileList = new List<FileDetail>();
         /// <summary>
         /// Distinct parent folder paths of the catalog files, kept sorted. This list is never
         /// cleared, so entries stay from one BuildRestoreTree call to the next on the same
@@ -172,10 +172,10 @@ namespace JalneTia.Configuration
             // The loop only adds a path when the next one differs, so the final run is added here.
             // The list has at least one entry because empty catalogs returned earlier.
             fullPathFileDetailList.Add(previousFileDetail);
-            restoreFolderList = fullPathFileDetailList;
+            restoreFileList = fullPathFileDetailList;
             // The folder list must be built before the XML, because AddFolder and GetFolders read
             // it.
-            folderNameList();
+            FillRestoreFolderNameList();
             GenerateXMLFileForRestoreTree(RestoreTreeFile, logicalDriveList);
 
         }
@@ -217,12 +217,12 @@ namespace JalneTia.Configuration
         /// which has no folder. Any exception stops the scan, and the list is sorted only if no
         /// exception occurred.
         /// </summary>
-        private void folderNameList()
+        private void FillRestoreFolderNameList()
         {
             try
             {
                 string parent;
-                foreach (FileDetail file in restoreFolderList)
+                foreach (FileDetail file in restoreFileList)
                 {
                     parent = file.Name;
                     string tmppath = file.Name;
@@ -427,7 +427,7 @@ namespace JalneTia.Configuration
             {
                 string pathSep;
                 string uniqueFilePath;
-                foreach (FileDetail file in restoreFolderList)
+                foreach (FileDetail file in restoreFileList)
                 {
                     pathSep = string.Empty;
                     uniqueFilePath = file.Fullpath;
@@ -553,8 +553,8 @@ namespace JalneTia.Configuration
                 // argument is not used in this branch.
                 if (GlobalSettings.Instance.OperatingSystem == OS.Linux)
                 {
-                    string path = GetPathSepChar(fileFullPath);
-                    int pos = fileFullPath.LastIndexOf(path);
+                    string pathSep = GetPathSepChar(fileFullPath);
+                    int pos = fileFullPath.LastIndexOf(pathSep);
                     try
                     {
                         filePath = fileFullPath.Substring(pos + 1);
@@ -838,13 +838,13 @@ namespace JalneTia.Configuration
 
             xPathExpression = @"FileServer/File[@fullpath=" + ToXPathLiteral(file) + @"]";
 
-            XmlNodeList xmlSchemaNodeList = xmlDocument.SelectNodes(xPathExpression);
+            XmlNodeList fileNodeList = xmlDocument.SelectNodes(xPathExpression);
 
-            foreach (XmlNode xmlSchemaNode in xmlSchemaNodeList)
+            foreach (XmlNode fileNode in fileNodeList)
             {
-                if (maxFileVersion < Int32.Parse(xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString()))
+                if (maxFileVersion < Int32.Parse(fileNode.SelectSingleNode("Version").InnerText.ToString()))
                 {
-                    maxFileVersion = Int32.Parse(xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString());
+                    maxFileVersion = Int32.Parse(fileNode.SelectSingleNode("Version").InnerText.ToString());
                 }
             }
 
@@ -865,13 +865,13 @@ namespace JalneTia.Configuration
             file = EncodeFullFilePath(file, string.Empty);
             xPathExpression = @"FileServer/File[@fullpath=" + ToXPathLiteral(file) + @"]";
 
-            XmlNodeList xmlSchemaNodeList = xmlDocument.SelectNodes(xPathExpression);
+            XmlNodeList fileNodeList = xmlDocument.SelectNodes(xPathExpression);
 
-            foreach (XmlNode xmlSchemaNode in xmlSchemaNodeList)
+            foreach (XmlNode fileNode in fileNodeList)
             {
-                if (maxFileVersion < Int32.Parse(xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString()))
+                if (maxFileVersion < Int32.Parse(fileNode.SelectSingleNode("Version").InnerText.ToString()))
                 {
-                    maxFileVersion = Int32.Parse(xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString());
+                    maxFileVersion = Int32.Parse(fileNode.SelectSingleNode("Version").InnerText.ToString());
                 }
             }
 
@@ -891,22 +891,22 @@ namespace JalneTia.Configuration
         {
             string xPathExpression = string.Empty;
 
-            int maxFileVersion = 0;
+            int index = 0;
             file = EncodeFullFilePath(file, string.Empty);
 
             xPathExpression = @"FileServer/File[@fullpath=" + ToXPathLiteral(file) + @"]";
 
-            XmlNodeList xmlSchemaNodeList = xmlDocument.SelectNodes(xPathExpression);
+            XmlNodeList fileNodeList = xmlDocument.SelectNodes(xPathExpression);
 
             string[] fileVersionString = null;
-            fileVersionString = new string[xmlSchemaNodeList.Count];
+            fileVersionString = new string[fileNodeList.Count];
 
-            if (xmlSchemaNodeList.Count > 0)
+            if (fileNodeList.Count > 0)
             {
-                foreach (XmlNode xmlSchemaNode in xmlSchemaNodeList)
+                foreach (XmlNode fileNode in fileNodeList)
                 {
-                    fileVersionString[maxFileVersion] = xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString();
-                    maxFileVersion = maxFileVersion + 1;
+                    fileVersionString[index] = fileNode.SelectSingleNode("Version").InnerText.ToString();
+                    index = index + 1;
                 }
                 Array.Sort(fileVersionString, delegate(string version1, string version2)
                     {
