@@ -84,14 +84,14 @@ namespace JalneTia.Configuration
 
             ICSharpCode.SharpZipLib.Zip.ZipInputStream ZipStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(SrcStream);
 
-            ICSharpCode.SharpZipLib.Zip.ZipEntry _Entry;
+            ICSharpCode.SharpZipLib.Zip.ZipEntry entry;
 
             // Only the first entry is read; any further entries in the archive are ignored.
-            _Entry = ZipStream.GetNextEntry();
+            entry = ZipStream.GetNextEntry();
 
             FileStream DstStream = new FileStream(DstFile, FileMode.Create, FileAccess.Write);
 
-            int _SizeRead;
+            int SizeRead;
 
             //Password protect the files if necessary
             if (zipPassword != string.Empty)
@@ -105,10 +105,10 @@ namespace JalneTia.Configuration
             {
                 do
                 {
-                    _SizeRead = ZipStream.Read(buffer, 0, buffer.Length);
-                    DstStream.Write(buffer, 0, _SizeRead);
+                    SizeRead = ZipStream.Read(buffer, 0, buffer.Length);
+                    DstStream.Write(buffer, 0, SizeRead);
                 }
-                while (_SizeRead > 0);
+                while (SizeRead > 0);
             }
             catch (Exception ex)
             {

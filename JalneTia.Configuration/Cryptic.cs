@@ -181,10 +181,10 @@ namespace JalneTia.Configuration
             }
             
             int keySize = 256;
-            string _initVector = this.InitVector;
+            string initVector = this.InitVector;
 
             #region "Password"
-            byte[] initVectorBytes = Encoding.ASCII.GetBytes(_initVector);
+            byte[] initVectorBytes = Encoding.ASCII.GetBytes(initVector);
             byte[] saltValueBytes = Encoding.ASCII.GetBytes(this.SaltValue);
             string hashAlgoName = "SHA256";
 
@@ -280,19 +280,19 @@ namespace JalneTia.Configuration
                 {
                     int setSize = (rm.BlockSize / 8);
                     byte[] datain = new byte[setSize];
-                    int cnt = 0;
-                    int cnt1;
-                    int cnt2 = 0;
+                    int bytesRequested = 0;
+                    int bytesRead;
+                    int totalBytesRead = 0;
                     //Read from the input file, then encrypt and write to the output stream.
                     using (FileStream fsin = new FileStream(fileToProcess, FileMode.Open))
                     {
                         do
                         {
-                            cnt1 = fsin.Read(datain, 0, setSize);
-                            cnt2 = cnt2 + cnt1;
-                            cs.Write(datain, 0, cnt1);
-                            cnt = cnt + setSize;
-                        } while (cnt1 > 0);
+                            bytesRead = fsin.Read(datain, 0, setSize);
+                            totalBytesRead = totalBytesRead + bytesRead;
+                            cs.Write(datain, 0, bytesRead);
+                            bytesRequested = bytesRequested + setSize;
+                        } while (bytesRead > 0);
                         cs.FlushFinalBlock();
                         cs.Close();
                         fsin.Close();
