@@ -192,25 +192,25 @@ namespace JalneTia.Configuration
                 foreach (XmlNode activityNode in activityNodes)
                 {
                     ActivityLog activityLog = new ActivityLog();
-                    activityLog.OperationType = activityNode.Attributes["OperationType"].InnerText.ToString();
-                    activityLog.StartTime = activityNode.Attributes["StartTime"].InnerText.ToString();
-                    activityLog.EndTime = activityNode.Attributes["EndTime"].InnerText.ToString();
-                    activityLog.UserName = activityNode.Attributes["UserName"].InnerText.ToString();
+                    activityLog.OperationType = activityNode.Attributes["OperationType"].InnerText;
+                    activityLog.StartTime = activityNode.Attributes["StartTime"].InnerText;
+                    activityLog.EndTime = activityNode.Attributes["EndTime"].InnerText;
+                    activityLog.UserName = activityNode.Attributes["UserName"].InnerText;
                     XmlNodeList innerDetailNodes = activityNode.ChildNodes;
                     if (innerDetailNodes != null)
                     {
                         foreach (XmlNode detailNode in innerDetailNodes)
                         {
                             InnerDetails innerDetail = new InnerDetails();
-                            innerDetail.OperationType = detailNode.SelectSingleNode("OperationType").InnerText.ToString();
-                            innerDetail.FileName = detailNode.SelectSingleNode("FileName").InnerText.ToString();
-                            innerDetail.FileSize = detailNode.SelectSingleNode("FileSize").InnerText.ToString();
-                            innerDetail.FileVersion = detailNode.SelectSingleNode("FileVersion").InnerText.ToString();
-                            innerDetail.FileLastModified = detailNode.SelectSingleNode("FileLastModified").InnerText.ToString();
+                            innerDetail.OperationType = detailNode.SelectSingleNode("OperationType").InnerText;
+                            innerDetail.FileName = detailNode.SelectSingleNode("FileName").InnerText;
+                            innerDetail.FileSize = detailNode.SelectSingleNode("FileSize").InnerText;
+                            innerDetail.FileVersion = detailNode.SelectSingleNode("FileVersion").InnerText;
+                            innerDetail.FileLastModified = detailNode.SelectSingleNode("FileLastModified").InnerText;
                         
-                            innerDetail.FileDestinationDirectory = detailNode.SelectSingleNode("FileDestinationDirectory").InnerText.ToString();
-                            innerDetail.StartTime = detailNode.SelectSingleNode("StartTime").InnerText.ToString();
-                            innerDetail.EndTime = detailNode.SelectSingleNode("EndTime").InnerText.ToString();
+                            innerDetail.FileDestinationDirectory = detailNode.SelectSingleNode("FileDestinationDirectory").InnerText;
+                            innerDetail.StartTime = detailNode.SelectSingleNode("StartTime").InnerText;
+                            innerDetail.EndTime = detailNode.SelectSingleNode("EndTime").InnerText;
                             activityLog.InnerDetails.Add(innerDetail);
                         }
                     }

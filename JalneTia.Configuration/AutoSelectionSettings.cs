@@ -399,7 +399,7 @@ namespace JalneTia.Configuration
                 default:
                     break;
             }
-            return fileExtension.ToString();
+            return fileExtension;
         }
 
         /// <summary>

@@ -319,7 +319,7 @@ namespace JalneTia.Configuration
                 }
             }
             //Return the information we've gathered.
-            return operatingSystem.ToLower().ToString();
+            return operatingSystem.ToLower();
         }
     }
 }

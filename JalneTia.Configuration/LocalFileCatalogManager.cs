@@ -96,9 +96,9 @@ namespace JalneTia.Configuration
             {
                 fileDetail = new FileDetail();
 
-                fileDetail.Name = DecodeFile(xmlNode.Attributes["name"].InnerText.ToString());
-                fileDetail.Type = xmlNode.Attributes["type"].InnerText.ToString();
-                path = DecodeFullFilePath(xmlNode.Attributes["fullpath"].InnerText.ToString(), xmlNode.Attributes["name"].InnerText.ToString());
+                fileDetail.Name = DecodeFile(xmlNode.Attributes["name"].InnerText);
+                fileDetail.Type = xmlNode.Attributes["type"].InnerText;
+                path = DecodeFullFilePath(xmlNode.Attributes["fullpath"].InnerText, xmlNode.Attributes["name"].InnerText);
                 // The C# literal "\\" is one backslash. Substring(2) drops two leading characters,
                 // so "\\server\share\a.txt" becomes "server\share\a.txt" before the prefix is
                 // added. GetRootDrive applies the same rule, so the drive keys match these paths.
@@ -109,13 +109,13 @@ namespace JalneTia.Configuration
                 }
                 else
                 {
-                    fileDetail.Fullpath = DecodeFullFilePath(xmlNode.Attributes["fullpath"].InnerText.ToString(), xmlNode.Attributes["name"].InnerText.ToString());
+                    fileDetail.Fullpath = DecodeFullFilePath(xmlNode.Attributes["fullpath"].InnerText, xmlNode.Attributes["name"].InnerText);
                 }
 
-                fileDetail.CodeName = xmlNode.SelectSingleNode("CodeName").InnerText.ToString();
-                fileDetail.Size = xmlNode.SelectSingleNode("Size").InnerText.ToString();
-                fileDetail.Version = xmlNode.SelectSingleNode("Version").InnerText.ToString();
-                fileDetail.LastModified = xmlNode.SelectSingleNode("LastModified").InnerText.ToString();
+                fileDetail.CodeName = xmlNode.SelectSingleNode("CodeName").InnerText;
+                fileDetail.Size = xmlNode.SelectSingleNode("Size").InnerText;
+                fileDetail.Version = xmlNode.SelectSingleNode("Version").InnerText;
+                fileDetail.LastModified = xmlNode.SelectSingleNode("LastModified").InnerText;
 
                 tmpFileDetailList.Add(fileDetail);
             }
@@ -190,19 +190,19 @@ namespace JalneTia.Configuration
             if (fileName.StartsWith("//"))
             {
                 string tmp = fileName.Replace("//", string.Empty);
-                tmp = tmp.Split(Convert.ToChar('/'))[0].ToString();
+                tmp = tmp.Split('/')[0];
                 return "//" + tmp;
             }
 
             if (fileName.StartsWith(@"\"))
             {
                 string tmp = fileName.Substring(2);
-                tmp = tmp.Split(Convert.ToChar('\\'))[0].ToString();
+                tmp = tmp.Split('\\')[0];
                 return @"~`-NDF-`~1\" + tmp;
             }
             string pathSep = GetPathSepChar(fileName);
             string rootDrive = fileName;
-            rootDrive = rootDrive.Split(Convert.ToChar(pathSep))[0].ToString();
+            rootDrive = rootDrive.Split(Convert.ToChar(pathSep))[0];
             if (rootDrive == string.Empty)
             {
                 rootDrive = @"/";
@@ -521,11 +521,11 @@ namespace JalneTia.Configuration
 
                 if (string.IsNullOrEmpty(fileName))
                 {
-                    filePath = (Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(filePath))).ToString().Replace('/', '-');
+                    filePath = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(filePath)).Replace('/', '-');
                     return Path.Combine(dirName, filePath);
                 }
                
-                fileName = (Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(fileName))).ToString().Replace('/', '-');
+                fileName = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(fileName)).Replace('/', '-');
                 return Path.Combine(dirName, fileName);
             }
             catch
@@ -633,7 +633,7 @@ namespace JalneTia.Configuration
                     return string.Empty;
                 }
 
-                fileName = (Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(fileName))).ToString().Replace('/', '-');
+                fileName = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(fileName)).Replace('/', '-');
 
                 return fileName;
             }
@@ -687,13 +687,13 @@ namespace JalneTia.Configuration
                 {
                     FileDetail fileDetail = new FileDetail();
 
-                    fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText.ToString());
-                    fileDetail.Type = fileNode.Attributes["type"].InnerText.ToString();
-                    fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText.ToString(), fileNode.Attributes["name"].InnerText.ToString());
-                    fileDetail.CodeName = fileNode.SelectSingleNode("CodeName").InnerText.ToString();
-                    fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText.ToString();
-                    fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText.ToString();
-                    fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText.ToString();
+                    fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText);
+                    fileDetail.Type = fileNode.Attributes["type"].InnerText;
+                    fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText, fileNode.Attributes["name"].InnerText);
+                    fileDetail.CodeName = fileNode.SelectSingleNode("CodeName").InnerText;
+                    fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText;
+                    fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText;
+                    fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText;
                     
                     FileVersionHistoryList.Add(fileDetail);
                 }
@@ -741,18 +741,18 @@ namespace JalneTia.Configuration
                     {
                         FileDetail fileDetail = new FileDetail();
 
-                        fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText.ToString());
-                        fileDetail.Type = fileNode.Attributes["type"].InnerText.ToString();
-                        fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText.ToString(), fileNode.Attributes["name"].InnerText.ToString());
-                        fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText.ToString();
-                        fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText.ToString();
-                        fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText.ToString();
+                        fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText);
+                        fileDetail.Type = fileNode.Attributes["type"].InnerText;
+                        fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText, fileNode.Attributes["name"].InnerText);
+                        fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText;
+                        fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText;
+                        fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText;
                         // Older entries may lack the encryption elements. The failure is logged
                         // and the entry is still returned.
                         try
                         {
-                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText.ToString();
-                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText.ToString();
+                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText;
+                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText;
                         }
                         catch (Exception ex)
                         {
@@ -761,19 +761,19 @@ namespace JalneTia.Configuration
 
                         searchFileList.Add(fileDetail);
                     }
-                    else if (fileType == fileNode.Attributes["type"].InnerText.ToString())
+                    else if (fileType == fileNode.Attributes["type"].InnerText)
                     {
                         FileDetail fileDetail = new FileDetail();
 
-                        fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText.ToString());
-                        fileDetail.Type = fileNode.Attributes["type"].InnerText.ToString();
-                        fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText.ToString(), fileNode.Attributes["name"].InnerText.ToString());
-                        fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText.ToString();
-                        fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText.ToString();
+                        fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText);
+                        fileDetail.Type = fileNode.Attributes["type"].InnerText;
+                        fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText, fileNode.Attributes["name"].InnerText);
+                        fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText;
+                        fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText;
                         try
                         {
-                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText.ToString();
-                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText.ToString();
+                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText;
+                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText;
                         }
                         catch (Exception ex)
                         {
@@ -817,7 +817,7 @@ namespace JalneTia.Configuration
                 FileDetail fileDetail = new FileDetail();
                 fileDetail = GetFileInfo(xmlDocument, xPathExpression, fileVersion, fileDetail);
 
-                return fileDetail.CodeName.ToString();
+                return fileDetail.CodeName;
             }
 
             return string.Empty;
@@ -842,9 +842,9 @@ namespace JalneTia.Configuration
 
             foreach (XmlNode fileNode in fileNodeList)
             {
-                if (maxFileVersion < Int32.Parse(fileNode.SelectSingleNode("Version").InnerText.ToString()))
+                if (maxFileVersion < Int32.Parse(fileNode.SelectSingleNode("Version").InnerText))
                 {
-                    maxFileVersion = Int32.Parse(fileNode.SelectSingleNode("Version").InnerText.ToString());
+                    maxFileVersion = Int32.Parse(fileNode.SelectSingleNode("Version").InnerText);
                 }
             }
 
@@ -869,9 +869,9 @@ namespace JalneTia.Configuration
 
             foreach (XmlNode fileNode in fileNodeList)
             {
-                if (maxFileVersion < Int32.Parse(fileNode.SelectSingleNode("Version").InnerText.ToString()))
+                if (maxFileVersion < Int32.Parse(fileNode.SelectSingleNode("Version").InnerText))
                 {
-                    maxFileVersion = Int32.Parse(fileNode.SelectSingleNode("Version").InnerText.ToString());
+                    maxFileVersion = Int32.Parse(fileNode.SelectSingleNode("Version").InnerText);
                 }
             }
 
@@ -905,7 +905,7 @@ namespace JalneTia.Configuration
             {
                 foreach (XmlNode fileNode in fileNodeList)
                 {
-                    fileVersionString[index] = fileNode.SelectSingleNode("Version").InnerText.ToString();
+                    fileVersionString[index] = fileNode.SelectSingleNode("Version").InnerText;
                     index = index + 1;
                 }
                 Array.Sort(fileVersionString, delegate(string version1, string version2)
@@ -933,19 +933,19 @@ namespace JalneTia.Configuration
             {
                 if (fileNode != null)
                 {
-                    if (fileVersion == fileNode.SelectSingleNode("Version").InnerText.ToString())
+                    if (fileVersion == fileNode.SelectSingleNode("Version").InnerText)
                     {
                         try
                         {
-                            fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText.ToString());
-                            fileDetail.Type = fileNode.Attributes["type"].InnerText.ToString();
-                            fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText.ToString(), fileNode.Attributes["name"].InnerText.ToString());
-                            fileDetail.CodeName = fileNode.SelectSingleNode("CodeName").InnerText.ToString();
-                            fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText.ToString();
-                            fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText.ToString();
-                            fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText.ToString();
-                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText.ToString();
-                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText.ToString();
+                            fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText);
+                            fileDetail.Type = fileNode.Attributes["type"].InnerText;
+                            fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText, fileNode.Attributes["name"].InnerText);
+                            fileDetail.CodeName = fileNode.SelectSingleNode("CodeName").InnerText;
+                            fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText;
+                            fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText;
+                            fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText;
+                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText;
+                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText;
                             break;
                         }
                         catch (Exception ex)
@@ -984,16 +984,16 @@ namespace JalneTia.Configuration
                 fileDetail = GetFileInfo(xmlDocument, xPathExpression, fileVersion, fileDetail);
 
                 // This is the case where no entry matched the requested version.
-                if (string.IsNullOrEmpty(fileDetail.Fullpath.ToString()))
+                if (string.IsNullOrEmpty(fileDetail.Fullpath))
                 {
                     return 0;
                 }
 
                 try
                 {
-                    bool encrypted = Convert.ToBoolean(fileDetail.IsEncoded.ToString());
+                    bool encrypted = Convert.ToBoolean(fileDetail.IsEncoded);
 
-                    bool encryptedWithCustomKey = Convert.ToBoolean(fileDetail.IsCustomKeyEncoded.ToString());
+                    bool encryptedWithCustomKey = Convert.ToBoolean(fileDetail.IsCustomKeyEncoded);
 
                     int returnValue = 0;
 
@@ -1059,9 +1059,9 @@ namespace JalneTia.Configuration
                     {
                         fileNode.ParentNode.RemoveChild(fileNode);
                     }
-                    else if (fileVersion == fileNode.SelectSingleNode("Version").InnerText.ToString())
+                    else if (fileVersion == fileNode.SelectSingleNode("Version").InnerText)
                     {
-                        if (Convert.ToInt32(GetMaxFileVersion(xmlDocument, fileNode.Attributes["fullpath"].InnerText.ToString()))
+                        if (Convert.ToInt32(GetMaxFileVersion(xmlDocument, fileNode.Attributes["fullpath"].InnerText))
                         != Convert.ToInt32(fileVersion))
                         {
                             fileNode.ParentNode.RemoveChild(fileNode);
