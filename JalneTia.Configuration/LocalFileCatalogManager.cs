@@ -70,9 +70,7 @@ namespace JalneTia.Configuration
                 return;
             }
 
-            string xPathExpression = string.Empty;
-
-            xPathExpression = @"FileServer/File";
+            string xPathExpression = @"FileServer/File";
 
             XmlNodeList xmlNodeList = xmlDocument.SelectNodes(xPathExpression);
 
@@ -131,8 +129,7 @@ namespace JalneTia.Configuration
                         return Convert.ToInt32(fileDetail1.Version).CompareTo(Convert.ToInt32(fileDetail2.Version));
                     });
 
-            FileDetail previousFileDetail = new FileDetail();
-            previousFileDetail = null;
+            FileDetail previousFileDetail = null;
             List<FileDetail> fullPathFileDetailList = new List<FileDetail>();
             string previousLogicalDrive = string.Empty;
             string currentLogicalDrive;
@@ -225,8 +222,7 @@ namespace JalneTia.Configuration
                 foreach (FileDetail file in restoreFileList)
                 {
                     parent = file.Name;
-                    string tmppath = file.Name;
-                    tmppath = file.Fullpath;
+                    string tmppath = file.Fullpath;
                     parent = tmppath.Substring(0, tmppath.Length - parent.Length);
                     parent = Path.GetDirectoryName(parent);
                     if (parent != null && restoreFolderNameList.Contains(parent) == false && parent.EndsWith(@"\") == false)
@@ -333,8 +329,7 @@ namespace JalneTia.Configuration
                 string uniqueFolder = string.Empty;
                 foreach (string folder in restoreFolderNameList)
                 {
-                    string pathSep = string.Empty;
-                    pathSep = GetPathSepChar(folder);
+                    string pathSep = GetPathSepChar(folder);
                     if (pathSep == GetPathSepChar(parentFolder) && folder.Contains(parentFolder))
                     {
                         if (parentFolder.StartsWith("/"))
@@ -429,7 +424,6 @@ namespace JalneTia.Configuration
                 string uniqueFilePath;
                 foreach (FileDetail file in restoreFileList)
                 {
-                    pathSep = string.Empty;
                     uniqueFilePath = file.Fullpath;
                     pathSep = GetPathSepChar(uniqueFilePath);
                     if (parentFolder == "/")
@@ -898,8 +892,7 @@ namespace JalneTia.Configuration
 
             XmlNodeList fileNodeList = xmlDocument.SelectNodes(xPathExpression);
 
-            string[] fileVersionString = null;
-            fileVersionString = new string[fileNodeList.Count];
+            string[] fileVersionString = new string[fileNodeList.Count];
 
             if (fileNodeList.Count > 0)
             {
