@@ -1,12 +1,3 @@
-/// <summary>
-/// Encryption Types For UI display
-/// </summary>
-public enum EncryptionType : int {
-    None = 0,
-    System = 1,
-    Custom = 2,
-    Unknown = 3 };
-
 namespace JalneTia.Configuration
 {
     public enum OperationType
