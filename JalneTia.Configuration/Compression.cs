@@ -42,7 +42,7 @@ namespace JalneTia.Configuration
             }
 
             // Level 9 is maximum compression, trading speed for size.
-            ZipStream.SetLevel(9);
+            ZipStream.SetLevel(ICSharpCode.SharpZipLib.Zip.Compression.Deflater.BEST_COMPRESSION);
 
             // BufferSize must be positive; zero would make Read return 0 at once and produce an
             // empty entry.
