@@ -17,7 +17,7 @@ namespace JalneTia.Configuration
     /// </summary>
     public class LocalFileCatalogManager
     {
-        List<FileDetail> restoreFolderList = new List<FileDetail>();
+        List<FileDetail> restoreFileList = new List<FileDetail>();
         /// <summary>
         /// Distinct parent folder paths of the catalog files, kept sorted. This list is never
         /// cleared, so entries stay from one BuildRestoreTree call to the next on the same
@@ -70,9 +70,7 @@ namespace JalneTia.Configuration
                 return;
             }
 
-            string xPathExpression = string.Empty;
-
-            xPathExpression = @"FileServer/File";
+            string xPathExpression = @"FileServer/File";
 
             XmlNodeList xmlNodeList = xmlDocument.SelectNodes(xPathExpression);
 
@@ -96,9 +94,9 @@ namespace JalneTia.Configuration
             {
                 fileDetail = new FileDetail();
 
-                fileDetail.Name = DecodeFile(xmlNode.Attributes["name"].InnerText.ToString());
-                fileDetail.Type = xmlNode.Attributes["type"].InnerText.ToString();
-                path = DecodeFullFilePath(xmlNode.Attributes["fullpath"].InnerText.ToString(), xmlNode.Attributes["name"].InnerText.ToString());
+                fileDetail.Name = DecodeFile(xmlNode.Attributes["name"].InnerText);
+                fileDetail.Type = xmlNode.Attributes["type"].InnerText;
+                path = DecodeFullFilePath(xmlNode.Attributes["fullpath"].InnerText, xmlNode.Attributes["name"].InnerText);
                 // The C# literal "\\" is one backslash. Substring(2) drops two leading characters,
                 // so "\\server\share\a.txt" becomes "server\share\a.txt" before the prefix is
                 // added. GetRootDrive applies the same rule, so the drive keys match these paths.
@@ -109,13 +107,13 @@ namespace JalneTia.Configuration
                 }
                 else
                 {
-                    fileDetail.Fullpath = DecodeFullFilePath(xmlNode.Attributes["fullpath"].InnerText.ToString(), xmlNode.Attributes["name"].InnerText.ToString());
+                    fileDetail.Fullpath = DecodeFullFilePath(xmlNode.Attributes["fullpath"].InnerText, xmlNode.Attributes["name"].InnerText);
                 }
 
-                fileDetail.CodeName = xmlNode.SelectSingleNode("CodeName").InnerText.ToString();
-                fileDetail.Size = xmlNode.SelectSingleNode("Size").InnerText.ToString();
-                fileDetail.Version = xmlNode.SelectSingleNode("Version").InnerText.ToString();
-                fileDetail.LastModified = xmlNode.SelectSingleNode("LastModified").InnerText.ToString();
+                fileDetail.CodeName = xmlNode.SelectSingleNode("CodeName").InnerText;
+                fileDetail.Size = xmlNode.SelectSingleNode("Size").InnerText;
+                fileDetail.Version = xmlNode.SelectSingleNode("Version").InnerText;
+                fileDetail.LastModified = xmlNode.SelectSingleNode("LastModified").InnerText;
 
                 tmpFileDetailList.Add(fileDetail);
             }
@@ -131,8 +129,7 @@ namespace JalneTia.Configuration
                         return Convert.ToInt32(fileDetail1.Version).CompareTo(Convert.ToInt32(fileDetail2.Version));
                     });
 
-            FileDetail previousFileDetail = new FileDetail();
-            previousFileDetail = null;
+            FileDetail previousFileDetail = null;
             List<FileDetail> fullPathFileDetailList = new List<FileDetail>();
             string previousLogicalDrive = string.Empty;
             string currentLogicalDrive;
@@ -172,10 +169,10 @@ namespace JalneTia.Configuration
             // The loop only adds a path when the next one differs, so the final run is added here.
             // The list has at least one entry because empty catalogs returned earlier.
             fullPathFileDetailList.Add(previousFileDetail);
-            restoreFolderList = fullPathFileDetailList;
+            restoreFileList = fullPathFileDetailList;
             // The folder list must be built before the XML, because AddFolder and GetFolders read
             // it.
-            folderNameList();
+            FillRestoreFolderNameList();
             GenerateXMLFileForRestoreTree(RestoreTreeFile, logicalDriveList);
 
         }
@@ -190,19 +187,19 @@ namespace JalneTia.Configuration
             if (fileName.StartsWith("//"))
             {
                 string tmp = fileName.Replace("//", string.Empty);
-                tmp = tmp.Split(Convert.ToChar('/'))[0].ToString();
+                tmp = tmp.Split('/')[0];
                 return "//" + tmp;
             }
 
             if (fileName.StartsWith(@"\"))
             {
                 string tmp = fileName.Substring(2);
-                tmp = tmp.Split(Convert.ToChar('\\'))[0].ToString();
+                tmp = tmp.Split('\\')[0];
                 return @"~`-NDF-`~1\" + tmp;
             }
             string pathSep = GetPathSepChar(fileName);
             string rootDrive = fileName;
-            rootDrive = rootDrive.Split(Convert.ToChar(pathSep))[0].ToString();
+            rootDrive = rootDrive.Split(Convert.ToChar(pathSep))[0];
             if (rootDrive == string.Empty)
             {
                 rootDrive = @"/";
@@ -217,16 +214,15 @@ namespace JalneTia.Configuration
         /// which has no folder. Any exception stops the scan, and the list is sorted only if no
         /// exception occurred.
         /// </summary>
-        private void folderNameList()
+        private void FillRestoreFolderNameList()
         {
             try
             {
                 string parent;
-                foreach (FileDetail file in restoreFolderList)
+                foreach (FileDetail file in restoreFileList)
                 {
                     parent = file.Name;
-                    string tmppath = file.Name;
-                    tmppath = file.Fullpath;
+                    string tmppath = file.Fullpath;
                     parent = tmppath.Substring(0, tmppath.Length - parent.Length);
                     parent = Path.GetDirectoryName(parent);
                     if (parent != null && restoreFolderNameList.Contains(parent) == false && parent.EndsWith(@"\") == false)
@@ -333,8 +329,7 @@ namespace JalneTia.Configuration
                 string uniqueFolder = string.Empty;
                 foreach (string folder in restoreFolderNameList)
                 {
-                    string pathSep = string.Empty;
-                    pathSep = GetPathSepChar(folder);
+                    string pathSep = GetPathSepChar(folder);
                     if (pathSep == GetPathSepChar(parentFolder) && folder.Contains(parentFolder))
                     {
                         if (parentFolder.StartsWith("/"))
@@ -427,9 +422,8 @@ namespace JalneTia.Configuration
             {
                 string pathSep;
                 string uniqueFilePath;
-                foreach (FileDetail file in restoreFolderList)
+                foreach (FileDetail file in restoreFileList)
                 {
-                    pathSep = string.Empty;
                     uniqueFilePath = file.Fullpath;
                     pathSep = GetPathSepChar(uniqueFilePath);
                     if (parentFolder == "/")
@@ -521,11 +515,11 @@ namespace JalneTia.Configuration
 
                 if (string.IsNullOrEmpty(fileName))
                 {
-                    filePath = (Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(filePath))).ToString().Replace('/', '-');
+                    filePath = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(filePath)).Replace('/', '-');
                     return Path.Combine(dirName, filePath);
                 }
                
-                fileName = (Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(fileName))).ToString().Replace('/', '-');
+                fileName = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(fileName)).Replace('/', '-');
                 return Path.Combine(dirName, fileName);
             }
             catch
@@ -553,8 +547,8 @@ namespace JalneTia.Configuration
                 // argument is not used in this branch.
                 if (GlobalSettings.Instance.OperatingSystem == OS.Linux)
                 {
-                    string path = GetPathSepChar(fileFullPath);
-                    int pos = fileFullPath.LastIndexOf(path);
+                    string pathSep = GetPathSepChar(fileFullPath);
+                    int pos = fileFullPath.LastIndexOf(pathSep);
                     try
                     {
                         filePath = fileFullPath.Substring(pos + 1);
@@ -633,7 +627,7 @@ namespace JalneTia.Configuration
                     return string.Empty;
                 }
 
-                fileName = (Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(fileName))).ToString().Replace('/', '-');
+                fileName = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(fileName)).Replace('/', '-');
 
                 return fileName;
             }
@@ -687,13 +681,13 @@ namespace JalneTia.Configuration
                 {
                     FileDetail fileDetail = new FileDetail();
 
-                    fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText.ToString());
-                    fileDetail.Type = fileNode.Attributes["type"].InnerText.ToString();
-                    fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText.ToString(), fileNode.Attributes["name"].InnerText.ToString());
-                    fileDetail.CodeName = fileNode.SelectSingleNode("CodeName").InnerText.ToString();
-                    fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText.ToString();
-                    fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText.ToString();
-                    fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText.ToString();
+                    fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText);
+                    fileDetail.Type = fileNode.Attributes["type"].InnerText;
+                    fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText, fileNode.Attributes["name"].InnerText);
+                    fileDetail.CodeName = fileNode.SelectSingleNode("CodeName").InnerText;
+                    fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText;
+                    fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText;
+                    fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText;
                     
                     FileVersionHistoryList.Add(fileDetail);
                 }
@@ -741,18 +735,18 @@ namespace JalneTia.Configuration
                     {
                         FileDetail fileDetail = new FileDetail();
 
-                        fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText.ToString());
-                        fileDetail.Type = fileNode.Attributes["type"].InnerText.ToString();
-                        fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText.ToString(), fileNode.Attributes["name"].InnerText.ToString());
-                        fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText.ToString();
-                        fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText.ToString();
-                        fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText.ToString();
+                        fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText);
+                        fileDetail.Type = fileNode.Attributes["type"].InnerText;
+                        fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText, fileNode.Attributes["name"].InnerText);
+                        fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText;
+                        fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText;
+                        fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText;
                         // Older entries may lack the encryption elements. The failure is logged
                         // and the entry is still returned.
                         try
                         {
-                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText.ToString();
-                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText.ToString();
+                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText;
+                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText;
                         }
                         catch (Exception ex)
                         {
@@ -761,19 +755,19 @@ namespace JalneTia.Configuration
 
                         searchFileList.Add(fileDetail);
                     }
-                    else if (fileType == fileNode.Attributes["type"].InnerText.ToString())
+                    else if (fileType == fileNode.Attributes["type"].InnerText)
                     {
                         FileDetail fileDetail = new FileDetail();
 
-                        fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText.ToString());
-                        fileDetail.Type = fileNode.Attributes["type"].InnerText.ToString();
-                        fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText.ToString(), fileNode.Attributes["name"].InnerText.ToString());
-                        fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText.ToString();
-                        fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText.ToString();
+                        fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText);
+                        fileDetail.Type = fileNode.Attributes["type"].InnerText;
+                        fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText, fileNode.Attributes["name"].InnerText);
+                        fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText;
+                        fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText;
                         try
                         {
-                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText.ToString();
-                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText.ToString();
+                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText;
+                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText;
                         }
                         catch (Exception ex)
                         {
@@ -817,7 +811,7 @@ namespace JalneTia.Configuration
                 FileDetail fileDetail = new FileDetail();
                 fileDetail = GetFileInfo(xmlDocument, xPathExpression, fileVersion, fileDetail);
 
-                return fileDetail.CodeName.ToString();
+                return fileDetail.CodeName;
             }
 
             return string.Empty;
@@ -838,13 +832,13 @@ namespace JalneTia.Configuration
 
             xPathExpression = @"FileServer/File[@fullpath=" + ToXPathLiteral(file) + @"]";
 
-            XmlNodeList xmlSchemaNodeList = xmlDocument.SelectNodes(xPathExpression);
+            XmlNodeList fileNodeList = xmlDocument.SelectNodes(xPathExpression);
 
-            foreach (XmlNode xmlSchemaNode in xmlSchemaNodeList)
+            foreach (XmlNode fileNode in fileNodeList)
             {
-                if (maxFileVersion < Int32.Parse(xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString()))
+                if (maxFileVersion < Int32.Parse(fileNode.SelectSingleNode("Version").InnerText))
                 {
-                    maxFileVersion = Int32.Parse(xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString());
+                    maxFileVersion = Int32.Parse(fileNode.SelectSingleNode("Version").InnerText);
                 }
             }
 
@@ -865,13 +859,13 @@ namespace JalneTia.Configuration
             file = EncodeFullFilePath(file, string.Empty);
             xPathExpression = @"FileServer/File[@fullpath=" + ToXPathLiteral(file) + @"]";
 
-            XmlNodeList xmlSchemaNodeList = xmlDocument.SelectNodes(xPathExpression);
+            XmlNodeList fileNodeList = xmlDocument.SelectNodes(xPathExpression);
 
-            foreach (XmlNode xmlSchemaNode in xmlSchemaNodeList)
+            foreach (XmlNode fileNode in fileNodeList)
             {
-                if (maxFileVersion < Int32.Parse(xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString()))
+                if (maxFileVersion < Int32.Parse(fileNode.SelectSingleNode("Version").InnerText))
                 {
-                    maxFileVersion = Int32.Parse(xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString());
+                    maxFileVersion = Int32.Parse(fileNode.SelectSingleNode("Version").InnerText);
                 }
             }
 
@@ -891,22 +885,21 @@ namespace JalneTia.Configuration
         {
             string xPathExpression = string.Empty;
 
-            int maxFileVersion = 0;
+            int index = 0;
             file = EncodeFullFilePath(file, string.Empty);
 
             xPathExpression = @"FileServer/File[@fullpath=" + ToXPathLiteral(file) + @"]";
 
-            XmlNodeList xmlSchemaNodeList = xmlDocument.SelectNodes(xPathExpression);
+            XmlNodeList fileNodeList = xmlDocument.SelectNodes(xPathExpression);
 
-            string[] fileVersionString = null;
-            fileVersionString = new string[xmlSchemaNodeList.Count];
+            string[] fileVersionString = new string[fileNodeList.Count];
 
-            if (xmlSchemaNodeList.Count > 0)
+            if (fileNodeList.Count > 0)
             {
-                foreach (XmlNode xmlSchemaNode in xmlSchemaNodeList)
+                foreach (XmlNode fileNode in fileNodeList)
                 {
-                    fileVersionString[maxFileVersion] = xmlSchemaNode.SelectSingleNode("Version").InnerText.ToString();
-                    maxFileVersion = maxFileVersion + 1;
+                    fileVersionString[index] = fileNode.SelectSingleNode("Version").InnerText;
+                    index = index + 1;
                 }
                 Array.Sort(fileVersionString, delegate(string version1, string version2)
                     {
@@ -933,19 +926,19 @@ namespace JalneTia.Configuration
             {
                 if (fileNode != null)
                 {
-                    if (fileVersion == fileNode.SelectSingleNode("Version").InnerText.ToString())
+                    if (fileVersion == fileNode.SelectSingleNode("Version").InnerText)
                     {
                         try
                         {
-                            fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText.ToString());
-                            fileDetail.Type = fileNode.Attributes["type"].InnerText.ToString();
-                            fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText.ToString(), fileNode.Attributes["name"].InnerText.ToString());
-                            fileDetail.CodeName = fileNode.SelectSingleNode("CodeName").InnerText.ToString();
-                            fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText.ToString();
-                            fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText.ToString();
-                            fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText.ToString();
-                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText.ToString();
-                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText.ToString();
+                            fileDetail.Name = DecodeFile(fileNode.Attributes["name"].InnerText);
+                            fileDetail.Type = fileNode.Attributes["type"].InnerText;
+                            fileDetail.Fullpath = DecodeFullFilePath(fileNode.Attributes["fullpath"].InnerText, fileNode.Attributes["name"].InnerText);
+                            fileDetail.CodeName = fileNode.SelectSingleNode("CodeName").InnerText;
+                            fileDetail.Size = fileNode.SelectSingleNode("Size").InnerText;
+                            fileDetail.Version = fileNode.SelectSingleNode("Version").InnerText;
+                            fileDetail.LastModified = fileNode.SelectSingleNode("LastModified").InnerText;
+                            fileDetail.IsEncoded = fileNode.SelectSingleNode("IsEncoded").InnerText;
+                            fileDetail.IsCustomKeyEncoded = fileNode.SelectSingleNode("IsCustomKeyEncoded").InnerText;
                             break;
                         }
                         catch (Exception ex)
@@ -984,16 +977,16 @@ namespace JalneTia.Configuration
                 fileDetail = GetFileInfo(xmlDocument, xPathExpression, fileVersion, fileDetail);
 
                 // This is the case where no entry matched the requested version.
-                if (string.IsNullOrEmpty(fileDetail.Fullpath.ToString()))
+                if (string.IsNullOrEmpty(fileDetail.Fullpath))
                 {
                     return 0;
                 }
 
                 try
                 {
-                    bool encrypted = Convert.ToBoolean(fileDetail.IsEncoded.ToString());
+                    bool encrypted = Convert.ToBoolean(fileDetail.IsEncoded);
 
-                    bool encryptedWithCustomKey = Convert.ToBoolean(fileDetail.IsCustomKeyEncoded.ToString());
+                    bool encryptedWithCustomKey = Convert.ToBoolean(fileDetail.IsCustomKeyEncoded);
 
                     int returnValue = 0;
 
@@ -1059,9 +1052,9 @@ namespace JalneTia.Configuration
                     {
                         fileNode.ParentNode.RemoveChild(fileNode);
                     }
-                    else if (fileVersion == fileNode.SelectSingleNode("Version").InnerText.ToString())
+                    else if (fileVersion == fileNode.SelectSingleNode("Version").InnerText)
                     {
-                        if (Convert.ToInt32(GetMaxFileVersion(xmlDocument, fileNode.Attributes["fullpath"].InnerText.ToString()))
+                        if (Convert.ToInt32(GetMaxFileVersion(xmlDocument, fileNode.Attributes["fullpath"].InnerText))
                         != Convert.ToInt32(fileVersion))
                         {
                             fileNode.ParentNode.RemoveChild(fileNode);
