@@ -285,7 +285,7 @@ namespace JalneTia.BusinessLayer
         /// </summary>
         /// <param name="fileToUpload">File to be uploaded.</param>
         /// <returns>True if File has been successfully uploaded.</returns>
-        public Boolean ResumeTransfer(String fileToUpload, long offset, String guid, Boolean IsScheduledBackup, string ScheduledBackupInfoFile, JalneTia.Configuration.EncryptionType encryptionType)
+        public Boolean ResumeTransfer(String fileToUpload, long offset, String guid, Boolean IsScheduledBackup, string ScheduledBackupInfoFile, EncryptionType encryptionType)
         {
             if (!CommonFunction.CheckIfWorkspaceFolderExist())
                 return false;

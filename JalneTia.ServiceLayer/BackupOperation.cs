@@ -33,7 +33,7 @@ namespace JalneTia.ServiceLayer
         /// Uploads the rest of an incomplete upload from the offset the server holds.
         /// </summary>
         public bool ResumeTransfer(string fileToUpload, long offset, string guid, bool IsScheduledBackup,
-                                    string ScheduledBackupInfoFile, JalneTia.Configuration.EncryptionType encryptionType)
+                                    string ScheduledBackupInfoFile, EncryptionType encryptionType)
         {
             return this.fileOperations.UploadFile(fileToUpload, offset, guid, IsScheduledBackup, ScheduledBackupInfoFile, encryptionType);
         }
