@@ -239,17 +239,17 @@ namespace JalneTia.BackupScheduler
             {
                 // Every attribute must exist. A missing one returns null and the InnerText call
                 // throws, which aborts the whole load.
-                schName = node.Attributes["name"].InnerText.ToString();
-                schActive = node.Attributes["active"].InnerText.ToString();
-                schInterval = node.Attributes["interval"].InnerText.ToString();
-                schInvokeTime = node.Attributes["nextInvokeTime"].InnerText.ToString();
-                schStartTime = node.Attributes["startTime"].InnerText.ToString();
-                schWeekDays = node.Attributes["weekDays"].InnerText.ToString();
+                schName = node.Attributes["name"].InnerText;
+                schActive = node.Attributes["active"].InnerText;
+                schInterval = node.Attributes["interval"].InnerText;
+                schInvokeTime = node.Attributes["nextInvokeTime"].InnerText;
+                schStartTime = node.Attributes["startTime"].InnerText;
+                schWeekDays = node.Attributes["weekDays"].InnerText;
 
                 sch = null;
                 // Types without a case here leave sch null, and that null is still added to the
                 // list below.
-                switch (node.Attributes["type"].InnerText.ToString())
+                switch (node.Attributes["type"].InnerText)
                 {
                     case "ONETIME":
                         OneTimeSchedule otSch = new OneTimeSchedule(schName,
