@@ -10,7 +10,7 @@ using CommonFunction = JalneTia.BusinessLayer.CommonFunction;
 namespace JalneTia.Tests
 {
     /// <summary>
-    /// The jobs of the business layer (005), through its public classes as the programs call them,
+    /// The jobs of the business layer (JalneTia.BusinessLayer), through its public classes as the programs call them,
     /// against the stand-in of the backup web service. Each test signs up and signs in its own account.
     /// </summary>
     public class BusinessLayerTests : IClassFixture<StandInServer>, IDisposable

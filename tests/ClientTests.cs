@@ -16,7 +16,7 @@ using Xunit;
 namespace JalneTia.Tests
 {
     /// <summary>
-    /// The backup client (002) as a user drives it: the sign-in window, then the main window's
+    /// The backup client (JalneTia.UI) as a user drives it: the sign-in window, then the main window's
     /// backup and restore tabs, against the stand-in. Message boxes and the dialogs opened are
     /// answered from a timer.
     /// </summary>

@@ -19,7 +19,7 @@ using Xunit;
 namespace JalneTia.Tests
 {
     /// <summary>
-    /// The backup client's dialogs (002), signed in to the stand-in and driven through their
+    /// The backup client's dialogs (JalneTia.UI), signed in to the stand-in and driven through their
     /// buttons. Message boxes and the key window they open are answered by an Answerer.
     /// </summary>
     public class DialogTests : IDisposable

@@ -9,7 +9,7 @@ using Xunit;
 namespace JalneTia.Tests
 {
     /// <summary>
-    /// 007 through FileOperations against the stand-in of the backup web service.
+    /// JalneTia.FileTransferLibrary through FileOperations against the stand-in of the backup web service.
     /// </summary>
     public class FileTransferTests : IDisposable
     {

@@ -8,7 +8,7 @@ using JalneTia.Configuration;
 namespace JalneTia.Stubs.BackupWebService
 {
     /// <summary>
-    /// The web methods part 007 calls. Per user the data folder holds users/&lt;name&gt;/ with the
+    /// The web methods JalneTia.FileTransferLibrary calls. Per user the data folder holds users/&lt;name&gt;/ with the
     /// stored files (by code name), FileCatalog.XML in the form LocalFileCatalogManager reads, and
     /// Incomplete.xml with the uploads not yet filed (their bytes in incomplete/).
     /// </summary>

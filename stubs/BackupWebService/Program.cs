@@ -1,5 +1,5 @@
 // Stands in for the vendor's backup web service, which this project does not have: the SOAP
-// service FileTransfer.asmx (SOAP 1.1, document/literal) that part 007 calls, the sign-in page
+// service FileTransfer.asmx (SOAP 1.1, document/literal) that JalneTia.FileTransferLibrary calls, the sign-in page
 // securepage.aspx and the update check's dnversion.xml. It serves 127.0.0.1 only and keeps all
 // accounts and files under the data folder it is given.
 //
